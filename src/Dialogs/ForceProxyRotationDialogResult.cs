@@ -1,0 +1,6 @@
+namespace SendMessageManagerFrontend.Dialogs;
+
+/// <summary>
+/// Result for the force proxy rotation dialog.
+/// </summary>
+public record ForceProxyRotationDialogResult(bool Bypass);

@@ -1,0 +1,11 @@
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components;
+using SendMessageManagerFrontend.Services;
+
+namespace SendMessageManagerFrontend.Pages;
+
+[Authorize]
+[Route("/")]
+public partial class Home : ComponentBase, IDisposable
+{
+}
