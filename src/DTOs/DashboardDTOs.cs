@@ -1,5 +1,4 @@
 using System.Text.Json.Serialization;
-using SendMessageManagerFrontend.Generated.Models;
 
 namespace SendMessageManagerFrontend.DTOs;
 

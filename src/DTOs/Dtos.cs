@@ -1,4 +1,3 @@
-using SendMessageManagerFrontend.DTOs.Enums;
 
 namespace SendMessageManagerFrontend.DTOs;
 

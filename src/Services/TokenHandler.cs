@@ -109,7 +109,7 @@ public class TokenHandler : DelegatingHandler
         if (response.StatusCode == HttpStatusCode.Unauthorized && proactiveRefreshRejected && authProvider != null
             && authProvider.RefreshVersion == refreshVersion)
         {
-            await authProvider.NotifyUserLogout(expired: true);
+            await authProvider.NotifyUserLogout(sessionEnded: true);
             return response;
         }
 
@@ -190,7 +190,7 @@ public class TokenHandler : DelegatingHandler
                             _logFalhaRenovarToken(_logger, refreshResponse.StatusCode, null);
                             // Só marca a sessão como expirada quando o backend responde 401 ao refresh.
                             await authProvider.NotifyUserLogout(
-                                expired: refreshResponse.StatusCode == HttpStatusCode.Unauthorized);
+                                sessionEnded: refreshResponse.StatusCode == HttpStatusCode.Unauthorized);
                         }
                     }
                     catch (Exception ex)
@@ -205,7 +205,7 @@ public class TokenHandler : DelegatingHandler
                         }
 
                         // Exceção inesperada (erro de rede etc.): logout imediato.
-                        await authProvider.NotifyUserLogout(expired: false);
+                        await authProvider.NotifyUserLogout(sessionEnded: false);
                     }
                 }
                 else
@@ -236,7 +236,7 @@ public class TokenHandler : DelegatingHandler
         CustomAuthStateProvider authProvider,
         CancellationToken cancellationToken)
     {
-        if (!await authProvider.ShouldRenewAccessCookieAsync(proactive: true))
+        if (!await authProvider.ShouldRenewAccessCookieAsync(checkSharedLease: true))
         {
             return false;
         }
@@ -247,7 +247,7 @@ public class TokenHandler : DelegatingHandler
         {
             // Checked again after taking the gate because a request that held it may already have
             // renewed the session.
-            if (!await authProvider.ShouldRenewAccessCookieAsync(proactive: true))
+            if (!await authProvider.ShouldRenewAccessCookieAsync(checkSharedLease: true))
             {
                 return false;
             }

@@ -1,5 +1,4 @@
 using Refit;
-using SendMessageManagerFrontend.Models.Common.Api;
 
 namespace SendMessageManagerFrontend.Services;
 

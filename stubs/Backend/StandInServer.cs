@@ -1,0 +1,28 @@
+// Stands in for the app's server: wiring of the in-memory app (front end, API, hub).
+namespace Backend;
+
+public static class StandInServer
+{
+    public static WebApplication Build(string[] args)
+    {
+        var builder = WebApplication.CreateBuilder(args);
+        builder.WebHost.UseStaticWebAssets();
+        builder.Services.AddSingleton<Store>();
+        builder.Services.AddSingleton(TimeProvider.System);
+        builder.Services.AddSignalR();
+        builder.Services.ConfigureHttpJsonOptions(o =>
+            o.SerializerOptions.Converters.Add(new EnumNamesInNumbersOutConverter()));
+
+        var app = builder.Build();
+        app.UseBlazorFrameworkFiles();
+        app.UseStaticFiles();
+        app.UseRouting();
+
+        var api = app.MapGroup("/api");
+        api.MapAuth();
+
+        app.MapHub<BroadcastHub>("/hubs/broadcast");
+        app.MapFallbackToFile("index.html");
+        return app;
+    }
+}

@@ -1,0 +1,43 @@
+using System.Net;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.AspNetCore.Mvc.Testing.Handlers;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
+using Microsoft.Extensions.Http;
+using MudBlazor;
+
+namespace SendMessageManagerFrontend.Tests;
+
+/// <summary>The stand-in backend, hosted in-process for the whole test class.</summary>
+public sealed class StandIn : WebApplicationFactory<Backend.Store>
+{
+    public Backend.Store Store => Services.GetRequiredService<Backend.Store>();
+}
+
+/// <summary>
+/// A bUnit context with the app's own service registration, whose HTTP clients reach the in-process
+/// stand-in and keep its cookies, as a browser would.
+/// </summary>
+public class AppTestContext : BunitContext
+{
+    public CookieContainer Cookies { get; } = new();
+
+    public AppTestContext(StandIn standIn)
+    {
+        JSInterop.Mode = JSRuntimeMode.Loose;
+        // bUnit's placeholders give way to the app's own authorization services.
+        Services.RemoveAll<Microsoft.AspNetCore.Authorization.IAuthorizationService>();
+        Services.RemoveAll<Microsoft.AspNetCore.Authorization.IAuthorizationPolicyProvider>();
+        Program.AddAppServices(Services, standIn.Server.BaseAddress);
+        Services.ConfigureAll<HttpClientFactoryOptions>(o => o.HttpMessageHandlerBuilderActions.Add(b =>
+            b.PrimaryHandler = new CookieContainerHandler(Cookies) { InnerHandler = standIn.Server.CreateHandler() }));
+        Services.AddSingleton<Microsoft.Extensions.Configuration.IConfiguration>(new Microsoft.Extensions.Configuration.ConfigurationBuilder().Build());
+    }
+
+    /// <summary>Renders the app's root component at the given address.</summary>
+    public IRenderedComponent<App> RenderApp(string uri)
+    {
+        Services.GetRequiredService<Microsoft.AspNetCore.Components.NavigationManager>().NavigateTo(uri);
+        return Render<App>();
+    }
+}
