@@ -58,6 +58,24 @@ public partial class Program
         services.AddScoped<TimeZoneService>();
         services.AddScoped<BroadcastSignalRService>();
         services.AddScoped<VersionService>();
+        // #3 sign-in and phone
+
+        // #4 Home and WhatsApp
+
+        // #5 contacts and groups
+
+        // #6 schedules, batches, messages
+
+        // #7 dashboards
+
+        // #8 appointments
+
+        // #9 profile and billing
+
+        // #10 admin
+
+        // #11 observability and proxies
+
     }
 
     private static void AddApi<T>(IServiceCollection services, Uri api) where T : class =>

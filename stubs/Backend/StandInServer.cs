@@ -20,6 +20,22 @@ public static class StandInServer
 
         var api = app.MapGroup("/api");
         api.MapAuth();
+        // #4 Home figures and WhatsApp
+
+        // #5 contacts and groups
+
+        // #6 schedules, batches, messages, attachments
+
+        // #7 dashboards
+
+        // #8 appointments, providers, care settings, handoffs
+
+        // #9 profile, billing, pricing
+
+        // #10 admin
+
+        // #11 observability and proxies
+
 
         app.MapHub<BroadcastHub>("/hubs/broadcast");
         app.MapFallbackToFile("index.html");

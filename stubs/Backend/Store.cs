@@ -31,17 +31,27 @@ public partial class Store
     /// <summary>Issues new access and refresh cookies for the user.</summary>
     public void StartSession(HttpContext context, StoredUser user)
     {
-        var refresh = NewToken();
-        lock (Sync) _refreshTokens[refresh] = user.Id;
-        IssueAccessCookie(context, user.Id);
+        var (access, refresh) = CreateSession(user.Id);
+        context.Response.Cookies.Append(AccessCookie, access, CookieOptions());
         context.Response.Cookies.Append(RefreshCookie, refresh, CookieOptions());
     }
 
-    public void IssueAccessCookie(HttpContext context, Guid userId)
+    /// <summary>Creates the access and refresh tokens of a new session.</summary>
+    public (string Access, string Refresh) CreateSession(Guid userId)
+    {
+        var refresh = NewToken();
+        lock (Sync) _refreshTokens[refresh] = userId;
+        return (NewAccessToken(userId), refresh);
+    }
+
+    public void IssueAccessCookie(HttpContext context, Guid userId) =>
+        context.Response.Cookies.Append(AccessCookie, NewAccessToken(userId), CookieOptions());
+
+    private string NewAccessToken(Guid userId)
     {
         var access = NewToken();
         lock (Sync) _accessTokens[access] = (userId, DateTime.UtcNow + AccessLifetime);
-        context.Response.Cookies.Append(AccessCookie, access, CookieOptions());
+        return access;
     }
 
     public StoredUser? UserFor(HttpContext context)

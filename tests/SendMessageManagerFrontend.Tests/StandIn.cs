@@ -34,6 +34,26 @@ public class AppTestContext : BunitContext
         Services.AddSingleton<Microsoft.Extensions.Configuration.IConfiguration>(new Microsoft.Extensions.Configuration.ConfigurationBuilder().Build());
     }
 
+    /// <summary>
+    /// Signs in as a user who has accepted the terms, chosen a time zone and verified a phone, as
+    /// the stand-in's sign-in page would leave them, and returns that user.
+    /// </summary>
+    public async Task<Backend.StoredUser> SignInAsync(StandIn standIn, string email, string role = "user")
+    {
+        var user = standIn.Store.FindOrCreateUser(email, role);
+        user.TermsAccepted = true;
+        user.TermsAcceptedAt ??= DateTime.UtcNow;
+        if (user.TimeZone == "") user.TimeZone = "America/Sao_Paulo";
+        user.PhoneNumber ??= "5511999990000";
+        user.PhoneVerified = true;
+        var (access, refresh) = standIn.Store.CreateSession(user.Id);
+        Cookies.Add(standIn.Server.BaseAddress, new Cookie(Backend.Store.AccessCookie, access));
+        Cookies.Add(standIn.Server.BaseAddress, new Cookie(Backend.Store.RefreshCookie, refresh));
+        await Services.GetRequiredService<SendMessageManagerFrontend.Services.CustomAuthStateProvider>()
+            .NotifyUserLoggedIn("", "", user.ToDto(), 900);
+        return user;
+    }
+
     /// <summary>Renders the app's root component at the given address.</summary>
     public IRenderedComponent<App> RenderApp(string uri)
     {
