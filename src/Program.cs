@@ -48,6 +48,12 @@ public partial class Program
         AddApi<IAttachmentApi>(services, api);
         AddApi<IMessageApi>(services, api);
         AddApi<IContactGroupApi>(services, api);
+        AddApi<IContactApi>(services, api);
+        AddApi<IGroupApi>(services, api);
+        AddApi<IPhoneVerificationApi>(services, api);
+        AddApi<IWhatsAppApi>(services, api);
+        AddApi<IScheduleApi>(services, api);
+        AddApi<IDashboardApi>(services, api);
 
         services.AddMudServices();
         services.AddLocalization();
@@ -58,6 +64,12 @@ public partial class Program
         services.AddScoped<TimeZoneService>();
         services.AddScoped<BroadcastSignalRService>();
         services.AddScoped<VersionService>();
+        services.AddScoped<IContactService, ContactService>();
+        services.AddScoped<IContactGroupService, ContactGroupService>();
+        services.AddScoped<IWhatsAppService, WhatsAppService>();
+        services.AddScoped<IMessageService, MessageService>();
+        services.AddScoped<IScheduleService, ScheduleService>();
+        services.AddScoped<IDashboardService, DashboardService>();
         // #3 sign-in and phone
 
         // #4 Home and WhatsApp

@@ -16,6 +16,9 @@ namespace SendMessageManagerFrontend.Services
         [Get("/api/v1/human-handoffs")]
         Task<ApiResponse<List<HumanHandoffResponse>>> ListAsync([Query] bool includeResumed = false);
 
+        [Get("/api/v1/human-handoffs/system-support")]
+        Task<ApiResponse<List<HumanHandoffResponse>>> ListSupportAsync([Query] bool includeResumed = false);
+
         /// <summary>
         /// System-support cases have their own claim and resume routes, separate from the {id}
         /// routes below.

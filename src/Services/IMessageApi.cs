@@ -43,5 +43,8 @@ namespace SendMessageManagerFrontend.Services
 
         [Post("/api/v1/messages/{id}/resend")]
         Task<ApiResponse<MessageDto>> ResendMessageAsync(Guid id);
+
+        [Post("/api/v1/messages/send-bulk")]
+        Task<ApiResponse<BulkSendResult>> SendBulkMessageAsync([Body] SendBulkMessageDto dto);
     }
 }

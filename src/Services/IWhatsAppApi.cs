@@ -22,3 +22,24 @@ public record WebhookConfigResponse(
     string Url,
     int Configured,
     int Total);
+
+/// <summary>
+/// Refit contract for the user's WhatsApp session.
+/// </summary>
+public interface IWhatsAppApi
+{
+    [Get("/api/v1/whatsapp/status")]
+    Task<ApiResponse<WhatsAppStatusResponse>> GetStatusAsync();
+
+    [Post("/api/v1/whatsapp/connect")]
+    Task<ApiResponse<WhatsAppStatusResponse>> ConnectAsync();
+
+    [Post("/api/v1/whatsapp/reconnect")]
+    Task<ApiResponse<WhatsAppStatusResponse>> ReconnectAsync();
+
+    [Post("/api/v1/whatsapp/disconnect")]
+    Task<ApiResponse<object>> DisconnectAsync();
+
+    [Post("/api/v1/whatsapp/configure-webhook")]
+    Task<ApiResponse<WebhookConfigResponse>> ConfigureWebhookAsync();
+}
