@@ -1,5 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Localization;
+using SendMessageManagerFrontend.Resources;
 
 namespace SendMessageManagerFrontend.Tests;
 
@@ -14,7 +16,8 @@ public class ShellTests(StandIn standIn) : IClassFixture<StandIn>
         app.WaitForAssertion(() =>
         {
             Assert.EndsWith("/login", ctx.Services.GetRequiredService<NavigationManager>().Uri);
-            Assert.Contains("LoginWithGalroTix", app.Markup);
+            var L = ctx.Services.GetRequiredService<IStringLocalizer<Strings>>();
+            Assert.Contains(L["LoginWithGalroTix"].Value, app.Markup);
         }, TimeSpan.FromSeconds(10));
     }
 }
