@@ -8,8 +8,6 @@ using MudBlazor;
 
 namespace SendMessageManagerFrontend.Pages;
 
-[Authorize]
-[Route("/")]
 public partial class Home : ComponentBase, IDisposable
 {
     [Inject] private NavigationManager NavigationManager { get; set; } = default!;
@@ -20,8 +18,6 @@ public partial class Home : ComponentBase, IDisposable
     [Inject] private IMessageService MessageService { get; set; } = default!;
 
     private double[] _chartData = Array.Empty<double>();
-    private MessageStats? _stats;
-    private TimeZoneInfo? _userTimeZone;
 
     /// <summary>
     /// Redirect checks run in a fixed order (terms, then time zone, then phone), and each returns
@@ -175,6 +171,7 @@ public partial class Home : ComponentBase, IDisposable
             BandwidthLast31DaysMb: stats.BandwidthLast31DaysMb,
             QuotaBytesUsed: stats.QuotaBytesUsed,
             QuotaBytesLimit: stats.QuotaBytesLimit,
+            SubscriptionExpiresAt: _stats?.SubscriptionExpiresAt,
             QuotaPlanName: stats.QuotaPlanName
         );
 

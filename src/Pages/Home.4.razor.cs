@@ -6,40 +6,12 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;
-using SendMessageManagerFrontend.Clients;
-using SendMessageManagerFrontend.Models;
 using SendMessageManagerFrontend.Services;
 
 namespace SendMessageManagerFrontend.Pages;
 
 public partial class Home : IDisposable
 {
-    /// <summary>
-    /// Starts as an empty MessageStats so both cards can render before the first push arrives; each
-    /// push replaces it whole rather than merging fields.
-    /// </summary>
-    private MessageStats _stats = new();
-
-    protected override async Task OnInitializedAsync()
-    {
-        // The permission check must run before subscribing and connecting, so a page that
-        // redirects away never attaches a handler or opens the event connection.
-        if (!await PermissionService.HasPermissionAsync(Navigation.Uri))
-        {
-            // A URL containing "admin" anywhere, including in a query string, sends the user to
-            // the admin home; every other refused URL goes to the plain home.
-            Navigation.NavigateTo(Navigation.Uri.Contains("admin") ? Routes.AdminHome : Routes.Home);
-            // Returning here skips the subscription, so Dispose later removes a handler that was
-            // never added, which a C# event accepts without error.
-            return;
-        }
-
-        // The handler is attached before connecting so a stats push that arrives as soon as the
-        // connection opens is not missed.
-        EventsService.StatsUpdated += OnStatsUpdated;
-        await EventsService.ConnectAsync();
-    }
-
     /// <summary>
     /// Pushes can arrive outside the renderer's synchronization context, so the field is swapped
     /// first and the re-render is marshalled through InvokeAsync.
@@ -263,17 +235,5 @@ public partial class Home : IDisposable
             card.CloseComponent();
         }));
         builder.CloseComponent();
-    }
-
-    /// <summary>
-    /// Detaching the handler stops the service, which can outlive the page, from holding a
-    /// reference to a disposed component and calling StateHasChanged on it.
-    /// </summary>
-    public void Dispose()
-    {
-        EventsService.StatsUpdated -= OnStatsUpdated;
-        // The class has no finalizer, so this call only follows the usual dispose pattern; the
-        // connection opened by ConnectAsync is not closed here.
-        GC.SuppressFinalize(this);
     }
 }

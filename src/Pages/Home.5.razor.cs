@@ -8,12 +8,6 @@ namespace SendMessageManagerFrontend.Pages;
 public partial class Home
 {
     /// <summary>
-    /// Starts as a default instance so the cards can render before any stats are assigned. Until
-    /// then every count and bandwidth shows its type's default value.
-    /// </summary>
-    private MessageStats _stats = new();
-
-    /// <summary>
     /// Builds the "this month" card by hand with RenderTreeBuilder. Sequence numbers 190–254 belong
     /// to this card only. The diff matches nodes by these numbers, so they must stay literal,
     /// unique within the method and in source order. Never compute them at run time or reuse them

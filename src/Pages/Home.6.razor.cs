@@ -21,11 +21,6 @@ public partial class Home : ComponentBase, IDisposable
 
     private const string DataUsageIcon = "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M13 2.05v3.03c3.39.49 6 3.39 6 6.92 0 .9-.18 1.75-.48 2.54l2.6 1.53c.56-1.24.88-2.62.88-4.07 0-5.18-3.95-9.45-9-9.95zM12 19c-3.87 0-7-3.13-7-7 0-3.53 2.61-6.43 6-6.92V2.05c-5.06.5-9 4.76-9 9.95 0 5.52 4.47 10 9.99 10 3.31 0 6.24-1.61 8.06-4.09l-2.6-1.53C16.17 17.98 14.21 19 12 19z\"/>";
 
-    /// <summary>
-    /// Starts as an empty MessageStats, so the cards can render before any data has been loaded.
-    /// </summary>
-    private MessageStats _stats = new();
-
     // ── Stats cards ──
     private void RenderSchedulesCard(RenderTreeBuilder builder)
     {

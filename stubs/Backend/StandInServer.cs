@@ -21,6 +21,8 @@ public static class StandInServer
         var api = app.MapGroup("/api");
         api.MapAuth();
         // #4 Home figures and WhatsApp
+        api.MapHome();
+        api.MapWhatsApp();
 
         // #5 contacts and groups
 
