@@ -30,7 +30,9 @@ public class WhatsAppService : IWhatsAppService
     }
 
     // The gateway's own message is preferred; the localized text is used only when the body yields
-    // none.
+    // none. A request that got no answer (timeout, unreachable gateway) comes back as an
+    // ApiRequestException, and gets its own message.
+    if (response.Error is ApiRequestException { InnerException: { } sendError }) return (null, GetExceptionMessage(sendError, "ConnectionError"));
     return (null, ExtractError(response.Error.GetResponseContent()) ?? _localizer["ConnectionError"].Value);
         }
         catch (Exception ex)
@@ -49,6 +51,7 @@ public class WhatsAppService : IWhatsAppService
         return (response.Content, response.Content?.Error);
     }
 
+    if (response.Error is ApiRequestException { InnerException: { } sendError }) return (null, GetExceptionMessage(sendError, "ReconnectError"));
     return (null, ExtractError(response.Error.GetResponseContent()) ?? _localizer["ReconnectError"].Value);
         }
         catch (Exception ex)
@@ -85,6 +88,7 @@ public class WhatsAppService : IWhatsAppService
         return (response.Content, error);
     }
 
+    if (response.Error is ApiRequestException { InnerException: { } sendError }) return (null, GetExceptionMessage(sendError, "WhatsAppStatusError"));
     return (null, ExtractError(response.Error.GetResponseContent()) ?? _localizer["WhatsAppStatusError"].Value);
         }
         catch (Exception ex)

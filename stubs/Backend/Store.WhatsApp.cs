@@ -53,8 +53,7 @@ public sealed class WhatsAppSession
     public string? QrCode { get; set; }
     public string? QrCodeImage { get; set; }
     public TimeSpan ScanDelay { get; set; } = TimeSpan.FromSeconds(5);
-    /// <summary>Test hooks: the gateway answers late, or with this status code and detail.</summary>
-    public TimeSpan Latency { get; set; }
+    /// <summary>Test hook: the gateway answers with this status code and detail.</summary>
     public int? FaultStatusCode { get; set; }
     public string FaultDetail { get; set; } = "";
 

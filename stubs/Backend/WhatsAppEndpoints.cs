@@ -18,7 +18,6 @@ public static class WhatsAppEndpoints
         {
             var session = context.HttpContext.RequestServices.GetRequiredService<Store>()
                 .WhatsAppSessionOf(context.HttpContext.CurrentUser().Id);
-            await Task.Delay(session.Latency, context.HttpContext.RequestAborted);
             return session.FaultStatusCode is { } code
                 ? Results.Json(new { detail = session.FaultDetail }, statusCode: code)
                 : await next(context);
