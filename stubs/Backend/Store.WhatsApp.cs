@@ -52,7 +52,7 @@ public sealed class WhatsAppSession
     public string Status { get; set; } = "disconnected";
     public string? QrCode { get; set; }
     public string? QrCodeImage { get; set; }
-    public TimeSpan ScanDelay { get; set; } = TimeSpan.FromSeconds(5);
+    public TimeSpan ScanDelay { get; set; } = TimeSpan.FromSeconds(8);
     /// <summary>Test hook: the gateway answers with this status code and detail.</summary>
     public int? FaultStatusCode { get; set; }
     public string FaultDetail { get; set; } = "";
