@@ -81,6 +81,7 @@ public partial class Program
         // #7 dashboards
 
         // #8 appointments
+        services.AddScoped<AppointmentService>();
 
         // #9 profile and billing
 

@@ -29,6 +29,8 @@ public static class StandInServer
         // #7 dashboards
 
         // #8 appointments, providers, care settings, handoffs
+        api.MapAppointments();
+        api.MapHandoffs();
 
         // #9 profile, billing, pricing
 
