@@ -214,7 +214,7 @@ public class WidgetDialog : ComponentBase
     /// <summary>
     /// New filters start on SexualOrientation with Equals and an empty value.
     /// </summary>
-    private void AddFilter() => _filters.Add(new FilterEntry { Field = "SexualOrientation", Operator = FilterOperator.Equals });
+    private void AddFilter() => _filters.Add(new FilterEntry { Field = "SexualOrientation", Operator = DTOs.FilterOperator.Equals });
     /// <summary>
     /// Removal shifts later entries down; the next render rebuilds the rows, so each index lambda
     /// matches its row again.
@@ -396,8 +396,8 @@ public class WidgetDialog : ComponentBase
         RenderItem(grid, 1, 3, item =>
             RenderSelect(item, 0, L["Operator"], _filters[idx].Operator, value => _filters[idx].Operator = value, items =>
             {
-                RenderSelectItem(items, 0, FilterOperator.Equals, L["Equals"]);
-                RenderSelectItem(items, 1, FilterOperator.Contains, L["Contains"]);
+                RenderSelectItem(items, 0, DTOs.FilterOperator.Equals, L["Equals"]);
+                RenderSelectItem(items, 1, DTOs.FilterOperator.Contains, L["Contains"]);
             }, null, "Disabled", _filters[idx].Field != "Tags"));
 
         RenderItem(grid, 2, 3, item =>
@@ -523,7 +523,7 @@ public class WidgetDialog : ComponentBase
     private sealed class FilterEntry
     {
         public string Field { get; set; } = "";
-        public FilterOperator Operator { get; set; }
+        public DTOs.FilterOperator Operator { get; set; }
         public string Value { get; set; } = "";
 
         public WidgetFilterDto ToDto() => new(Field, Operator, Value);

@@ -27,6 +27,7 @@ public static class StandInServer
         // #6 schedules, batches, messages, attachments
 
         // #7 dashboards
+        api.MapDashboards();
 
         // #8 appointments, providers, care settings, handoffs
 
