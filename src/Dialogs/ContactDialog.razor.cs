@@ -218,11 +218,11 @@ public class ContactDialog : ComponentBase
             _editContact.Name,
             _editContact.Email,
             _editContact.Company,
-            Tags: tags,
-            Notes: _editContact.Notes,
-            DialCode: dialCode,
-            Birthday: birthday,
-            SexualOrientationId: orientationId);
+            tags: tags,
+            notes: _editContact.Notes,
+            dialCode: dialCode,
+            birthday: birthday,
+            sexualOrientationId: orientationId);
 
         MudDialog.Close(DialogResult.Ok(contact));
     }

@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using MudBlazor;
 using SendMessageManagerFrontend.DTOs;
-using SendMessageManagerFrontend.Extensions;
 using SendMessageManagerFrontend.Resources;
 using SendMessageManagerFrontend.Services;
 
