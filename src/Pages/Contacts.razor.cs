@@ -408,6 +408,12 @@ public class Contacts : ComponentBase, IAsyncDisposable
             actions.AddComponentParameter(16, "Color", Color.Error);
             actions.AddComponentParameter(17, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => DeleteContact(contact.Id)));
             actions.CloseComponent();
+
+            actions.OpenComponent<MudIconButton>(18);
+            actions.AddComponentParameter(19, "Icon", Icons.Material.Filled.Visibility);
+            actions.AddComponentParameter(20, "Size", Size.Small);
+            actions.AddComponentParameter(21, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenDetailDialog(contact)));
+            actions.CloseComponent();
         }));
     }
 
@@ -728,6 +734,11 @@ public class Contacts : ComponentBase, IAsyncDisposable
             }
         }
     }
+
+    private Task OpenDetailDialog(ContactDto contact) =>
+        DialogService.ShowAsync<ContactDetailDialog>(contact.Name,
+            new DialogParameters<ContactDetailDialog> { { d => d.Contact, contact } },
+            new DialogOptions { MaxWidth = MaxWidth.Small, FullWidth = true });
 
     private async Task DeleteContact(Guid id)
     {

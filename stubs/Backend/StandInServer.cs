@@ -23,6 +23,9 @@ public static class StandInServer
         // #4 Home figures and WhatsApp
 
         // #5 contacts and groups
+        api.MapContacts();
+        api.MapGroups();
+        api.MapWhatsAppStatusStandIn(); // temporary, goes with Store.WhatsAppConnected.cs
 
         // #6 schedules, batches, messages, attachments
 

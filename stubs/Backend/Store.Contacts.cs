@@ -1,0 +1,35 @@
+// Stands in for the app's server: the simulated WhatsApp gateway's address book and groups of each
+// user (empty until a test or a conversion fills them) and the sexual-orientation reference list.
+using SendMessageManagerFrontend.DTOs;
+
+namespace Backend;
+
+public partial class Store
+{
+    /// <summary>The address book of each user's WhatsApp account; a null phone is one WhatsApp hides.</summary>
+    public Dictionary<Guid, List<AddressBookEntry>> WhatsAppAddressBook { get; } = new();
+
+    /// <summary>The groups each user's WhatsApp account belongs to, as the gateway reports them.</summary>
+    public Dictionary<Guid, List<GatewayGroup>> WhatsAppGatewayGroups { get; } = new();
+
+    public static readonly List<SexualOrientationDto> SexualOrientations =
+    [
+        new(Guid.Parse("5f1c0000-0000-4000-8000-000000000001"), "Heterossexual", "Heterosexual", "Opposite gender"),
+        new(Guid.Parse("5f1c0000-0000-4000-8000-000000000002"), "Homossexual", "Homosexual", "Same gender"),
+        new(Guid.Parse("5f1c0000-0000-4000-8000-000000000003"), "Bissexual", "Bisexual", "More than one gender"),
+        new(Guid.Parse("5f1c0000-0000-4000-8000-000000000004"), "Pansexual", "Pansexual", "Any gender"),
+        new(Guid.Parse("5f1c0000-0000-4000-8000-000000000005"), "Assexual", "Asexual", "None"),
+        new(Guid.Parse("5f1c0000-0000-4000-8000-000000000006"), "Prefiro não informar", "Prefer not to say", null),
+    ];
+}
+
+public sealed record AddressBookEntry(string Name, string? PhoneNumber);
+
+public sealed class GatewayGroup
+{
+    public string Jid { get; init; } = "";
+    public string Name { get; set; } = "";
+    /// <summary>The owner's phone number; the owner is the group's super admin.</summary>
+    public string? Owner { get; init; }
+    public List<string> Participants { get; init; } = new();
+}
