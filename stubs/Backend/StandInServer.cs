@@ -25,6 +25,8 @@ public static class StandInServer
         api.MapWhatsApp();
 
         // #5 contacts and groups
+        api.MapContacts();
+        api.MapGroups();
 
         // #6 schedules, batches, messages, attachments
 
