@@ -616,7 +616,7 @@ public class VerifyPhone : ComponentBase, IDisposable
                     );
                     // A false result means the session moved on since the request began, so the
                     // stored state is left alone and no navigation happens.
-                    if (!authProvider.AcceptVerifiedUser(updatedUser, sessionVersion, preserveStagedUpdates: false))
+                    if (!authProvider.AcceptVerifiedUser(updatedUser, sessionVersion, allowIdentityChange: false))
                     {
                         _error = L["SessionExpired"];
                         return;
