@@ -49,7 +49,7 @@ public static class AuthEndpoints
         api.MapGet("/v1/oidc/session/{sid}", (string sid, Store store) =>
         {
             var user = store.TakeOidcSession(sid);
-            return user is null ? Results.Json<OidcSessionResponse?>(null) : Results.Json<OidcSessionResponse?>(
+            return user is null ? Results.Content("null", "application/json") : Results.Json(
                 new OidcSessionResponse("", null, null, user.Id.ToString(), user.Name, user.Email, user.PhoneNumber, user.PhoneVerified,
                     user.TermsAccepted, user.TermsAcceptedAt?.ToString("O"), user.Roles, user.TimeZone, user.CountryCode,
                     user.CountryIsoCode, user.DialCode, user.Theme, user.AvatarUrl)

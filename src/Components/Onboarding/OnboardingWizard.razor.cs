@@ -20,6 +20,7 @@ public partial class OnboardingWizard : ComponentBase
     [Inject] private ISnackbar Snackbar { get; set; } = default!;
 
     private readonly List<TimeZoneItem> _timeZones = TimeZoneProvider.GetAll();
+    /// <summary>Empty until the user is known to need this step; the step shows once it is set.</summary>
     private string _selectedTimeZone = "";
 
     protected override async Task OnInitializedAsync()

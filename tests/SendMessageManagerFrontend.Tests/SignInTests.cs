@@ -1,0 +1,279 @@
+using System.Net;
+using AngleSharp.Dom;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Mvc.Testing.Handlers;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Localization;
+using MudBlazor;
+using SendMessageManagerFrontend.DTOs;
+using SendMessageManagerFrontend.Resources;
+using SendMessageManagerFrontend.Services;
+
+namespace SendMessageManagerFrontend.Tests;
+
+public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
+{
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+    private static string T(AppTestContext ctx, string key) =>
+        ctx.Services.GetRequiredService<IStringLocalizer<Strings>>()[key].Value;
+
+    private static string Uri(AppTestContext ctx) => ctx.Services.GetRequiredService<NavigationManager>().Uri;
+
+    /// <summary>Retries a user action until the element it needs is rendered and current.</summary>
+    private static void Act(IRenderedComponent<App> app, Action action) => app.WaitForAssertion(action, Wait);
+
+    private static IElement Number(IRenderedComponent<App> app) => app.FindComponent<MudTextField<string>>().Find("input");
+
+    private static IElement Button(IRenderedComponent<App> app, string text) =>
+        app.FindAll("button").First(b => b.TextContent.Contains(text));
+
+    /// <summary>Submits the stand-in provider's sign-in form, as the browser would, and returns where it redirects.</summary>
+    private async Task<string> SubmitProviderFormAsync(AppTestContext ctx, string email, string role = "user")
+    {
+        using var client = new HttpClient(new CookieContainerHandler(ctx.Cookies) { InnerHandler = standIn.Server.CreateHandler() })
+            { BaseAddress = standIn.Server.BaseAddress };
+        var response = await client.PostAsync("/api/standin/sign-in", new FormUrlEncodedContent(new Dictionary<string, string>
+        {
+            ["email"] = email, ["role"] = role, ["redirectUri"] = standIn.Server.BaseAddress + "oidc-login",
+        }));
+        Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
+        return response.Headers.Location!.ToString();
+    }
+
+    [Fact]
+    public async Task OidcButtonLeavesForTheProviderAndComesBackSignedIn()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var app = ctx.RenderApp("login");
+        app.WaitForAssertion(() => Button(app, T(ctx, "LoginWithGalroTix")).Click(), Wait);
+        app.WaitForAssertion(() => Assert.Contains("/api/standin/sign-in", Uri(ctx)), Wait);
+
+        var html = await new HttpClient(standIn.Server.CreateHandler()).GetStringAsync(Uri(ctx));
+        Assert.Contains("name=\"email\"", html);
+
+        var back = await SubmitProviderFormAsync(ctx, "oidc@x", "admin");
+        ctx.Services.GetRequiredService<NavigationManager>().NavigateTo(back);
+
+        app.WaitForAssertion(() => Assert.EndsWith("/accept-terms", Uri(ctx)), Wait);
+        var state = await ctx.Services.GetRequiredService<CustomAuthStateProvider>().GetAuthenticationStateAsync();
+        Assert.True(state.User.IsInRole("admin"));
+        Assert.Equal("oidc@x", state.User.FindFirst(System.Security.Claims.ClaimTypes.Email)?.Value);
+    }
+
+    [Theory]
+    [InlineData(false, "", false, "/accept-terms")]
+    [InlineData(true, "", false, "/onboarding")]
+    [InlineData(true, "America/Sao_Paulo", false, "/verify-phone?setup=1")]
+    [InlineData(true, "America/Sao_Paulo", true, "/")]
+    public async Task CallbackRoutesToTheFirstPendingStep(bool terms, string timeZone, bool phone, string expected)
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var email = $"route-{terms}-{timeZone.Length}-{phone}@x";
+        var user = standIn.Store.FindOrCreateUser(email);
+        (user.TermsAccepted, user.TimeZone, user.PhoneVerified, user.PhoneNumber) = (terms, timeZone, phone, phone ? "5511999990000" : null);
+
+        var app = ctx.RenderApp(await SubmitProviderFormAsync(ctx, email));
+
+        app.WaitForAssertion(() => Assert.Equal(standIn.Server.BaseAddress + expected.TrimStart('/'), Uri(ctx)), Wait);
+    }
+
+    [Fact]
+    public async Task CallbackWithAnExpiredSidShowsSessionExpired()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var back = await SubmitProviderFormAsync(ctx, "expired@x");
+        var sid = back[(back.IndexOf("sid=") + 4)..];
+        standIn.Store.TakeOidcSession(sid);
+
+        var app = ctx.RenderApp("oidc-login?sid=" + sid);
+
+        app.WaitForAssertion(() => Assert.Contains(T(ctx, "SessionExpired"), app.Markup), Wait);
+        Assert.EndsWith("/oidc-login?sid=" + sid, Uri(ctx));
+    }
+
+    [Fact]
+    public async Task DevSignInIsHiddenByDefaultAndSignsInTheDevelopmentUserWhenEnabled()
+    {
+        await using (var off = new AppTestContext(standIn))
+        {
+            var login = off.RenderApp("login");
+            login.WaitForAssertion(() => Assert.Contains(T(off, "LoginWithGalroTix"), login.Markup), Wait);
+            Assert.DoesNotContain(T(off, "LoginAsDevUser"), login.Markup);
+        }
+
+        await using var ctx = new AppTestContext(standIn);
+        Environment.SetEnvironmentVariable("DEV_LOGIN_ENABLED", "true");
+        try
+        {
+            var app = ctx.RenderApp("login");
+            app.WaitForAssertion(() => Button(app, T(ctx, "LoginAsDevUser")).Click(), Wait);
+            app.WaitForAssertion(() => Assert.NotEqual("/login", new Uri(Uri(ctx)).AbsolutePath), Wait);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("DEV_LOGIN_ENABLED", null);
+        }
+
+        var state = await ctx.Services.GetRequiredService<CustomAuthStateProvider>().GetAuthenticationStateAsync();
+        Assert.Equal("dev@localhost", state.User.FindFirst(System.Security.Claims.ClaimTypes.Email)?.Value);
+    }
+
+    [Fact]
+    public async Task LanguageMenuSavesTheLanguageAndReloads()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var app = ctx.RenderApp("login");
+        app.WaitForAssertion(() => app.Find("div[style*=inline-flex] button").Click(), Wait);
+        Act(app, () => app.FindAll("span").First(s => s.TextContent == "English (US)").Click());
+
+        Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "localStorage.setItem" && i.Arguments.Contains("appLanguage")
+            && i.Arguments.OfType<string>().Any(a => a.Contains("en-US")));
+        Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "location.reload");
+    }
+
+    private async Task<(AppTestContext Ctx, Backend.StoredUser User)> SignInPendingAsync(string email, bool terms, string timeZone = "")
+    {
+        var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, email);
+        (user.TermsAccepted, user.TimeZone, user.PhoneVerified, user.PhoneNumber) = (terms, timeZone, false, null);
+        await ctx.Services.GetRequiredService<CustomAuthStateProvider>().NotifyUserLoggedIn("", "", user.ToDto(), 900);
+        return (ctx, user);
+    }
+
+    [Fact]
+    public async Task AcceptingTheEnglishTermsRecordsThemAndGoesToOnboarding()
+    {
+        var (ctx, user) = await SignInPendingAsync("terms@x", terms: false);
+        await using var _ = ctx;
+        var app = ctx.RenderApp("accept-terms");
+        app.WaitForAssertion(() => Assert.Contains("Termos de Uso", app.Markup), Wait);
+
+        Act(app, () => Button(app, "EN").Click());
+        app.WaitForAssertion(() => Assert.Contains("Terms of Service", app.Markup), Wait);
+        Act(app, () => app.Find("input[type=checkbox]").Change(true));
+        Act(app, () => Button(app, T(ctx, "IAgreeWithTerms")).Click());
+
+        app.WaitForAssertion(() => Assert.EndsWith("/onboarding", Uri(ctx)), Wait);
+        Assert.True(user.TermsAccepted);
+    }
+
+    [Fact]
+    public async Task TermsChangedSinceReadingAreRefused()
+    {
+        var (ctx, user) = await SignInPendingAsync("terms-hash@x", terms: false);
+        await using var _ = ctx;
+        var app = ctx.RenderApp("accept-terms");
+        app.WaitForAssertion(() => Assert.Contains("Termos de Uso", app.Markup), Wait);
+
+        var published = standIn.Store.LegalDocuments["pt-BR"];
+        standIn.Store.LegalDocuments["pt-BR"] = published with { TermsSha256 = "republished" };
+        try
+        {
+            Act(app, () => app.Find("input[type=checkbox]").Change(true));
+            Act(app, () => Button(app, T(ctx, "IAgreeWithTerms")).Click());
+            app.WaitForAssertion(() => Assert.Contains(T(ctx, "ErrorAcceptingTerms"), app.Markup), Wait);
+        }
+        finally
+        {
+            standIn.Store.LegalDocuments["pt-BR"] = published;
+        }
+        Assert.False(user.TermsAccepted);
+        Assert.EndsWith("/accept-terms", Uri(ctx));
+    }
+
+    [Theory]
+    [InlineData("IDoNotAgree", "Logout", false)]
+    [InlineData("DeleteMyAccount", "Delete", true)]
+    public async Task DecliningOrDeletingReturnsToLogin(string action, string confirm, bool deleted)
+    {
+        var (ctx, user) = await SignInPendingAsync($"decline-{deleted}@x", terms: false);
+        await using var _ = ctx;
+        var app = ctx.RenderApp("accept-terms");
+        app.WaitForAssertion(() => Button(app, T(ctx, action)), Wait);
+
+        Act(app, () => Button(app, T(ctx, action)).Click());
+        app.WaitForAssertion(() => app.FindAll(".mud-dialog button").First(b => b.TextContent.Contains(T(ctx, confirm))).Click(), Wait);
+
+        app.WaitForAssertion(() => Assert.EndsWith("/login?deleted=1", Uri(ctx)), Wait);
+        Assert.Equal(deleted, !standIn.Store.Users.Contains(user));
+    }
+
+    [Theory]
+    [InlineData(false, "/verify-phone?setup=1")]
+    [InlineData(true, "/")]
+    public async Task OnboardingSetsTheTimeZoneAndGoesOn(bool phoneVerified, string expected)
+    {
+        var (ctx, user) = await SignInPendingAsync($"onboarding-{phoneVerified}@x", terms: true);
+        await using var _ = ctx;
+        if (phoneVerified) (user.PhoneVerified, user.PhoneNumber) = (true, "5511988887777");
+        var app = ctx.RenderApp("onboarding");
+        app.WaitForAssertion(() => app.FindComponent<MudSelect<string>>(), Wait);
+
+        await app.InvokeAsync(() => app.FindComponent<MudSelect<string>>().Instance.ValueChanged.InvokeAsync("America/Manaus"));
+        Act(app, () => app.FindAll(".mud-stepper button").Last().Click());
+
+        app.WaitForAssertion(() => Assert.Equal(standIn.Server.BaseAddress + expected.TrimStart('/'), Uri(ctx)), Wait);
+        Assert.Equal("America/Manaus", user.TimeZone);
+    }
+
+    [Fact]
+    public async Task PhoneIsVerifiedWithTheSentCodeAfterAWrongOne()
+    {
+        var (ctx, user) = await SignInPendingAsync("phone@x", terms: true, "America/Sao_Paulo");
+        await using var _ = ctx;
+        var app = ctx.RenderApp("verify-phone?setup=1");
+        app.WaitForAssertion(() => app.FindComponent<MudSelect<string>>(), Wait);
+
+        await app.InvokeAsync(() => app.FindComponent<MudSelect<string>>().Instance.ValueChanged.InvokeAsync("PT"));
+        Act(app, () => Number(app).Change("912345678"));
+        Act(app, () => Button(app, T(ctx, "SendCodeViaWhatsApp")).Click());
+        app.WaitForAssertion(() => Assert.Contains(T(ctx, "VerificationCode"), app.Markup), Wait);
+        var sent = standIn.Store.PhoneCodes[user.Id];
+        Assert.Equal("351912345678", sent.Phone);
+
+        Act(app, () => Number(app).Change(sent.Code == "000000" ? "111111" : "000000"));
+        Act(app, () => Button(app, T(ctx, "Verify")).Click());
+        app.WaitForAssertion(() => Assert.Contains("Código inválido.", app.Markup), Wait);
+        Assert.False(user.PhoneVerified);
+
+        Act(app, () => Number(app).Change(sent.Code));
+        Act(app, () => Button(app, T(ctx, "Verify")).Click());
+
+        app.WaitForAssertion(() => Assert.Equal(standIn.Server.BaseAddress + "", Uri(ctx)), Wait);
+        Assert.True(user.PhoneVerified);
+        Assert.Equal(("351912345678", "351", "PT"), (user.PhoneNumber, user.DialCode, user.CountryIsoCode));
+    }
+
+    [Fact]
+    public async Task ChangingTheNumberSendsANewCodeToTheNewNumber()
+    {
+        var (ctx, user) = await SignInPendingAsync("phone-change@x", terms: true, "America/Sao_Paulo");
+        await using var _ = ctx;
+        var app = ctx.RenderApp("verify-phone?setup=1");
+        app.WaitForAssertion(() => Number(app), Wait);
+
+        Act(app, () => Number(app).Change("11911112222"));
+        Act(app, () => Button(app, T(ctx, "SendCodeViaWhatsApp")).Click());
+        app.WaitForAssertion(() => Button(app, T(ctx, "ChangeNumberLabel")).Click(), Wait);
+        app.WaitForAssertion(() => Number(app).Change("11933334444"), Wait);
+        Act(app, () => Button(app, T(ctx, "SendCodeViaWhatsApp")).Click());
+
+        app.WaitForAssertion(() => Assert.Equal("5511933334444", standIn.Store.PhoneCodes[user.Id].Phone), Wait);
+    }
+
+    [Fact]
+    public async Task LogoutFromTheMenuEndsTheSessionAndRefreshIsRefused()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        await ctx.SignInAsync(standIn, "logout@x");
+        var app = ctx.RenderApp("no-such-page");
+        app.WaitForAssertion(() => app.Find(".mud-appbar [style*='cursor:pointer']").Click(), Wait);
+        app.WaitForAssertion(() => app.FindAll(".mud-menu-item").First(i => i.TextContent.Contains(T(ctx, "Logout"))).Click(), Wait);
+
+        app.WaitForAssertion(() => Assert.EndsWith("/login", Uri(ctx)), Wait);
+        var api = ctx.Services.GetRequiredService<IAuthApi>();
+        Assert.Equal(HttpStatusCode.Unauthorized, (await api.GetMeAsync()).StatusCode);
+        Assert.Equal(HttpStatusCode.Unauthorized, (await api.RefreshAsync(new TokenApiModel("", ""))).StatusCode);
+    }
+}
