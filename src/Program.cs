@@ -77,6 +77,8 @@ public partial class Program
         // #5 contacts and groups
 
         // #6 schedules, batches, messages
+        AddApi<IBatchApi>(services, api);
+        services.AddScoped<IAttachmentService, AttachmentService>();
 
         // #7 dashboards
 

@@ -13,6 +13,7 @@ using SendMessageManagerFrontend.DTOs;
 using SendMessageManagerFrontend.Services;
 using SendMessageManagerFrontend.Utils;
 using System.Text;
+using BatchBehaviorType = SendMessageManagerFrontend.DTOs.BatchBehaviorType;
 
 namespace SendMessageManagerFrontend.Dialogs;
 
@@ -199,7 +200,7 @@ public class ScheduleDialog : ComponentBase
         // Up to 10,000 contacts are fetched each time the picker opens. Contacts are sorted by
         // name and then by phone, and a contact with neither gets an empty label.
         var result = await ContactService.GetContactsAsync(null, null, 1, 10000);
-        var items = result.Items
+        var items = result.Item1
             .OrderBy(c => c.Name ?? c.PhoneNumber)
             .Select(c => new ContactPickerDialog.PickerItem(c.Id, c.Name ?? c.PhoneNumber ?? "", c.PhoneNumber ?? ""))
             .ToList();
