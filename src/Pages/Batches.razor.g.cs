@@ -1017,7 +1017,7 @@ namespace __Blazor.SendMessageManagerFrontend.Pages.Batches
             __builder.AddComponentParameter(__seq2, "Hover", __arg2);
             __builder.AddComponentParameter(__seq3, "Striped", __arg3);
             __builder.AddComponentParameter(__seq4, "HeaderContent", __arg4);
-            __builder.AddComponentParameter(__seq5, "RowContent", __arg5);
+            __builder.AddComponentParameter(__seq5, "RowTemplate", __arg5);
             __builder.AddComponentParameter(__seq6, "NoRecordsContent", __arg6);
             __builder.AddComponentParameter(__seq7, "LoadingContent", __arg7);
             __builder.CloseComponent();

@@ -25,6 +25,7 @@ public static class StandInServer
         // #5 contacts and groups
 
         // #6 schedules, batches, messages, attachments
+        api.MapSchedules();
 
         // #7 dashboards
 

@@ -1,0 +1,252 @@
+using AngleSharp.Dom;
+using Backend;
+using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Localization;
+using MudBlazor;
+using SendMessageManagerFrontend.Dialogs;
+using SendMessageManagerFrontend.DTOs;
+using SendMessageManagerFrontend.Resources;
+using SendMessageManagerFrontend.Services;
+using BatchBehaviorType = SendMessageManagerFrontend.DTOs.BatchBehaviorType;
+
+namespace SendMessageManagerFrontend.Tests;
+
+public class ScheduleTests(StandIn standIn) : IClassFixture<StandIn>
+{
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+    private Store Store => standIn.Store;
+
+    private ContactDto AddContact(StoredUser user, string name, bool optOut = false)
+    {
+        var contact = new ContactDto(Guid.NewGuid(), "55119" + Random.Shared.Next(10000000, 99999999), name, null, null, false, true, optOut,
+            null, null, false, null, null, null, null, null, null, null, null, DateTime.UtcNow, null, null);
+        lock (Store.Sync) Store.Contacts.Add(new Owned<ContactDto>(user.Id, contact));
+        return contact;
+    }
+
+    private Owned<ScheduleDto> AddSchedule(StoredUser user, string name, bool isActive = true, ScheduleType type = ScheduleType.Daily,
+        MessageType messageType = MessageType.Text, DateTime? lastExecutedAt = null, BatchBehaviorType behavior = BatchBehaviorType.HumanizedNormal,
+        params ContactDto[] contacts)
+    {
+        var schedule = new Owned<ScheduleDto>(user.Id, new ScheduleDto(Guid.NewGuid(), name, "Hello", messageType, type, [], null,
+            TimeSpan.FromSeconds(1), isActive, DateTime.UtcNow.Date, null, lastExecutedAt, false, null, false, null, null, false, null, null,
+            null, null, behavior, null, contacts.ToList(), [], []));
+        lock (Store.Sync) Store.Schedules.Add(schedule);
+        return schedule;
+    }
+
+    private static IElement Button(IRenderedComponent<App> app, string text) =>
+        app.FindAll("button").First(b => b.TextContent.Trim() == text);
+
+    private static IElement Card(IRenderedComponent<App> app, string name) =>
+        app.FindAll(".mud-card").First(c => c.TextContent.Contains(name));
+
+    /// <summary>Acts on an element found afresh until it is no longer a stale copy of a re-rendered one.</summary>
+    private static void Fire(IRenderedComponent<App> app, Func<Task> act) => app.WaitForAssertion(() =>
+    {
+        var task = act();
+        if (task.IsFaulted) throw task.Exception!.InnerException!;
+    }, Wait);
+
+    private static void Click(IRenderedComponent<App> app, Func<IElement> find) => Fire(app, () => find().ClickAsync(new()));
+
+    private static void Input(IRenderedComponent<App> app, Func<IElement> find, object value) =>
+        Fire(app, () => find().InputAsync(new() { Value = value }));
+
+    private static void Change(IRenderedComponent<App> app, Func<IElement> find, object value) =>
+        Fire(app, () => find().ChangeAsync(new() { Value = value }));
+
+    private static IElement NameField(IRenderedComponent<App> app) =>
+        app.FindComponent<ScheduleDialog>().FindComponents<MudTextField<string>>()[0].Find("input");
+
+    /// <summary>Waits until the schedule dialog has loaded its lists and filled in the schedule.</summary>
+    private static void WaitForDialog(IRenderedComponent<App> app, string name) =>
+        app.WaitForAssertion(() => Assert.Equal(name, NameField(app).GetAttribute("value") ?? ""), Wait);
+
+    private static IStringLocalizer<Strings> L(AppTestContext ctx) => ctx.Services.GetRequiredService<IStringLocalizer<Strings>>();
+
+    [Fact]
+    public async Task SchedulesListOnlyActiveOnesAndCanBeSwitchedOffAndDeleted()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "schedules-list@x");
+        var alpha = AddSchedule(user, "Alpha");
+        var gamma = AddSchedule(user, "Gamma");
+        AddSchedule(user, "Beta", isActive: false);
+        var app = ctx.RenderApp("schedules");
+        app.WaitForAssertion(() => Assert.Contains("Gamma", app.Markup), Wait);
+        Assert.DoesNotContain("Beta", app.Markup);
+
+        Change(app, () => Card(app, "Alpha").QuerySelector("input[type=checkbox]")!, false);
+        app.WaitForAssertion(() => Assert.False(alpha.Item.IsActive), Wait);
+
+        Click(app, () => Card(app, "Gamma").QuerySelectorAll("button").Last());
+        Click(app, () => Button(app, L(ctx)["Delete"]));
+        app.WaitForAssertion(() => Assert.DoesNotContain(gamma, Store.Schedules), Wait);
+    }
+
+    [Fact]
+    public async Task SwitchingOnAFileScheduleOpensTheReactivateDialog()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "schedules-reactivate@x");
+        var report = AddSchedule(user, "Report", isActive: false, messageType: MessageType.File);
+        var app = ctx.RenderApp("schedules");
+        app.WaitForAssertion(() => Assert.NotEmpty(app.FindAll(".mud-switch-input")), Wait);
+        Change(app, () => app.FindAll(".mud-switch-input").First(), false);
+        Change(app, () => Card(app, "Report").QuerySelector("input[type=checkbox]")!, true);
+
+        app.WaitForAssertion(() => Assert.Contains(L(ctx)["ReactivateSchedule"].Value, app.Markup), Wait);
+        Assert.False(report.Item.IsActive);
+    }
+
+    [Fact]
+    public async Task EditingAScheduleSavesItAndTheResendChoiceSendsAgain()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "schedules-edit@x");
+        var ana = AddContact(user, "Ana");
+        var schedule = AddSchedule(user, "Morning", lastExecutedAt: DateTime.UtcNow, contacts: ana);
+        var app = ctx.RenderApp("schedules");
+        Click(app, () => Card(app, "Morning").QuerySelectorAll("button")[1]);
+        WaitForDialog(app, "Morning");
+
+        Input(app, () => NameField(app), "Evening");
+        Input(app, () => app.Find("#msg-content-field"), "Good evening");
+        Click(app, () => app.FindComponent<ScheduleDialog>().FindComponent<SendMessageManagerFrontend.Components.EmojiPicker>().Find(".emoji-btn"));
+        Click(app, () => app.FindAll(".emoji-char").First());
+        Click(app, () => Button(app, L(ctx)["Save"]));
+        Click(app, () => Button(app, L(ctx)["YesResend"]));
+
+        app.WaitForAssertion(() =>
+        {
+            Assert.Equal("Evening", schedule.Item.Name);
+            Assert.Equal("😀Good evening", schedule.Item.MessageContent);
+            Assert.Equal([ana.Id], schedule.Item.Contacts.Select(c => c.Id));
+            lock (Store.Sync) Assert.Contains(Store.Broadcasts, b => b.Item.ScheduleId == schedule.Item.Id);
+        }, Wait);
+    }
+
+    [Fact]
+    public async Task ANewScheduleNeedsAMessageAndARecipient()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "schedules-new@x");
+        var app = ctx.RenderApp("schedules");
+        Click(app, () => Button(app, L(ctx)["NewSchedule"]));
+        WaitForDialog(app, "");
+        Input(app, () => NameField(app), "Nobody");
+
+        Click(app, () => Button(app, L(ctx)["Save"]));
+        app.WaitForAssertion(() => Assert.Contains(L(ctx)["ValidateMessage"].Value, app.Markup), Wait);
+        Input(app, () => app.Find("#msg-content-field"), "Hi");
+        Click(app, () => Button(app, L(ctx)["Save"]));
+        app.WaitForAssertion(() => Assert.Contains(L(ctx)["ValidateRecipient"].Value, app.Markup), Wait);
+
+        app.FindComponent<ScheduleDialog>();
+        lock (Store.Sync) Assert.DoesNotContain(Store.Schedules, s => s.UserId == user.Id);
+    }
+
+    [Fact]
+    public async Task AnAttachmentOverTenMegabytesIsNotUploaded()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "schedules-big-file@x");
+        AddSchedule(user, "Brochure", messageType: MessageType.File, contacts: AddContact(user, "Bia"));
+        var app = ctx.RenderApp("schedules");
+        Click(app, () => Card(app, "Brochure").QuerySelectorAll("button")[1]);
+        WaitForDialog(app, "Brochure");
+
+        app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(new byte[10_485_761], "big.pdf", contentType: "application/pdf"));
+        Click(app, () => Button(app, L(ctx)["Save"]));
+
+        app.WaitForAssertion(() => Assert.Contains("mud-alert-filled-error", app.Markup), Wait);
+        app.FindComponent<ScheduleDialog>();
+        lock (Store.Sync) Assert.DoesNotContain(Store.Attachments, a => a.UserId == user.Id);
+    }
+
+    [Fact]
+    public async Task APushBroadcastInProgressCanBeCancelledButAFinishedOneCannot()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "schedules-push@x");
+        var contacts = new[] { AddContact(user, "Caio"), AddContact(user, "Duda"), AddContact(user, "Edu") };
+        var running = Store.StartBroadcast(AddSchedule(user, "Flash", type: ScheduleType.Push, behavior: BatchBehaviorType.Conservative, contacts: contacts));
+        var finishing = Store.StartBroadcast(AddSchedule(user, "Sale", type: ScheduleType.Push, behavior: BatchBehaviorType.Conservative, contacts: contacts));
+        var app = ctx.RenderApp("schedules");
+        Click(app, () => app.FindAll(".mud-tab").First(t => t.TextContent.Contains(L(ctx)["PushActivities"])));
+        app.WaitForAssertion(() => Assert.Equal(2, app.FindAll("tr").Count(r => r.TextContent.Contains("/ 3"))), Wait);
+
+        lock (Store.Sync) finishing.Status = BroadcastStatus.Completed;
+        Click(app, () => app.FindAll("tr").First(r => r.TextContent.Contains("Sale")).QuerySelector("button")!);
+        Click(app, () => Button(app, L(ctx)["Yes"]));
+        Click(app, () => app.FindAll("tr").First(r => r.TextContent.Contains("Flash")).QuerySelector("button")!);
+        Click(app, () => Button(app, L(ctx)["Yes"]));
+
+        app.WaitForAssertion(() => Assert.Equal(BroadcastStatus.Cancelled, running.Status), Wait);
+        Assert.Equal(BroadcastStatus.Completed, finishing.Status);
+        app.WaitForAssertion(() => Assert.Single(app.FindAll(".mud-snackbar"), s => s.TextContent.Contains(L(ctx)["PushCancelled"])), Wait);
+    }
+
+    [Fact]
+    public async Task ABatchCanBePausedAndResumedButOnlyResumedWhenPaused()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "batches@x");
+        var broadcast = Store.StartBroadcast(AddSchedule(user, "Slow", type: ScheduleType.Push, behavior: BatchBehaviorType.Conservative,
+            contacts: [AddContact(user, "Fabi"), AddContact(user, "Gil")]));
+        StoredBatch batch;
+        lock (Store.Sync) batch = Store.Batches.Single(b => b.BroadcastId == broadcast.Id);
+        var app = ctx.RenderApp("batches");
+
+        Click(app, () => app.Find("button[aria-label=Pausar]"));
+        app.WaitForAssertion(() => Assert.Equal(BatchStatus.Paused, batch.Status), Wait);
+        app.WaitForAssertion(() => app.Find("button[aria-label=Continuar]"), Wait);
+        lock (Store.Sync) batch.Status = BatchStatus.Running;
+        Click(app, () => app.Find("button[aria-label=Continuar]"));
+        app.WaitForAssertion(() => Assert.Contains("Erro ao retomar batch", app.Markup), Wait);
+
+        lock (Store.Sync) batch.Status = BatchStatus.Paused;
+        Click(app, () => app.Find("button[aria-label=Continuar]"));
+        app.WaitForAssertion(() => Assert.Equal(BatchStatus.Running, batch.Status), Wait);
+    }
+
+    [Fact]
+    public async Task TheMessageHistoryFiltersShowsDetailsWithTheAttachmentAndResendsAFailedMessage()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "messages@x");
+        var hana = AddContact(user, "Hana");
+        var attachment = new AttachmentDto(Guid.NewGuid(), "a.pdf", "menu.pdf", "application/pdf", 3, AttachmentType.Pdf, DateTime.UtcNow, "");
+        StoredMessage Message(string to, MessageStatus status, AttachmentDto? file = null) =>
+            new(user.Id, new MessageDto(Guid.NewGuid(), to, "Hi " + to, MessageType.Text, status, MessageDirection.Outbound,
+                null, DateTime.UtcNow, null, null, file, 5, ContactName: to)) { ContactId = hana.Id };
+        var failed = Message("Hana", MessageStatus.Failed);
+        lock (Store.Sync)
+        {
+            Store.Attachments.Add(new StoredAttachment(user.Id, attachment, [1, 2, 3]));
+            Store.Messages.AddRange([Message("Ivo", MessageStatus.Read, attachment), failed]);
+        }
+        var app = ctx.RenderApp("messages");
+        app.WaitForAssertion(() => Assert.Contains("Hi Ivo", app.Markup), Wait);
+
+        var status = app.FindComponent<MudSelect<MessageStatus?>>();
+        await app.InvokeAsync(() => status.Instance.ValueChanged.InvokeAsync(MessageStatus.Failed));
+        app.WaitForAssertion(() => Assert.DoesNotContain("Hi Ivo", app.Markup), Wait);
+        await app.InvokeAsync(() => status.Instance.ValueChanged.InvokeAsync(null));
+        app.WaitForAssertion(() => Assert.Contains("Hi Ivo", app.Markup), Wait);
+
+        Click(app, () => app.FindAll("tr").First(r => r.TextContent.Contains("Hi Ivo")).QuerySelector("button")!);
+        Click(app, () => app.FindAll("a").First(a => a.TextContent == "menu.pdf"));
+        app.WaitForAssertion(() => Assert.Equal("menu.pdf",
+            ctx.JSInterop.VerifyInvoke("downloadFileFromStream").Arguments[0]), Wait);
+
+        Click(app, () => app.FindAll("tr").First(r => r.TextContent.Contains("Hi Hana")).QuerySelectorAll("button")[1]);
+        app.WaitForAssertion(() =>
+        {
+            lock (Store.Sync) Assert.Contains(Store.Messages, m => m.Item.ResentFromId == failed.Item.Id);
+        }, Wait);
+    }
+}
