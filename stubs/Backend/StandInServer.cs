@@ -29,6 +29,7 @@ public static class StandInServer
         api.MapGroups();
 
         // #6 schedules, batches, messages, attachments
+        api.MapSchedules();
 
         // #7 dashboards
         api.MapDashboards();
