@@ -33,6 +33,7 @@ public static class StandInServer
         // #9 profile, billing, pricing
 
         // #10 admin
+        api.MapAdmin();
 
         // #11 observability and proxies
 
