@@ -51,7 +51,7 @@ public static class AdminEndpoints
             lock (store.Sync)
             {
                 if (u.Role == "super-admin" && store.Users.Count(x => x.Role == "super-admin") == 1)
-                    return Results.BadRequest("The last super-admin cannot be demoted.");
+                    return Results.Text("The last super-admin cannot be demoted.", statusCode: 400);
                 u.Role = "user";
             }
             _ = hub.Clients.Group(BroadcastHub.UserGroup(u.Id)).SendAsync("RoleChanged");
@@ -123,7 +123,7 @@ public static class AdminEndpoints
         {
             if (Owner(store, instanceName) is not { } user) return Results.NotFound();
             if (!bypass && ActiveCount(store, user, instanceName).TotalActive > 0)
-                return Results.Conflict("The instance still has active messages.");
+                return Results.Text("The instance still has active messages.", statusCode: 409);
             lock (store.Sync)
             {
                 var index = store.Proxies.IndexOf(store.ProxyOf(instanceName));

@@ -1,0 +1,352 @@
+using System.Net;
+using System.Reflection;
+using AngleSharp.Dom;
+using Backend;
+using Microsoft.Extensions.DependencyInjection;
+using MudBlazor;
+using SendMessageManagerFrontend.DTOs;
+using SendMessageManagerFrontend.Services;
+
+namespace SendMessageManagerFrontend.Tests;
+
+public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
+{
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+    private IRenderedComponent<App> OpenAdmin(AppTestContext ctx)
+    {
+        var app = ctx.RenderApp("admin");
+        app.WaitForAssertion(() => Assert.Contains("BackgroundJobs", app.Markup), Wait);
+        return app;
+    }
+
+    private static IElement Row(IRenderedComponent<App> app, string text) =>
+        app.FindAll("tr").First(r => r.TextContent.Contains(text));
+
+    private static void ClickRowButton(IRenderedComponent<App> app, string text, int index) =>
+        app.WaitForAssertion(() => Row(app, text).QuerySelectorAll("td:last-child button")[index].Click(), Wait);
+
+    private static Task Click(IRenderedComponent<App> app, string text) =>
+        app.InvokeAsync(() => app.FindAll("button").First(b => b.TextContent.Trim() == text).Click());
+
+    private static void Confirm(IRenderedComponent<App> app, string yes) =>
+        app.WaitForAssertion(() => app.FindAll(".mud-dialog-actions button").Last(b => b.TextContent.Trim() == yes).Click(), Wait);
+
+    private static Task Toggle(IRenderedComponent<App> app, string label, bool value) =>
+        app.InvokeAsync(() => app.FindComponents<MudSwitch<bool>>().First(s => s.Instance.Label == label).Find("input").Change(value));
+
+    private static Task Type(IRenderedComponent<App> app, string label, string value) =>
+        app.InvokeAsync(() =>
+        {
+            var field = app.FindComponents<MudTextField<string>>().First(f => f.Instance.Label == label);
+            var input = field.Find("input");
+            return field.Instance.Immediate ? input.InputAsync(new() { Value = value }) : input.ChangeAsync(new() { Value = value });
+        });
+
+    private static Task Select(IRenderedComponent<App> app, string label, string? value) =>
+        app.InvokeAsync(() => app.FindComponents<MudSelect<string>>().First(s => s.Instance.Label == label).Instance.ValueChanged.InvokeAsync(value));
+
+    private StoredUser Seed(string email, string role = "user")
+    {
+        var user = standIn.Store.FindOrCreateUser(email, role);
+        lock (standIn.Store.Sync) user.PhoneNumber ??= "5511988887777";
+        return user;
+    }
+
+    private void SeedMessage(Guid userId, MessageStatus status, string content = "hello", DateTime? sentAt = null)
+    {
+        lock (standIn.Store.Sync)
+            standIn.Store.Messages.Add(new StoredMessage(userId, new MessageDto(Guid.NewGuid(), "5511900000000", content,
+                MessageType.Text, status, MessageDirection.Outbound, null, sentAt, null, null, null, 2048)));
+    }
+
+    [Fact]
+    public async Task DashboardShowsStoredFiguresAndFollowsTheHub()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        await ctx.SignInAsync(standIn, "dash-admin@x", "admin");
+        SeedMessage(Seed("dash-user@x").Id, MessageStatus.Failed, "see https://x.y");
+
+        var app = OpenAdmin(ctx);
+        int total, failedToday;
+        lock (standIn.Store.Sync)
+        {
+            total = standIn.Store.Users.Count;
+            failedToday = standIn.Store.Messages.Count(m => m.Item.Status == MessageStatus.Failed && m.CreatedAt.Date == DateTime.UtcNow.Date);
+        }
+        app.WaitForAssertion(() =>
+        {
+            Assert.Contains($"{failedToday} Failed", app.Markup);
+            Assert.Contains($">{total}</", app.Markup);
+        }, Wait);
+
+        // An AdminDashboardUpdated push replaces the figures and reloads the users.
+        Seed("dash-late@x");
+        var signalR = ctx.Services.GetRequiredService<BroadcastSignalRService>();
+        var handler = (Action<AdminDashboardDto>)typeof(BroadcastSignalRService)
+            .GetField(nameof(BroadcastSignalRService.OnAdminDashboardUpdated), BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(signalR)!;
+        await app.InvokeAsync(() => handler(new AdminDashboardDto(0, 0, 4321, 0, 0, 0, 0, 0, 0, 0, false, 0, 0, 0, [], [])));
+        app.WaitForAssertion(() =>
+        {
+            Assert.Contains("4321 Today", app.Markup);
+            Assert.Contains("dash-late@x", app.Markup);
+        }, Wait);
+    }
+
+    [Fact]
+    public async Task AdminActsOnAUserAfterEachConfirmation()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        await ctx.SignInAsync(standIn, "acts-admin@x", "admin");
+        var user = Seed("acts-user@x");
+        var (access, _) = standIn.Store.CreateSession(user.Id);
+        var app = OpenAdmin(ctx);
+
+        // A cancelled confirmation changes nothing.
+        ClickRowButton(app, "acts-user@x", 3);
+        Confirm(app, "Cancel");
+        ClickRowButton(app, "acts-user@x", 3);
+        Confirm(app, "Ban");
+        app.WaitForAssertion(() => Assert.Contains("Banned", Row(app, "acts-user@x").TextContent), Wait);
+        Assert.True(user.IsBanned);
+        ClickRowButton(app, "acts-user@x", 3);
+        Confirm(app, "Unban");
+        app.WaitForAssertion(() => Assert.DoesNotContain("Banned", Row(app, "acts-user@x").TextContent), Wait);
+        Assert.False(user.IsBanned);
+
+        ClickRowButton(app, "acts-user@x", 0);
+        Confirm(app, "MakeAdmin");
+        app.WaitForAssertion(() => Assert.Contains("admin", Row(app, "acts-user@x").TextContent), Wait);
+        Assert.Equal("admin", user.Role);
+        ClickRowButton(app, "acts-user@x", 0);
+        Confirm(app, "RemoveAdmin");
+        app.WaitForAssertion(() => Assert.Equal("user", user.Role), Wait);
+
+        var unlinked = Guid.Empty;
+        standIn.Store.UnlinkWhatsApp = id => unlinked = id;
+        ClickRowButton(app, "acts-user@x", 1);
+        Confirm(app, "Disconnect");
+        app.WaitForAssertion(() => Assert.Equal(user.Id, unlinked), Wait);
+
+        ClickRowButton(app, "acts-user@x", 2);
+        Confirm(app, "ForceLogout");
+        app.WaitForAssertion(() => Assert.Contains("UserLoggedOut", app.Markup), Wait);
+        using var client = standIn.CreateClient();
+        client.DefaultRequestHeaders.Add("Cookie", $"{Store.AccessCookie}={access}");
+        Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("/api/v1/auth/me")).StatusCode);
+
+        ClickRowButton(app, "acts-user@x", 4);
+        Confirm(app, "Delete");
+        app.WaitForAssertion(() =>
+        {
+            lock (standIn.Store.Sync) Assert.DoesNotContain(user, standIn.Store.Users);
+            Assert.DoesNotContain("acts-user@x", app.Markup);
+        }, Wait);
+    }
+
+    [Fact]
+    public async Task UsersTableFiltersBySearchRoleAndBan()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        await ctx.SignInAsync(standIn, "filter-admin@x", "admin");
+        Seed("filter-banned@x").IsBanned = true;
+        Seed("filter-plain@x");
+        Seed("unfiltered@x");
+        var app = OpenAdmin(ctx);
+
+        await Type(app, "Search", "FILTER-");
+        app.WaitForAssertion(() =>
+        {
+            Assert.Contains("filter-plain@x", app.Markup);
+            Assert.DoesNotContain("unfiltered@x", app.Markup);
+        }, Wait);
+
+        await Toggle(app, "Banned", true);
+        app.WaitForAssertion(() => Assert.DoesNotContain("filter-plain@x", app.Markup), Wait);
+        Assert.Contains("filter-banned@x", app.Markup);
+
+        await Toggle(app, "Banned", false);
+        await Select(app, "Role", "admin");
+        app.WaitForAssertion(() =>
+        {
+            Assert.Contains("filter-admin@x", app.Markup);
+            Assert.DoesNotContain("filter-plain@x", app.Markup);
+        }, Wait);
+    }
+
+    [Fact]
+    public async Task SuperAdminTogglesBothSwitchesWhileAnAdminSeesOnlyProxyRotation()
+    {
+        await using (var adminCtx = new AppTestContext(standIn))
+        {
+            await adminCtx.SignInAsync(standIn, "switch-admin@x", "admin");
+            var adminApp = OpenAdmin(adminCtx);
+            adminApp.WaitForAssertion(() => Assert.Contains("ProxyRotation", adminApp.Markup), Wait);
+            Assert.DoesNotContain("InviteOnlyLogin", adminApp.Markup);
+            Assert.DoesNotContain("Criar Convite", adminApp.Markup);
+        }
+
+        await using var ctx = new AppTestContext(standIn);
+        await ctx.SignInAsync(standIn, "switch-super@x", "super-admin");
+        standIn.Store.ProxyEnabled = false;
+        standIn.Store.InviteOnly = false;
+        var app = OpenAdmin(ctx);
+
+        app.WaitForAssertion(() => Assert.Contains("InviteOnlyLogin", app.Markup), Wait);
+        await Toggle(app, "ProxyRotation", true);
+        app.WaitForAssertion(() => Assert.True(standIn.Store.ProxyEnabled), Wait);
+        await Toggle(app, "InviteOnlyLogin", true);
+        app.WaitForAssertion(() => Assert.True(standIn.Store.InviteOnly), Wait);
+        await Toggle(app, "InviteOnlyLogin", false);
+        app.WaitForAssertion(() => Assert.False(standIn.Store.InviteOnly), Wait);
+    }
+
+    [Fact]
+    public async Task NotifierConnectsByQrCancelsAndDisconnects()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        await ctx.SignInAsync(standIn, "notifier-admin@x", "admin");
+        standIn.Store.DisconnectNotifier();
+        standIn.Store.NotifierScanDelay = TimeSpan.FromSeconds(30);
+        var app = OpenAdmin(ctx);
+
+        app.WaitForAssertion(() => Assert.Contains("ConnectWhatsApp", app.Markup), Wait);
+        await Click(app, "ConnectWhatsApp");
+        app.WaitForAssertion(() => Assert.StartsWith("data:image/svg+xml", app.Find("img[alt=QRCode]").GetAttribute("src")), Wait);
+        await Click(app, "Cancel");
+        app.WaitForAssertion(() => Assert.Equal("disconnected", standIn.Store.NotifierStatus), Wait);
+
+        standIn.Store.NotifierScanDelay = TimeSpan.FromSeconds(1);
+        app.WaitForAssertion(() => Assert.Contains("ConnectWhatsApp", app.Markup), Wait);
+        await Click(app, "ConnectWhatsApp");
+        app.WaitForAssertion(() => app.FindAll("button").First(b => b.TextContent.Trim() == "Disconnect").Click(), Wait);
+        app.WaitForAssertion(() => Assert.Equal("disconnected", standIn.Store.NotifierStatus), Wait);
+    }
+
+    [Fact]
+    public async Task JobsArePagedByStateRequeuedAndDeleted()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        await ctx.SignInAsync(standIn, "jobs-admin@x", "admin");
+        lock (standIn.Store.Sync) standIn.Store.Jobs.Clear();
+        for (var i = 0; i < 12; i++) standIn.Store.RecordJob("BroadcastDispatcher.Send", $"enqueued-{i:00}");
+        var failed = standIn.Store.RecordJob("BroadcastDispatcher.Send", "broken-one", "Failed");
+        var gone = standIn.Store.RecordJob("BroadcastDispatcher.Send", "gone-one", "Failed");
+        var app = OpenAdmin(ctx);
+
+        app.WaitForAssertion(() =>
+        {
+            Assert.Contains("Enqueued (12)", app.Markup);
+            Assert.Equal(10, app.FindAll("tr").Count(r => r.TextContent.Contains("enqueued-")));
+        }, Wait);
+
+        app.FindAll(".mud-tab").First(t => t.TextContent.Contains("HangfireFailed")).Click();
+        app.WaitForAssertion(() => Assert.Contains("broken-one", app.Markup), Wait);
+        Assert.DoesNotContain("enqueued-00", app.Markup);
+
+        ClickRowButton(app, "broken-one", 0);
+        app.WaitForAssertion(() => Assert.DoesNotContain("broken-one", app.Markup), Wait);
+        lock (standIn.Store.Sync) Assert.Equal("Enqueued", standIn.Store.Jobs.Single(j => j.Id == failed).Status);
+
+        // A job that vanished meanwhile: the delete is refused and the page carries on.
+        lock (standIn.Store.Sync) standIn.Store.Jobs.RemoveAll(j => j.Id == gone);
+        ClickRowButton(app, "gone-one", 1);
+        Confirm(app, "Delete");
+        app.WaitForAssertion(() => Assert.Empty(app.FindAll(".mud-dialog")), Wait);
+        Assert.Contains("gone-one", app.Markup);
+
+        app.FindAll(".mud-tab").First(t => t.TextContent.Contains("Enqueued")).Click();
+        app.WaitForAssertion(() => Assert.Contains("enqueued-00", app.Markup), Wait);
+        ClickRowButton(app, "enqueued-00", 1);
+        Confirm(app, "Delete");
+        app.WaitForAssertion(() => Assert.Contains("Enqueued (12)", app.Markup), Wait);
+        lock (standIn.Store.Sync) Assert.DoesNotContain(standIn.Store.Jobs, j => j.Arguments == "enqueued-00");
+    }
+
+    [Fact]
+    public async Task ForcedRotationWaitsForActiveMessagesUnlessBypassed()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        await ctx.SignInAsync(standIn, "rotate-admin@x", "admin");
+        var owner = Seed("rotate-owner@x");
+        SeedMessage(owner.Id, MessageStatus.Queued);
+        var instance = Store.InstanceOf(owner);
+        var before = standIn.Store.ProxyOf(instance).Id;
+        var app = OpenAdmin(ctx);
+
+        app.WaitForAssertion(() => app.FindAll(".mud-chip").First(c => c.TextContent.Contains(instance)).Click(), Wait);
+        app.WaitForAssertion(() => Assert.Contains("ForceProxyRotationActiveMessagesWarning", app.Markup), Wait);
+        var confirm = app.FindAll(".mud-dialog-actions button").Single(b => b.TextContent.Contains("ForceProxyRotationConfirm"));
+        Assert.True(confirm.HasAttribute("disabled"));
+
+        app.Find(".mud-dialog input[type=checkbox]").Change(true);
+        app.WaitForAssertion(() => app.FindAll(".mud-dialog-actions button").Single(b => b.TextContent.Contains("ForceProxyRotationConfirm")).Click(), Wait);
+        app.WaitForAssertion(() => Assert.NotEqual(before, standIn.Store.ProxyOf(instance).Id), Wait);
+    }
+
+    [Fact]
+    public async Task SuperAdminListsFiltersCreatesAndDeletesInvites()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        await ctx.SignInAsync(standIn, "invite-super@x", "super-admin");
+        lock (standIn.Store.Sync)
+        {
+            standIn.Store.Invites.Clear();
+            standIn.Store.Invites.Add(new StoredInvite(Guid.NewGuid(), "OLDCODE1", "old@x", null, "Pro",
+                DateTime.UtcNow.AddDays(-10), DateTime.UtcNow.AddDays(-3), 7, false));
+        }
+        var app = OpenAdmin(ctx);
+        app.WaitForAssertion(() => Assert.Contains("OLDCODE1", app.Markup), Wait);
+
+        await Type(app, "Email", "new@x");
+        await Click(app, "Criar");
+        app.WaitForAssertion(() => Assert.Contains("new@x", app.Markup), Wait);
+        StoredInvite created;
+        lock (standIn.Store.Sync) created = standIn.Store.Invites.Single(i => i.Email == "new@x");
+        Assert.Equal(("Basic", 30), (created.Plan, created.ValidDays));
+
+        await Select(app, "Status", "expired");
+        app.WaitForAssertion(() => Assert.DoesNotContain(created.Code, app.Markup), Wait);
+        Assert.Contains("OLDCODE1", app.Markup);
+        await Select(app, "Status", "pending");
+        app.WaitForAssertion(() => Assert.DoesNotContain("OLDCODE1", app.Markup), Wait);
+
+        app.WaitForAssertion(() => Row(app, created.Code).QuerySelector("button")!.Click(), Wait);
+        app.WaitForAssertion(() => { lock (standIn.Store.Sync) Assert.Single(standIn.Store.Invites); }, Wait);
+
+        // An invite with no plan is refused.
+        await Select(app, "Plano", null);
+        await Type(app, "Email", "noplan@x");
+        await Click(app, "Criar");
+        app.WaitForAssertion(() => Assert.Contains("Erro ao criar convite.", app.Markup), Wait);
+        lock (standIn.Store.Sync) Assert.DoesNotContain(standIn.Store.Invites, i => i.Email == "noplan@x");
+    }
+
+    [Fact]
+    public async Task LastSuperAdminCannotBeDemoted()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var me = await ctx.SignInAsync(standIn, "last-super@x", "super-admin");
+        lock (standIn.Store.Sync)
+            foreach (var other in standIn.Store.Users.Where(u => u.Role == "super-admin" && u != me)) other.Role = "admin";
+        var app = OpenAdmin(ctx);
+
+        ClickRowButton(app, "last-super@x", 0);
+        Confirm(app, "RemoveAdmin");
+        app.WaitForAssertion(() => Assert.Contains("The last super-admin cannot be demoted.", app.Markup), Wait);
+        Assert.Equal("super-admin", me.Role);
+    }
+
+    [Fact]
+    public async Task PlainUserIsRefusedByPageAndApi()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        await ctx.SignInAsync(standIn, "plain-user@x");
+        var app = ctx.RenderApp("admin");
+
+        app.WaitForAssertion(() => Assert.Contains("AccessDenied", app.Markup), Wait);
+        Assert.DoesNotContain("BackgroundJobs", app.Markup);
+        var response = await ctx.Services.GetRequiredService<IAdminApi>().GetUsersAsync();
+        Assert.Equal(HttpStatusCode.Forbidden, response.StatusCode);
+    }
+}
