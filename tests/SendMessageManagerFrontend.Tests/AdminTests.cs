@@ -122,11 +122,10 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         Confirm(app, "RemoveAdmin");
         app.WaitForAssertion(() => Assert.Equal("user", user.Role), Wait);
 
-        var unlinked = Guid.Empty;
-        standIn.Store.UnlinkWhatsApp = id => unlinked = id;
+        standIn.Store.SetWhatsAppStatus(user.Id, "connected");
         ClickRowButton(app, "acts-user@x", 1);
         Confirm(app, "Disconnect");
-        app.WaitForAssertion(() => Assert.Equal(user.Id, unlinked), Wait);
+        app.WaitForAssertion(() => Assert.False(standIn.Store.IsWhatsAppConnected(user.Id)), Wait);
 
         ClickRowButton(app, "acts-user@x", 2);
         Confirm(app, "ForceLogout");
