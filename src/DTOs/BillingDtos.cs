@@ -46,3 +46,10 @@ public sealed record BillingPaymentMethodUpdateDto(
     string Provider,
     string Method,
     bool Enabled);
+
+public static class BillingPlanOrdering
+{
+    /// <summary>Cheapest monthly price first; equal prices keep their given order.</summary>
+    public static IEnumerable<PublicPriceDto> OrderByMonthlyPrice(IEnumerable<PublicPriceDto> prices) =>
+        prices.OrderBy(p => p.Price);
+}

@@ -16,7 +16,7 @@ using SendMessageManagerFrontend.Services;
 
 namespace SendMessageManagerFrontend.Pages;
 
-[Authorize]
+[Microsoft.AspNetCore.Authorization.Authorize]
 [Route("/profile")]
 public partial class Profile : ComponentBase, IDisposable
 {
@@ -182,7 +182,7 @@ public partial class Profile : ComponentBase, IDisposable
         // page.
         if (result != null && !result.Canceled)
         {
-            _user = await AuthService.GetCurrentUserAsync();
+            _user = await AuthService.GetCurrentUserAsync(forceRefresh: true);
             StateHasChanged();
         }
     }
@@ -876,7 +876,7 @@ public partial class Profile : ComponentBase, IDisposable
 
         if (result != null && !result.Canceled)
         {
-            _user = await AuthService.GetCurrentUserAsync();
+            _user = await AuthService.GetCurrentUserAsync(forceRefresh: true);
             StateHasChanged();
         }
     }
@@ -903,7 +903,7 @@ public partial class Profile : ComponentBase, IDisposable
                 Snackbar.Add(L["AccountDeletionScheduled"], Severity.Warning);
                 // Scheduling deletion ends the session right away. The language preference is kept
                 // for the sign-in screen.
-                await AuthService.LogoutAsync(preserveLanguage: true);
+                await AuthService.LogoutAsync();
             }
             else
             {
@@ -919,7 +919,7 @@ public partial class Profile : ComponentBase, IDisposable
         {
             // The refreshed user is written back to the cache so the scheduled date disappears
             // everywhere.
-            _user = await AuthService.GetCurrentUserAsync();
+            _user = await AuthService.GetCurrentUserAsync(forceRefresh: true);
             if (_user != null) await LocalStorage.SetItemAsync("user", _user);
             Snackbar.Add(L["AccountDeletionCancelled"], Severity.Success);
             StateHasChanged();

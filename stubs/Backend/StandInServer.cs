@@ -31,6 +31,8 @@ public static class StandInServer
         // #8 appointments, providers, care settings, handoffs
 
         // #9 profile, billing, pricing
+        api.MapProfile();
+        api.MapBilling();
 
         // #10 admin
 
