@@ -10,7 +10,7 @@ namespace SendMessageManagerFrontend.Components.Profile;
 
 /// <summary>
 /// Renders the phone row of the profile card. The parent owns the display/edit switch
-/// (ShowPhoneForm) and the loading state; this component only raises the three callbacks and never
+/// (ShowPhoneForm) and the loading state; this component only raises its callbacks and never
 /// changes those flags itself.
 /// </summary>
 public class PhoneFormCard : ComponentBase
@@ -22,6 +22,9 @@ public class PhoneFormCard : ComponentBase
     [Parameter] public bool PhoneVerified { get; set; }
     [Parameter] public bool ShowPhoneForm { get; set; }
     [Parameter] public string SelectedCountryCode { get; set; } = "BR";
+    [Parameter] public EventCallback<string> SelectedCountryCodeChanged { get; set; }
+    /// <summary>Reports the number typed in the form; PhoneNumber itself is the stored number.</summary>
+    [Parameter] public EventCallback<string> PhoneNumberChanged { get; set; }
     [Parameter] public bool IsLoading { get; set; }
     [Parameter] public MarkupString FormattedPhone { get; set; }
     [Parameter] public EventCallback ShowPhoneFormEditCallback { get; set; }
@@ -122,9 +125,7 @@ public class PhoneFormCard : ComponentBase
             // flex:1.
             inputs.AddComponentParameter(40, "Style", "min-width: 140px; max-width: 140px;");
             inputs.AddComponentParameter(41, "Value", SelectedCountryCode);
-            // The chosen code is written to this component's own parameter property. A later
-            // parent render that passes SelectedCountryCode sets it again from the parent's value.
-            inputs.AddComponentParameter(42, "ValueChanged", EventCallback.Factory.Create<string>(this, value => SelectedCountryCode = value));
+            inputs.AddComponentParameter(42, "ValueChanged", SelectedCountryCodeChanged);
             inputs.AddComponentParameter(43, "ChildContent", (RenderFragment)RenderCountryOptions);
             inputs.CloseComponent();
 
@@ -134,9 +135,7 @@ public class PhoneFormCard : ComponentBase
             inputs.AddComponentParameter(47, "Disabled", IsLoading);
             inputs.AddComponentParameter(48, "Style", "flex:1; min-width: 150px;");
             inputs.AddComponentParameter(49, "Value", PhoneNumber);
-            // Same pattern as the country select: the typed text is stored in the PhoneNumber
-            // parameter of this component.
-            inputs.AddComponentParameter(50, "ValueChanged", EventCallback.Factory.Create<string>(this, value => PhoneNumber = value));
+            inputs.AddComponentParameter(50, "ValueChanged", PhoneNumberChanged);
             inputs.CloseComponent();
         }));
         builder.CloseComponent();

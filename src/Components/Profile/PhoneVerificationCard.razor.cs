@@ -27,6 +27,9 @@ namespace SendMessageManagerFrontend.Components.Profile
         [Parameter]
         public string PhoneNumber { get; set; } = "";
 
+        [Parameter]
+        public EventCallback<string> PhoneNumberChanged { get; set; }
+
         /// <summary>Indica se o código de verificação já foi enviado.</summary>
         [Parameter]
         public bool CodeSent { get; set; }
@@ -39,6 +42,9 @@ namespace SendMessageManagerFrontend.Components.Profile
         [Parameter]
         public string Code { get; set; } = "";
 
+        [Parameter]
+        public EventCallback<string> CodeChanged { get; set; }
+
         /// <summary>Tempo restante para reenvio do código (em segundos).</summary>
         [Parameter]
         public int ResendCooldown { get; set; }
@@ -46,6 +52,9 @@ namespace SendMessageManagerFrontend.Components.Profile
         /// <summary>Código do país selecionado no formulário de telefone.</summary>
         [Parameter]
         public string SelectedCountryCode { get; set; } = "BR";
+
+        [Parameter]
+        public EventCallback<string> SelectedCountryCodeChanged { get; set; }
 
         /// <summary>Mensagem de erro a ser exibida.</summary>
         [Parameter]

@@ -40,11 +40,14 @@ namespace SendMessageManagerFrontend.Components.Profile
         public bool ShowNameEdit { get; set; }
 
         /// <summary>
-        /// Set by the parent as the starting text for the edit field, and changed locally as the
-        /// user types.
+        /// Set by the parent as the starting text for the edit field; typed text goes back through
+        /// EditedNameChanged.
         /// </summary>
         [Parameter]
         public string EditedName { get; set; } = "";
+
+        [Parameter]
+        public EventCallback<string> EditedNameChanged { get; set; }
 
         [Parameter]
         public bool IsNameLoading { get; set; }
@@ -135,11 +138,7 @@ namespace SendMessageManagerFrontend.Components.Profile
                         content.AddComponentParameter(29, "Class", "mt-1");
                         content.AddComponentParameter(30, "Style", "max-width: 300px;");
                         content.AddComponentParameter(31, "Value", EditedName);
-                        // This only changes the local copy of the parameter. If the parent does
-                        // not take the text back, a later parent render sets the value it passed,
-                        // and the typed text is lost. Save therefore relies on the parent reading
-                        // the value again.
-                        content.AddComponentParameter(32, "ValueChanged", EventCallback.Factory.Create<string>(this, value => { EditedName = value; }));
+                        content.AddComponentParameter(32, "ValueChanged", EditedNameChanged);
                         content.CloseComponent();
                     }
                     else

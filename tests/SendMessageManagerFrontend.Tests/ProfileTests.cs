@@ -1,0 +1,230 @@
+using System.IO.Compression;
+using System.Reflection;
+using AngleSharp.Dom;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Localization;
+using MudBlazor;
+using SendMessageManagerFrontend.Components.Profile;
+using SendMessageManagerFrontend.Resources;
+
+namespace SendMessageManagerFrontend.Tests;
+
+public class ProfileTests(StandIn standIn) : IClassFixture<StandIn>
+{
+    private static string T(AppTestContext ctx, string key) => ctx.Services.GetRequiredService<IStringLocalizer<Strings>>()[key];
+
+    private static IElement Button(IRenderedComponent<App> app, string text) =>
+        Wait(app, () => app.FindAll("button").FirstOrDefault(b => b.TextContent.Trim() == text));
+
+    private static TResult Wait<TResult>(IRenderedComponent<App> app, Func<TResult?> get) where TResult : class
+    {
+        TResult? result = null;
+        app.WaitForAssertion(() => Assert.NotNull(result = get()), TimeSpan.FromSeconds(5));
+        return result!;
+    }
+
+    private static async Task<(AppTestContext Ctx, Backend.StoredUser User, IRenderedComponent<App> App)> OpenProfileAsync(StandIn standIn, string email)
+    {
+        var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, email);
+        var app = ctx.RenderApp("profile");
+        app.WaitForElement(".notice-preferences fieldset", TimeSpan.FromSeconds(10));
+        // The layout re-renders the page once its own start-up ends; act on the settled page.
+        var layout = app.FindComponent<Layout.MainLayout>();
+        for (var seen = -1; seen != layout.RenderCount;)
+        {
+            seen = layout.RenderCount;
+            await Task.Delay(300);
+        }
+        return (ctx, user, app);
+    }
+
+    [Fact]
+    public async Task NameIsChanged()
+    {
+        var (ctx, user, app) = await OpenProfileAsync(standIn, "name@x");
+        await using var _ = ctx;
+
+        app.FindComponent<ProfileInfoCard>().FindAll("button")[0].Click();
+        app.FindComponent<ProfileInfoCard>().Find("input").Change("Maria Souza");
+        Button(app, T(ctx, "Save")).Click();
+
+        app.WaitForAssertion(() => Assert.Equal("Maria Souza", user.Name));
+        app.WaitForAssertion(() => Assert.Contains("Maria Souza", app.FindComponent<ProfileInfoCard>().Markup));
+    }
+
+    [Fact]
+    public async Task EmailIsChangedWithAWhatsAppCodeThenAnEmailCodeAndWrongCodesAreRefused()
+    {
+        var (ctx, user, app) = await OpenProfileAsync(standIn, "old@x");
+        await using var _ = ctx;
+
+        app.FindComponent<ProfileInfoCard>().FindAll("button")[1].Click();
+        app.WaitForElement("input[data-testid=email-change-newemail]").Change("new@x");
+        Button(app, T(ctx, "SendCodes")).Click();
+        var change = Wait(app, () => standIn.Store.EmailChanges.GetValueOrDefault(user.Id));
+
+        app.WaitForElement("input[data-testid=email-change-whatsapp]").Change("wrong");
+        Button(app, T(ctx, "VerifyWhatsAppCode")).Click();
+        app.WaitForAssertion(() => Assert.Contains("Código inválido.", app.Find(".mud-alert-text-error").TextContent));
+        app.Find("input[data-testid=email-change-whatsapp]").Change(change!.WhatsAppCode);
+        Button(app, T(ctx, "VerifyWhatsAppCode")).Click();
+
+        app.WaitForElement("input[data-testid=email-change-code]").Change("000000x");
+        Button(app, T(ctx, "ConfirmEmailChange")).Click();
+        app.WaitForAssertion(() => Assert.Contains("Código inválido.", app.Find(".mud-alert-text-error").TextContent));
+        Assert.Equal("old@x", user.Email);
+        app.Find("input[data-testid=email-change-code]").Change(change.EmailCode!);
+        Button(app, T(ctx, "ConfirmEmailChange")).Click();
+
+        app.WaitForAssertion(() => Assert.Equal("new@x", user.Email));
+        app.WaitForAssertion(() => Assert.Contains("new@x", app.FindComponent<ProfileInfoCard>().Markup));
+    }
+
+    [Fact]
+    public async Task ThemeSwitchIsStoredAndTheLayoutFollows()
+    {
+        var (ctx, user, app) = await OpenProfileAsync(standIn, "theme@x");
+        await using var _ = ctx;
+        Assert.False(app.FindComponent<MudThemeProvider>().Instance.IsDarkMode);
+
+        app.FindComponent<ThemeCard>().Find("input[type=checkbox]").Change(true);
+
+        app.WaitForAssertion(() => Assert.Equal("dark", user.Theme));
+        app.WaitForAssertion(() => Assert.True(app.FindComponent<MudThemeProvider>().Instance.IsDarkMode));
+    }
+
+    [Fact]
+    public async Task AvatarIsUploadedCroppedDownloadedAndRemovedAndTheLayoutFollows()
+    {
+        var (ctx, user, app) = await OpenProfileAsync(standIn, "avatar@x");
+        await using var _ = ctx;
+        var cropParams = typeof(Pages.Profile).GetNestedType("CropParams", BindingFlags.NonPublic)!;
+        // The page reads the crop through a private record, so the interop answer is set up by reflection.
+        var setup = typeof(BunitJSInterop).Assembly.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Public | BindingFlags.Static))
+            .Single(m => m.Name == "Setup" && m.IsGenericMethodDefinition
+                && m.GetParameters().Select(p => p.ParameterType).SequenceEqual([typeof(BunitJSInterop), typeof(string), typeof(object[])]))
+            .MakeGenericMethod(cropParams).Invoke(null, [ctx.JSInterop, "avatarCrop.getCropParams", new object[] { "avatar-crop-area" }])!;
+        setup.GetType().GetMethod("SetResult")!.Invoke(setup, [Activator.CreateInstance(cropParams, -70d, 0d, 1d, 420d, 280d)]);
+        var image = new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 };
+
+        app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(image, "me.png", contentType: "image/png"));
+        app.WaitForElement("#avatar-crop-area img");
+        Button(app, T(ctx, "Confirm")).Click();
+
+        app.WaitForAssertion(() => Assert.NotNull(user.AvatarUrl));
+        var url = user.AvatarUrl!;
+        Assert.Equal(image, standIn.Store.Avatars[Guid.Parse(url.Split('/')[^1])].Bytes);
+        app.WaitForAssertion(() => Assert.Contains($"src=\"{url}\"", app.Find("header").OuterHtml));
+
+        Button(app, T(ctx, "Download")).Click();
+        app.WaitForAssertion(() => Assert.Equal(image, ctx.JSInterop.VerifyInvoke("downloadFileFromStream").Arguments[2]));
+
+        Button(app, T(ctx, "RemovePhoto")).Click();
+        app.WaitForAssertion(() => Assert.Null(user.AvatarUrl));
+        app.WaitForAssertion(() => Assert.DoesNotContain("<img", app.Find("header").OuterHtml));
+    }
+
+    [Fact]
+    public async Task MyDataIsDownloadedAsAZip()
+    {
+        var (ctx, user, app) = await OpenProfileAsync(standIn, "export@x");
+        await using var _ = ctx;
+        lock (standIn.Store.Sync)
+            standIn.Store.Contacts.Add(new(user.Id, new DTOs.ContactDto(Guid.NewGuid(), "5511988887777", "Ana Export", null, null, false, true, false, null, null,
+                false, null, null, null, null, null, null, null, null, DateTime.UtcNow, null, null)));
+
+        Button(app, T(ctx, "DownloadMyDataButton")).Click();
+
+        var args = Wait(app, () => ctx.JSInterop.Invocations.Where(i => i.Identifier == "downloadFileFromStream").Select(i => i.Arguments).FirstOrDefault());
+        Assert.Matches(@"^smm-data-export-\d{8}\.zip$", (string)args[0]!);
+        using var zip = new ZipArchive(new MemoryStream((byte[])args[2]!));
+        Assert.Contains("export@x", new StreamReader(zip.GetEntry("profile.json")!.Open()).ReadToEnd());
+        Assert.Contains("Ana Export", new StreamReader(zip.GetEntry("contacts.json")!.Open()).ReadToEnd());
+    }
+
+    [Fact]
+    public async Task DeletionIsScheduledWithLogoutThenCancelled()
+    {
+        var (ctx, user, app) = await OpenProfileAsync(standIn, "delete@x");
+        await using (ctx)
+        {
+            Button(app, T(ctx, "DeleteAccount")).Click();
+            Button(app, T(ctx, "Continue")).Click();
+            Button(app, T(ctx, "ConfirmDeleteAccountButton")).Click();
+
+            app.WaitForAssertion(() => Assert.NotNull(user.ScheduledDeletionAt));
+            app.WaitForAssertion(() => Assert.EndsWith("/login", ctx.Services.GetRequiredService<NavigationManager>().Uri), TimeSpan.FromSeconds(10));
+        }
+
+        (ctx, user, app) = await OpenProfileAsync(standIn, "delete@x");
+        await using (ctx)
+        {
+            Button(app, T(ctx, "CancelDeletion")).Click();
+            app.WaitForAssertion(() => Assert.Null(user.ScheduledDeletionAt));
+            Button(app, T(ctx, "DeleteAccount"));
+        }
+    }
+
+    [Fact]
+    public async Task NoticePreferencesAreSavedAndKeptAfterAReload()
+    {
+        var (ctx, user, app) = await OpenProfileAsync(standIn, "notices@x");
+        await using (ctx)
+        {
+            app.WaitForElement(".notice-preferences fieldset");
+            app.FindAll(".notice-preferences input[type=checkbox]")[0].Change(true);
+            app.FindAll(".notice-preferences input[type=checkbox]")[3].Change(true);
+            app.FindAll(".notice-preferences select")[0].Change("22");
+            app.FindAll(".notice-preferences select")[1].Change("7");
+            Button(app, "Salvar minhas preferências").Click();
+            app.WaitForAssertion(() => Assert.Contains("Preferências salvas", app.Find(".notice-preferences").TextContent));
+        }
+        var stored = standIn.Store.AccountNotices[user.Id];
+        Assert.True(stored is { Quota: true, Trial: false, Renewal: false, Payment: true, StartHour: 22, EndHour: 7 });
+
+        (ctx, _, app) = await OpenProfileAsync(standIn, "notices@x");
+        await using (ctx)
+        {
+            app.WaitForElement(".notice-preferences fieldset");
+            Assert.True(app.FindAll(".notice-preferences input[type=checkbox]")[3].HasAttribute("checked"));
+            Assert.Equal("22", app.FindAll(".notice-preferences select")[0].GetAttribute("value"));
+        }
+    }
+
+    [Fact]
+    public async Task NoticePreferencesRefuseAStaleRevisionAndAnEmptyHourWindow()
+    {
+        var (ctx, user, app) = await OpenProfileAsync(standIn, "stale@x");
+        await using var _ = ctx;
+        app.WaitForElement(".notice-preferences fieldset");
+
+        app.FindAll(".notice-preferences select")[0].Change("18");
+        Button(app, "Salvar minhas preferências").Click();
+        app.WaitForAssertion(() => Assert.Contains("Confira o fuso e os horários", app.Find(".notice-preferences").TextContent));
+        Assert.Equal(9, standIn.Store.AccountNotices[user.Id].StartHour);
+
+        standIn.Store.AccountNotices[user.Id].Revision = Guid.NewGuid();
+        app.FindAll(".notice-preferences select")[0].Change("8");
+        Button(app, "Salvar minhas preferências").Click();
+        app.WaitForAssertion(() => Assert.Contains("mudaram em outra sessão", app.Find(".notice-preferences").TextContent));
+        Assert.Equal(9, standIn.Store.AccountNotices[user.Id].StartHour);
+        Assert.Empty(app.FindAll(".notice-preferences fieldset"));
+    }
+
+    [Theory]
+    [InlineData("profile", "user", "Meu Perfil")]
+    [InlineData("admin/pricing", "super-admin", "Gerenciamento de Preços")]
+    public async Task HelpButtonOpensThePageHelp(string page, string role, string title)
+    {
+        await using var ctx = new AppTestContext(standIn);
+        await ctx.SignInAsync(standIn, $"help-{role}@x", role);
+        var app = ctx.RenderApp(page);
+
+        Wait(app, () => app.FindAll(".mud-fab").FirstOrDefault()).Click();
+
+        app.WaitForAssertion(() => Assert.Contains(title, app.Find(".mud-dialog").TextContent));
+    }
+}
