@@ -15,15 +15,9 @@ public class ProfileTests(StandIn standIn) : IClassFixture<StandIn>
 {
     private static string T(AppTestContext ctx, string key) => ctx.Services.GetRequiredService<IStringLocalizer<Strings>>()[key];
 
-    private static IElement Button(IRenderedComponent<App> app, string text) =>
-        Wait(app, () => app.FindAll("button").FirstOrDefault(b => b.TextContent.Trim() == text));
+    private static IElement Button(IRenderedComponent<App> app, string text) => Ui.Button(app, text);
 
-    private static TResult Wait<TResult>(IRenderedComponent<App> app, Func<TResult?> get) where TResult : class
-    {
-        TResult? result = null;
-        app.WaitForAssertion(() => Assert.NotNull(result = get()), TimeSpan.FromSeconds(5));
-        return result!;
-    }
+    private static TResult Wait<TResult>(IRenderedComponent<App> app, Func<TResult?> get) where TResult : class => Ui.Wait(app, get);
 
     private static async Task<(AppTestContext Ctx, Backend.StoredUser User, IRenderedComponent<App> App)> OpenProfileAsync(StandIn standIn, string email)
     {
@@ -31,13 +25,7 @@ public class ProfileTests(StandIn standIn) : IClassFixture<StandIn>
         var user = await ctx.SignInAsync(standIn, email);
         var app = ctx.RenderApp("profile");
         app.WaitForElement(".notice-preferences fieldset", TimeSpan.FromSeconds(10));
-        // The layout re-renders the page once its own start-up ends; act on the settled page.
-        var layout = app.FindComponent<Layout.MainLayout>();
-        for (var seen = -1; seen != layout.RenderCount;)
-        {
-            seen = layout.RenderCount;
-            await Task.Delay(300);
-        }
+        await Ui.SettleAsync<Layout.MainLayout>(app);
         return (ctx, user, app);
     }
 
@@ -226,5 +214,32 @@ public class ProfileTests(StandIn standIn) : IClassFixture<StandIn>
         Wait(app, () => app.FindAll(".mud-fab").FirstOrDefault()).Click();
 
         app.WaitForAssertion(() => Assert.Contains(title, app.Find(".mud-dialog").TextContent));
+    }
+}
+
+internal static class Ui
+{
+    public static TResult Wait<TResult>(IRenderedComponent<App> app, Func<TResult?> get) where TResult : class
+    {
+        TResult? result = null;
+        app.WaitForAssertion(() => Assert.NotNull(result = get()), TimeSpan.FromSeconds(5));
+        return result!;
+    }
+
+    public static IElement Button(IRenderedComponent<App> app, string text, string scope = "") =>
+        Wait(app, () => app.FindAll($"{scope} button").FirstOrDefault(b => b.TextContent.Trim() == text));
+
+    /// <summary>
+    /// Waits until the component stops re-rendering: the layout re-renders the page once its own
+    /// start-up ends, and pages reload after each action; tests act on the settled page.
+    /// </summary>
+    public static async Task SettleAsync<TComponent>(IRenderedComponent<App> app) where TComponent : IComponent
+    {
+        var component = app.FindComponent<TComponent>();
+        for (var seen = -1; seen != component.RenderCount;)
+        {
+            seen = component.RenderCount;
+            await Task.Delay(300);
+        }
     }
 }
