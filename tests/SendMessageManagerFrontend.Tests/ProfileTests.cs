@@ -71,6 +71,23 @@ public class ProfileTests(StandIn standIn) : IClassFixture<StandIn>
         app.WaitForAssertion(() => Assert.Contains("new@x", app.FindComponent<ProfileInfoCard>().Markup));
     }
 
+    [Fact(Skip = "Needs #3's PUT /api/v1/user-preferences/timezone; unskip once merged")]
+    public async Task TimeZoneIsChosenFromTheListAndStored()
+    {
+        var (ctx, user, app) = await OpenProfileAsync(standIn, "zone@x");
+        await using var _ = ctx;
+
+        app.FindComponent<TimeZoneCard>().Find("button").Click();
+        await Ui.SettleAsync<TimeZoneCard>(app);
+        app.FindComponent<TimeZoneCard>().Find(".mud-input-control.mud-select").MouseDown();
+        var zone = Services.TimeZoneProvider.GetAll().FindIndex(z => z.Value == "Asia/Tokyo");
+        Wait(app, () => app.FindAll(".mud-popover-open .mud-list-item").ElementAtOrDefault(zone)).Click();
+        Button(app, T(ctx, "Save")).Click();
+
+        app.WaitForAssertion(() => Assert.Equal("Asia/Tokyo", user.TimeZone));
+        app.WaitForAssertion(() => Assert.Equal(Services.TimeZoneProvider.GetAll()[zone].Label, app.FindComponent<TimeZoneCard>().Find("p").TextContent));
+    }
+
     [Fact]
     public async Task ThemeSwitchIsStoredAndTheLayoutFollows()
     {
