@@ -39,6 +39,8 @@ public static class StandInServer
         api.MapHandoffs();
 
         // #9 profile, billing, pricing
+        api.MapProfile();
+        api.MapBilling();
 
         // #10 admin
         api.MapAdmin();
