@@ -96,7 +96,7 @@ public class Contacts : ComponentBase, IAsyncDisposable
             builder.AddComponentParameter(23, "Color", Color.Secondary);
             // Shows the server's total across all pages, not the number of rows loaded.
             builder.AddAttribute(24, "ChildContent", (RenderFragment)(total =>
-                total.AddContent(25, string.Format(L["Total"].Value, _totalCount, L["ContactsLabel"]))));
+                total.AddContent(25, $"{L["Total"]}: {_totalCount} {L["ContactsLabel"]}")));
             builder.CloseComponent();
         }
 

@@ -107,7 +107,7 @@ public class OidcLogin : ComponentBase
                 "token_exchange_failed" => L["TokenExchangeFailed"].Value,
                 "account_unavailable" => L["AccountUnavailable"].Value,
                 "timeout-or-duplicate" or "turnstile_expired" => "A verificação de segurança expirou. Tente entrar novamente.",
-                _ => $"{L["ErrorWithDetail"]} {oidcError}"
+                _ => string.Format(L["ErrorWithDetail"], oidcError)
             };
             // No StateHasChanged call is needed here because the first render follows
             // OnInitializedAsync.
