@@ -46,12 +46,9 @@ public class UserStatsDialog : ComponentBase
     private List<ChartSeries<double>> _deliveredSeries = null!;
     private string[] _chartLabels = null!;
     
-    private readonly ChartOptions _lineChartOptions = new()
-    {
-        MatchBoundsToSize = true
-    };
+    private readonly LineChartOptions _lineChartOptions = new();
 
-    private readonly ChartOptions _requestChartOptions = new()
+    private readonly LineChartOptions _requestChartOptions = new()
     {
         InterpolationOption = InterpolationOption.Straight
     };
@@ -60,10 +57,9 @@ public class UserStatsDialog : ComponentBase
     /// A YAxisTicks value of 1 sets the y-axis tick step to one, which suits the whole-number
     /// delivered counts.
     /// </summary>
-    private readonly ChartOptions _deliveredChartOptions = new()
+    private readonly LineChartOptions _deliveredChartOptions = new()
     {
-        YAxisTicks = 1,
-        MatchBoundsToSize = true
+        YAxisTicks = 1
     };
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
@@ -109,9 +105,9 @@ public class UserStatsDialog : ComponentBase
                 stack.OpenComponent<MudGrid>(7);
                 stack.AddAttribute(8, "ChildContent", (RenderFragment)(grid =>
                 {
-                    RenderChartCard(grid, 0, L["Bandwidth"], ChartType.Line, _bandwidthSeries, _lineChartOptions);
-                    RenderChartCard(grid, 1, $"{L["Sent"]} vs {L["Failed"]}", ChartType.StackedBar, _requestSeries, _requestChartOptions);
-                    RenderChartCard(grid, 2, L["Delivered"], ChartType.Line, _deliveredSeries, _deliveredChartOptions);
+                    RenderChartCard(grid, 0, L["Bandwidth"], ChartType.Line, _bandwidthSeries, _lineChartOptions, true);
+                    RenderChartCard(grid, 1, $"{L["Sent"]} vs {L["Failed"]}", ChartType.StackedBar, _requestSeries, _requestChartOptions, false);
+                    RenderChartCard(grid, 2, L["Delivered"], ChartType.Line, _deliveredSeries, _deliveredChartOptions, true);
                 }));
                 stack.CloseComponent();
             }
@@ -177,7 +173,7 @@ public class UserStatsDialog : ComponentBase
     }
 
     private void RenderChartCard(RenderTreeBuilder builder, int key, string title, ChartType chartType,
-        List<ChartSeries<double>> series, ChartOptions options)
+        List<ChartSeries<double>> series, LineChartOptions options, bool matchBoundsToSize)
     {
         builder.OpenRegion(key);
         builder.OpenComponent<MudItem>(0);
@@ -206,6 +202,7 @@ public class UserStatsDialog : ComponentBase
                     paper.AddComponentParameter(7, "Width", "100%");
                     paper.AddComponentParameter(8, "Height", "220px");
                     paper.AddComponentParameter(9, "ChartOptions", options);
+                    paper.AddComponentParameter(11, "MatchBoundsToSize", matchBoundsToSize);
                     paper.CloseComponent();
                     return;
                 }
