@@ -48,10 +48,7 @@ public class UserStatsDialog : ComponentBase
     
     private readonly LineChartOptions _lineChartOptions = new();
 
-    private readonly LineChartOptions _requestChartOptions = new()
-    {
-        InterpolationOption = InterpolationOption.Straight
-    };
+    private readonly StackedBarChartOptions _requestChartOptions = new();
 
     /// <summary>
     /// A YAxisTicks value of 1 sets the y-axis tick step to one, which suits the whole-number
@@ -173,7 +170,7 @@ public class UserStatsDialog : ComponentBase
     }
 
     private void RenderChartCard(RenderTreeBuilder builder, int key, string title, ChartType chartType,
-        List<ChartSeries<double>> series, LineChartOptions options, bool matchBoundsToSize)
+        List<ChartSeries<double>> series, MudBlazor.Charts.IChartOptions options, bool matchBoundsToSize)
     {
         builder.OpenRegion(key);
         builder.OpenComponent<MudItem>(0);

@@ -39,6 +39,9 @@ public static class StandInServer
         // #10 admin
 
         // #11 observability and proxies
+        app.UseRequestLog();
+        api.MapObservability();
+        api.MapProxyAdmin();
 
 
         app.MapHub<BroadcastHub>("/hubs/broadcast");

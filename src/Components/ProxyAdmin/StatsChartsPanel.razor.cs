@@ -178,7 +178,7 @@ public class StatsChartsPanel : ComponentBase
                     paper.OpenComponent<MudChart<double>>(13);
                     paper.AddComponentParameter(14, "ChartType", chartType);
                     paper.AddComponentParameter(15, "ChartSeries", series);
-                    paper.AddComponentParameter(16, "XAxisLabels", ChartLabels);
+                    paper.AddComponentParameter(16, "ChartLabels", ChartLabels);
                     paper.AddComponentParameter(17, "Width", "100%");
                     paper.AddComponentParameter(18, "Height", "210px");
                     paper.AddComponentParameter(19, "ChartOptions", options);
