@@ -116,7 +116,6 @@ public static class AdminEndpoints
             Push();
             return Results.Ok();
         });
-        admin.MapGet("/proxy/countries/assignments", () => Assignments(store));
         admin.MapGet("/proxy/instance/{instanceName}/active-message-count", (string instanceName) =>
             Owner(store, instanceName) is { } user ? Results.Ok(ActiveCount(store, user, instanceName)) : Results.NotFound());
         admin.MapPost("/proxy/force-rotation/{instanceName}", (string instanceName, bool bypass) =>

@@ -46,6 +46,9 @@ public static class StandInServer
         api.MapAdmin();
 
         // #11 observability and proxies
+        app.UseRequestLog();
+        api.MapObservability();
+        api.MapProxyAdmin();
 
 
         app.MapHub<BroadcastHub>("/hubs/broadcast");
