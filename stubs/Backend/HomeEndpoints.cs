@@ -1,6 +1,6 @@
 // Stands in for the app's server: Home's figures, computed from the stored data of each user and
-// pushed to the user's dashboard whenever that data changes. No plan is paid for (billing answers
-// unpaid), so there is no quota limit, plan name or expiry.
+// pushed to the user's dashboard whenever that data changes. The quota plan and expiry come from
+// billing: only a paid (Active or PastDue) subscription gives a plan, its quota and its period end.
 using Microsoft.AspNetCore.SignalR;
 using SendMessageManagerFrontend.DTOs;
 using SendMessageManagerFrontend.Services;
@@ -9,6 +9,12 @@ namespace Backend;
 
 public static class HomeEndpoints
 {
+    /// <summary>The monthly bandwidth quota of each plan, as the pricing page lists it.</summary>
+    private static readonly Dictionary<string, long> PlanQuotaBytes = new()
+    {
+        ["Basic"] = 100L << 20, ["Pro"] = 500L << 20, ["Business"] = 2L << 30, ["Enterprise"] = 8L << 30,
+    };
+
     public static void MapHome(this RouteGroupBuilder api)
     {
         api.MapGet("/v1/messages/stats", (HttpContext context, Store store) => Stats(store, context.CurrentUser())).RequireUser();
@@ -49,6 +55,7 @@ public static class HomeEndpoints
             var read = sent.Count(m => m.Item.Status == MessageStatus.Read);
             var delivered = sent.Count(m => m.Item.Status is MessageStatus.Delivered or MessageStatus.Read);
             const double Mb = 1024 * 1024;
+            var plan = store.CurrentSubscription(user.Id) is { Status: "Active" or "PastDue" } paid ? paid : null;
             return new MessageStats(
                 messages.GroupBy(m => m.Item.Status).Select(g => new StatusCount(g.Key.ToString(), g.Count())).ToList(),
                 day.Sent, day.Read, Percent(day.Read, day.Sent),
@@ -59,7 +66,8 @@ public static class HomeEndpoints
                 store.Schedules.Count(s => s.UserId == user.Id && s.Item.IsActive),
                 week.Sent, week.Read, month.Sent, month.Read, days31.Sent, days31.Read,
                 day.Bytes / Mb, week.Bytes / Mb, month.Bytes / Mb, days31.Bytes / Mb,
-                QuotaBytesUsed: month.Bytes, QuotaBytesLimit: 0, QuotaPlanName: "", SubscriptionExpiresAt: null);
+                QuotaBytesUsed: month.Bytes, QuotaBytesLimit: plan is null ? 0 : PlanQuotaBytes.GetValueOrDefault(plan.Plan),
+                QuotaPlanName: plan?.Plan ?? "", SubscriptionExpiresAt: plan?.PeriodEndAt);
         }
     }
 }

@@ -49,7 +49,8 @@ public static class ProfileEndpoints
             return Results.Ok(new AvatarUploadResponse(SetAvatar(store, context.CurrentUser(), file.ContentType, ms.ToArray())));
         }).RequireUser();
         api.MapPost("/v1/avatar/from-whatsapp", (HttpContext context, Store store) =>
-            Results.Ok(new AvatarUploadResponse(SetAvatar(store, context.CurrentUser(), "image/png", WhatsAppPhoto)))).RequireUser();
+            !store.IsWhatsAppConnected(context.CurrentUser().Id) ? Refused("Conecte o WhatsApp primeiro.")
+                : Results.Ok(new AvatarUploadResponse(SetAvatar(store, context.CurrentUser(), "image/png", WhatsAppPhoto)))).RequireUser();
         // Served without a session check, as <img> tags load it.
         api.MapGet("/v1/avatar/{id:guid}", (Guid id, Store store) =>
         {

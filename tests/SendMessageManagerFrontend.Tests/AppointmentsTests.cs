@@ -123,9 +123,10 @@ public class AppointmentsTests(StandIn standIn) : IClassFixture<StandIn>
 
         app.FindAll(".day-appointments")[2].DoubleClick();
         var dialog = app.WaitForComponent<AppointmentDialog>();
-        // The contact list comes from GET /api/v1/contacts (contacts area); the contact is picked directly.
         await dialog.InvokeAsync(() => dialog.FindComponent<MudAutocomplete<ServiceProviderResponse>>().Instance.SelectOptionAsync(provider));
-        await dialog.InvokeAsync(() => dialog.FindComponent<MudAutocomplete<ContactDto>>().Instance.SelectOptionAsync(bia));
+        dialog.FindComponent<MudAutocomplete<ContactDto>>().Find("input").Input("bi");
+        Click(app, () => app.FindAll(".mud-popover-open .mud-list-item").Single(i => i.TextContent.Contains("Bia - 5511911110002")));
+        Assert.Equal(bia.Id, dialog.FindComponent<MudAutocomplete<ContactDto>>().Instance.Value!.Id);
         dialog.FindComponent<MudSwitch<bool>>().Find("input").Change(true);
         Click(app, () => Button(app, T(ctx, "Save"), ".mud-dialog"));
 

@@ -34,6 +34,8 @@ public class HomeTests(StandIn standIn) : IClassFixture<StandIn>
             store.Messages.Add(Message(user.Id, MessageStatus.Sent, now));
             store.Messages.Add(Message(user.Id, MessageStatus.Failed, now));
             store.Messages.Add(Message(user.Id, MessageStatus.Sent, now.AddDays(-10)));
+            // The quota plan and its expiry come from a paid subscription only.
+            store.Subscriptions.Add(new() { UserId = user.Id, Plan = "Pro", Status = "Active", PeriodEndAt = now.AddDays(20) });
             // Another user's data counts for that user only.
             store.Contacts.Add(new(Guid.NewGuid(), Dto<ContactDto>(new { id = Guid.NewGuid() })));
         }
@@ -49,6 +51,8 @@ public class HomeTests(StandIn standIn) : IClassFixture<StandIn>
             foreach (var card in new[] { "3" + L["Contacts"], "1Agrupamentos", "1Agendamentos", "0Grupos", "2/1Hoje", "2/17dias", "3/131dias" })
                 Assert.Contains(cards, c => c.StartsWith(card));
             Assert.Contains(cards, c => c.Contains(L["Failed"] + ":1") && c.Contains(L["Sent"] + ":2"));
+            Assert.Contains(cards, c => c.EndsWith("/500MBPro"));
+            Assert.Contains(cards, c => c.StartsWith("20Diasrestantes"));
         }, TimeSpan.FromSeconds(10));
     }
 }

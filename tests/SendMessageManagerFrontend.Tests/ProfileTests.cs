@@ -15,7 +15,7 @@ public class ProfileTests(StandIn standIn) : IClassFixture<StandIn>
 {
     private static string T(AppTestContext ctx, string key) => ctx.Services.GetRequiredService<IStringLocalizer<Strings>>()[key];
 
-    private static IElement Button(IRenderedComponent<App> app, string text) => Ui.Button(app, text);
+    private static IElement Button(IRenderedComponent<App> app, string text, string scope = "") => Ui.Button(app, text, scope);
 
     private static TResult Wait<TResult>(IRenderedComponent<App> app, Func<TResult?> get) where TResult : class => Ui.Wait(app, get);
 
@@ -71,7 +71,60 @@ public class ProfileTests(StandIn standIn) : IClassFixture<StandIn>
         app.WaitForAssertion(() => Assert.Contains("new@x", app.FindComponent<ProfileInfoCard>().Markup));
     }
 
-    [Fact(Skip = "Needs #3's PUT /api/v1/user-preferences/timezone; unskip once merged")]
+    [Fact]
+    public async Task PhoneIsChangedThroughTheDialogWithTheSentCodeAfterAWrongOne()
+    {
+        var (ctx, user, app) = await OpenProfileAsync(standIn, "phone-change@x");
+        await using var _ = ctx;
+
+        // The dialog re-renders each second while the resend cooldown runs, so each step finds its element afresh.
+        void Act(string selector, Action<IElement> act) => app.WaitForAssertion(() => app.InvokeAsync(() => act(app.Find(selector))).GetAwaiter().GetResult());
+        void Click(string text) => app.WaitForAssertion(() => app.InvokeAsync(() =>
+            app.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == T(ctx, text)).Click()).GetAwaiter().GetResult());
+        app.FindComponent<PhoneFormCard>().Find("button").Click();
+        Click("ChangeNumberLabel");
+        Act(".mud-dialog .phone-number input", e => e.Change("11977776666"));
+        Click("SendCodeViaWhatsApp");
+        app.WaitForAssertion(() => Assert.True(standIn.Store.PhoneCodes.ContainsKey(user.Id)));
+        var (phone, sent) = standIn.Store.PhoneCodes[user.Id];
+        Assert.Equal("5511977776666", phone);
+
+        Act(".mud-dialog .code-input input", e => e.Change(sent == "000000" ? "111111" : "000000"));
+        Click("Verify");
+        app.WaitForAssertion(() => Assert.Contains("Código inválido.", app.Find(".mud-dialog .mud-alert").TextContent));
+        Assert.Equal("5511999990000", user.PhoneNumber);
+        Act(".mud-dialog .code-input input", e => e.Change(sent));
+        Click("Verify");
+        Click("Continue");
+
+        app.WaitForAssertion(() => Assert.Equal("5511977776666", user.PhoneNumber));
+        app.WaitForAssertion(() => Assert.Contains("97777-6666", app.FindComponent<PhoneFormCard>().Markup));
+    }
+
+    [Fact]
+    public async Task AnUnverifiedPhoneIsVerifiedThroughThePhoneCards()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "phone-verify@x");
+        (user.PhoneNumber, user.PhoneVerified) = (null, false);
+        var app = ctx.RenderApp("profile");
+        app.WaitForElement(".notice-preferences fieldset", TimeSpan.FromSeconds(10));
+        await Ui.SettleAsync<Layout.MainLayout>(app);
+
+        app.FindComponent<PhoneFormCard>().Find("input:not([type=hidden]):not([readonly])").Change("11955554444");
+        Button(app, T(ctx, "SendCodeViaWhatsApp")).Click();
+        app.WaitForAssertion(() => Assert.True(standIn.Store.PhoneCodes.ContainsKey(user.Id)));
+        var (phone, sent) = standIn.Store.PhoneCodes[user.Id];
+        Assert.Equal("5511955554444", phone);
+        app.FindComponent<PhoneVerificationCard>().Find("input").Change(sent);
+        Button(app, T(ctx, "Verify")).Click();
+
+        app.WaitForAssertion(() => Assert.True(user.PhoneVerified));
+        Assert.Equal("5511955554444", user.PhoneNumber);
+        app.WaitForAssertion(() => Assert.Contains(T(ctx, "PhoneVerifiedSuccess"), app.FindComponent<PhoneVerificationCard>().Markup));
+    }
+
+    [Fact]
     public async Task TimeZoneIsChosenFromTheListAndStored()
     {
         var (ctx, user, app) = await OpenProfileAsync(standIn, "zone@x");
@@ -130,6 +183,22 @@ public class ProfileTests(StandIn standIn) : IClassFixture<StandIn>
         Button(app, T(ctx, "RemovePhoto")).Click();
         app.WaitForAssertion(() => Assert.Null(user.AvatarUrl));
         app.WaitForAssertion(() => Assert.DoesNotContain("<img", app.Find("header").OuterHtml));
+    }
+
+    [Fact]
+    public async Task TheWhatsAppPhotoIsOfferedWhileConnectedAndBecomesTheAvatar()
+    {
+        var (ctx, user, app) = await OpenProfileAsync(standIn, "whatsapp-photo@x");
+        await using (ctx) Assert.True(Button(app, T(ctx, "UseWhatsAppPhoto")).HasAttribute("disabled"));
+
+        standIn.Store.SetWhatsAppStatus(user.Id, "connected");
+        (ctx, user, app) = await OpenProfileAsync(standIn, "whatsapp-photo@x");
+        await using (ctx)
+        {
+            Button(app, T(ctx, "UseWhatsAppPhoto")).Click();
+            app.WaitForAssertion(() => Assert.NotNull(user.AvatarUrl));
+            app.WaitForAssertion(() => Assert.Contains($"src=\"{user.AvatarUrl}\"", app.Find("header").OuterHtml));
+        }
     }
 
     [Fact]

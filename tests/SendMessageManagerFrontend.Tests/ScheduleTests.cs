@@ -62,8 +62,12 @@ public class ScheduleTests(StandIn standIn) : IClassFixture<StandIn>
         app.FindComponent<ScheduleDialog>().FindComponents<MudTextField<string>>()[0].Find("input");
 
     /// <summary>Waits until the schedule dialog has loaded its lists and filled in the schedule.</summary>
-    private static void WaitForDialog(IRenderedComponent<App> app, string name) =>
-        app.WaitForAssertion(() => Assert.Equal(name, NameField(app).GetAttribute("value") ?? ""), Wait);
+    private static void WaitForDialog(IRenderedComponent<App> app, string name) => app.WaitForAssertion(() =>
+    {
+        Assert.Equal(name, NameField(app).GetAttribute("value") ?? "");
+        // The start date is filled in last, once the lists have loaded; a pick made before would be reset.
+        Assert.NotEmpty(app.FindComponent<ScheduleDialog>().FindComponent<MudDatePicker>().Find("input").GetAttribute("value") ?? "");
+    }, Wait);
 
     private static IStringLocalizer<Strings> L(AppTestContext ctx) => ctx.Services.GetRequiredService<IStringLocalizer<Strings>>();
 
@@ -126,6 +130,50 @@ public class ScheduleTests(StandIn standIn) : IClassFixture<StandIn>
             Assert.Equal("😀Good evening", schedule.Item.MessageContent);
             Assert.Equal([ana.Id], schedule.Item.Contacts.Select(c => c.Id));
             lock (Store.Sync) Assert.Contains(Store.Broadcasts, b => b.Item.ScheduleId == schedule.Item.Id);
+        }, Wait);
+    }
+
+    [Fact]
+    public async Task ANewScheduleIsCreatedWithRecipientsPickedFromContactsAContactGroupAndAWhatsAppGroup()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "schedules-create@x");
+        var ana = AddContact(user, "Ana");
+        var bia = AddContact(user, "Bia");
+        var team = new ContactGroupDto(Guid.NewGuid(), "Team", null, null, false, null, 0);
+        var family = new WhatsAppGroupDto(Guid.NewGuid(), "Family", "120363@g.us", 3, null, null, DateTime.UtcNow);
+        lock (Store.Sync)
+        {
+            Store.ContactGroups.Add(new(user.Id, team));
+            Store.GroupMembers.Add((team.Id, bia.Id));
+            Store.WhatsAppGroups.Add(new(user.Id, family));
+        }
+        var app = ctx.RenderApp("schedules");
+        Click(app, () => Button(app, L(ctx)["NewSchedule"]));
+        WaitForDialog(app, "");
+        Input(app, () => NameField(app), "Weekly");
+        Input(app, () => app.Find("#msg-content-field"), "Hi all");
+
+        void Pick(string picker, string item)
+        {
+            Click(app, () => app.FindAll(".mud-dialog button").First(b => b.TextContent.StartsWith(picker + " (")));
+            Click(app, () => app.FindComponent<ContactPickerDialog>().FindAll("div[style*=pointer]").First(d => d.TextContent.Contains(item)));
+            Click(app, () => app.FindComponent<ContactPickerDialog>().FindAll("button").First(b => b.TextContent.Trim() == L(ctx)["OK"]));
+            app.WaitForAssertion(() => Assert.Contains(app.FindAll(".mud-dialog button"), b => b.TextContent.Trim() == picker + " (1)"), Wait);
+        }
+        Pick(L(ctx)["Contacts"], "Ana");
+        Pick(L(ctx)["ScheduleDialogContactGroupsTitle"], "Team");
+        Pick(L(ctx)["NavGroups"], "Family");
+        Click(app, () => Button(app, L(ctx)["Save"]));
+
+        app.WaitForAssertion(() =>
+        {
+            Owned<ScheduleDto> schedule;
+            lock (Store.Sync) schedule = Store.Schedules.Single(s => s.UserId == user.Id);
+            Assert.Equal(("Weekly", "Hi all"), (schedule.Item.Name, schedule.Item.MessageContent));
+            Assert.Equal([ana.Id], schedule.Item.Contacts.Select(c => c.Id));
+            Assert.Equal([team.Id], schedule.Item.ContactGroups.Select(g => g.Id));
+            Assert.Equal([family.Id], schedule.Item.Groups.Select(g => g.Id));
         }, Wait);
     }
 
@@ -218,11 +266,12 @@ public class ScheduleTests(StandIn standIn) : IClassFixture<StandIn>
     {
         await using var ctx = new AppTestContext(standIn);
         var user = await ctx.SignInAsync(standIn, "messages@x");
+        user.TimeZone = "Asia/Tokyo";
         var hana = AddContact(user, "Hana");
         var attachment = new AttachmentDto(Guid.NewGuid(), "a.pdf", "menu.pdf", "application/pdf", 3, AttachmentType.Pdf, DateTime.UtcNow, "");
         StoredMessage Message(string to, MessageStatus status, AttachmentDto? file = null) =>
             new(user.Id, new MessageDto(Guid.NewGuid(), to, "Hi " + to, MessageType.Text, status, MessageDirection.Outbound,
-                null, DateTime.UtcNow, null, null, file, 5, ContactName: to)) { ContactId = hana.Id };
+                null, new DateTime(2025, 1, 2, 12, 0, 0, DateTimeKind.Utc), null, null, file, 5, ContactName: to)) { ContactId = hana.Id };
         var failed = Message("Hana", MessageStatus.Failed);
         lock (Store.Sync)
         {
@@ -231,6 +280,8 @@ public class ScheduleTests(StandIn standIn) : IClassFixture<StandIn>
         }
         var app = ctx.RenderApp("messages");
         app.WaitForAssertion(() => Assert.Contains("Hi Ivo", app.Markup), Wait);
+        // Times follow the profile's time zone (UTC+9), not the browser's (UTC in bUnit).
+        Assert.Contains("02/01/2025 21:00", app.FindAll("tr").First(r => r.TextContent.Contains("Hi Ivo")).TextContent);
 
         var status = app.FindComponent<MudSelect<MessageStatus?>>();
         await app.InvokeAsync(() => status.Instance.ValueChanged.InvokeAsync(MessageStatus.Failed));
