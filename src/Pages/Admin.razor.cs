@@ -194,10 +194,11 @@ namespace SendMessageManagerFrontend.Pages
         return $"{bytes / (1024.0 * 1024 * 1024):F2} GB";
     }
 
-    private async Task LoadNotifierStatus()
+    private async Task LoadNotifierStatus(CancellationToken cancellationToken = default)
     {
         var response = await AdminApi.GetSystemNotifierStatusAsync();
-        if (response.IsSuccessStatusCode && response.Content is not null)
+        // A poll cancelled while its request was out must not bring back the QR code it fetched.
+        if (response.IsSuccessStatusCode && response.Content is not null && !cancellationToken.IsCancellationRequested)
         {
             // When Ready is false and the new response lacks the QR fields, the previous image and
             // code are kept so the displayed QR does not flicker away between polls.
@@ -265,7 +266,7 @@ namespace SendMessageManagerFrontend.Pages
                 // StateHasChanged go through InvokeAsync to run on the component's dispatcher.
                 await InvokeAsync(async () =>
                 {
-                    await LoadNotifierStatus();
+                    await LoadNotifierStatus(cancellationToken);
                     StateHasChanged();
                 });
 

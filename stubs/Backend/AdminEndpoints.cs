@@ -172,9 +172,12 @@ public static class AdminEndpoints
         return user is null ? Results.NotFound() : action(user);
     }
 
-    private static AdminUserDto ToAdminUser(Store store, StoredUser u) => new(
-        u.Id, u.Name, u.Email, u.PhoneNumber, IsActive: true, u.IsBanned, u.Role, u.Role == "super-admin", u.Roles,
-        store.WhatsAppLinked(u.Id) ? 1 : 0, store.Messages.Count(m => m.UserId == u.Id), LastLoginAt: null, u.CreatedAt);
+    private static AdminUserDto ToAdminUser(Store store, StoredUser u)
+    {
+        lock (store.Sync)
+            return new(u.Id, u.Name, u.Email, u.PhoneNumber, IsActive: true, u.IsBanned, u.Role, u.Role == "super-admin", u.Roles,
+                store.WhatsAppLinked(u.Id) ? 1 : 0, store.Messages.Count(m => m.UserId == u.Id), LastLoginAt: null, u.CreatedAt);
+    }
 
     private static StoredUser? Owner(Store store, string instanceName)
     {

@@ -39,7 +39,8 @@ public class BroadcastHub(Store store) : Hub
 
     public Task JoinAdminDashboard()
     {
-        var user = store.Users.FirstOrDefault(u => u.Id == UserId);
+        StoredUser? user;
+        lock (store.Sync) user = store.Users.FirstOrDefault(u => u.Id == UserId);
         return user is not null && user.Roles.Contains("admin")
             ? Groups.AddToGroupAsync(Context.ConnectionId, AdminGroup)
             : Task.CompletedTask;

@@ -3,8 +3,10 @@ using System.Reflection;
 using AngleSharp.Dom;
 using Backend;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Localization;
 using MudBlazor;
 using SendMessageManagerFrontend.DTOs;
+using SendMessageManagerFrontend.Resources;
 using SendMessageManagerFrontend.Services;
 
 namespace SendMessageManagerFrontend.Tests;
@@ -16,9 +18,16 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
     private IRenderedComponent<App> OpenAdmin(AppTestContext ctx)
     {
         var app = ctx.RenderApp("admin");
-        app.WaitForAssertion(() => Assert.Contains("BackgroundJobs", app.Markup), Wait);
+        app.WaitForAssertion(() => Assert.Contains(T(ctx, "BackgroundJobs"), Text(app)), Wait);
         return app;
     }
+
+    /// <summary>The app's text for a key, in the culture the page renders in.</summary>
+    private static string T(AppTestContext ctx, string key) =>
+        ctx.Services.GetRequiredService<IStringLocalizer<Strings>>()[key].Value;
+
+    /// <summary>The rendered text, decoded (markup encodes accented letters).</summary>
+    private static string Text(IRenderedComponent<App> app) => string.Concat(app.Nodes.Select(n => n.TextContent));
 
     private static IElement Row(IRenderedComponent<App> app, string text) =>
         app.FindAll("tr").First(r => r.TextContent.Contains(text));
@@ -76,7 +85,7 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         }
         app.WaitForAssertion(() =>
         {
-            Assert.Contains($"{failedToday} Failed", app.Markup);
+            Assert.Contains($"{failedToday} {T(ctx, "Failed")}", Text(app));
             Assert.Contains($">{total}</", app.Markup);
         }, Wait);
 
@@ -88,7 +97,7 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         await app.InvokeAsync(() => handler(new AdminDashboardDto(0, 0, 4321, 0, 0, 0, 0, 0, 0, 0, false, 0, 0, 0, [], [])));
         app.WaitForAssertion(() =>
         {
-            Assert.Contains("4321 Today", app.Markup);
+            Assert.Contains($"4321 {T(ctx, "Today")}", Text(app));
             Assert.Contains("dash-late@x", app.Markup);
         }, Wait);
     }
@@ -104,38 +113,38 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
 
         // A cancelled confirmation changes nothing.
         ClickRowButton(app, "acts-user@x", 3);
-        Confirm(app, "Cancel");
+        Confirm(app, T(ctx, "Cancel"));
         ClickRowButton(app, "acts-user@x", 3);
-        Confirm(app, "Ban");
-        app.WaitForAssertion(() => Assert.Contains("Banned", Row(app, "acts-user@x").TextContent), Wait);
+        Confirm(app, T(ctx, "Ban"));
+        app.WaitForAssertion(() => Assert.Contains(T(ctx, "Banned"), Row(app, "acts-user@x").TextContent), Wait);
         Assert.True(user.IsBanned);
         ClickRowButton(app, "acts-user@x", 3);
-        Confirm(app, "Unban");
-        app.WaitForAssertion(() => Assert.DoesNotContain("Banned", Row(app, "acts-user@x").TextContent), Wait);
+        Confirm(app, T(ctx, "Unban"));
+        app.WaitForAssertion(() => Assert.DoesNotContain(T(ctx, "Banned"), Row(app, "acts-user@x").TextContent), Wait);
         Assert.False(user.IsBanned);
 
         ClickRowButton(app, "acts-user@x", 0);
-        Confirm(app, "MakeAdmin");
+        Confirm(app, T(ctx, "MakeAdmin"));
         app.WaitForAssertion(() => Assert.Contains("admin", Row(app, "acts-user@x").TextContent), Wait);
         Assert.Equal("admin", user.Role);
         ClickRowButton(app, "acts-user@x", 0);
-        Confirm(app, "RemoveAdmin");
+        Confirm(app, T(ctx, "RemoveAdmin"));
         app.WaitForAssertion(() => Assert.Equal("user", user.Role), Wait);
 
         standIn.Store.SetWhatsAppStatus(user.Id, "connected");
         ClickRowButton(app, "acts-user@x", 1);
-        Confirm(app, "Disconnect");
+        Confirm(app, T(ctx, "Disconnect"));
         app.WaitForAssertion(() => Assert.False(standIn.Store.IsWhatsAppConnected(user.Id)), Wait);
 
         ClickRowButton(app, "acts-user@x", 2);
-        Confirm(app, "ForceLogout");
-        app.WaitForAssertion(() => Assert.Contains("UserLoggedOut", app.Markup), Wait);
+        Confirm(app, T(ctx, "ForceLogout"));
+        app.WaitForAssertion(() => Assert.Contains(T(ctx, "UserLoggedOut"), Text(app)), Wait);
         using var client = standIn.CreateClient();
         client.DefaultRequestHeaders.Add("Cookie", $"{Store.AccessCookie}={access}");
         Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("/api/v1/auth/me")).StatusCode);
 
         ClickRowButton(app, "acts-user@x", 4);
-        Confirm(app, "Delete");
+        Confirm(app, T(ctx, "Delete"));
         app.WaitForAssertion(() =>
         {
             lock (standIn.Store.Sync) Assert.DoesNotContain(user, standIn.Store.Users);
@@ -153,19 +162,19 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         Seed("unfiltered@x");
         var app = OpenAdmin(ctx);
 
-        await Type(app, "Search", "FILTER-");
+        await Type(app, T(ctx, "Search"), "FILTER-");
         app.WaitForAssertion(() =>
         {
             Assert.Contains("filter-plain@x", app.Markup);
             Assert.DoesNotContain("unfiltered@x", app.Markup);
         }, Wait);
 
-        await Toggle(app, "Banned", true);
+        await Toggle(app, T(ctx, "Banned"), true);
         app.WaitForAssertion(() => Assert.DoesNotContain("filter-plain@x", app.Markup), Wait);
         Assert.Contains("filter-banned@x", app.Markup);
 
-        await Toggle(app, "Banned", false);
-        await Select(app, "Role", "admin");
+        await Toggle(app, T(ctx, "Banned"), false);
+        await Select(app, T(ctx, "Role"), "admin");
         app.WaitForAssertion(() =>
         {
             Assert.Contains("filter-admin@x", app.Markup);
@@ -180,9 +189,9 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         {
             await adminCtx.SignInAsync(standIn, "switch-admin@x", "admin");
             var adminApp = OpenAdmin(adminCtx);
-            adminApp.WaitForAssertion(() => Assert.Contains("ProxyRotation", adminApp.Markup), Wait);
-            Assert.DoesNotContain("InviteOnlyLogin", adminApp.Markup);
-            Assert.DoesNotContain("Criar Convite", adminApp.Markup);
+            adminApp.WaitForAssertion(() => Assert.Contains(T(adminCtx, "ProxyRotation"), Text(adminApp)), Wait);
+            Assert.DoesNotContain(T(adminCtx, "InviteOnlyLogin"), Text(adminApp));
+            Assert.DoesNotContain("Criar Convite", Text(adminApp));
         }
 
         await using var ctx = new AppTestContext(standIn);
@@ -191,12 +200,12 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         standIn.Store.InviteOnly = false;
         var app = OpenAdmin(ctx);
 
-        app.WaitForAssertion(() => Assert.Contains("InviteOnlyLogin", app.Markup), Wait);
-        await Toggle(app, "ProxyRotation", true);
+        app.WaitForAssertion(() => Assert.Contains(T(ctx, "InviteOnlyLogin"), Text(app)), Wait);
+        await Toggle(app, T(ctx, "ProxyRotation"), true);
         app.WaitForAssertion(() => Assert.True(standIn.Store.ProxyEnabled), Wait);
-        await Toggle(app, "InviteOnlyLogin", true);
+        await Toggle(app, T(ctx, "InviteOnlyLogin"), true);
         app.WaitForAssertion(() => Assert.True(standIn.Store.InviteOnly), Wait);
-        await Toggle(app, "InviteOnlyLogin", false);
+        await Toggle(app, T(ctx, "InviteOnlyLogin"), false);
         app.WaitForAssertion(() => Assert.False(standIn.Store.InviteOnly), Wait);
     }
 
@@ -209,16 +218,16 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         standIn.Store.NotifierScanDelay = TimeSpan.FromSeconds(30);
         var app = OpenAdmin(ctx);
 
-        app.WaitForAssertion(() => Assert.Contains("ConnectWhatsApp", app.Markup), Wait);
-        await Click(app, "ConnectWhatsApp");
-        app.WaitForAssertion(() => Assert.StartsWith("data:image/svg+xml", app.Find("img[alt=QRCode]").GetAttribute("src")), Wait);
-        await Click(app, "Cancel");
+        app.WaitForAssertion(() => Assert.Contains(T(ctx, "ConnectWhatsApp"), Text(app)), Wait);
+        await Click(app, T(ctx, "ConnectWhatsApp"));
+        app.WaitForAssertion(() => Assert.StartsWith("data:image/svg+xml", app.Find($"img[alt='{T(ctx, "QRCode")}']").GetAttribute("src")), Wait);
+        await Click(app, T(ctx, "Cancel"));
         app.WaitForAssertion(() => Assert.Equal("disconnected", standIn.Store.NotifierStatus), Wait);
 
         standIn.Store.NotifierScanDelay = TimeSpan.FromSeconds(1);
-        app.WaitForAssertion(() => Assert.Contains("ConnectWhatsApp", app.Markup), Wait);
-        await Click(app, "ConnectWhatsApp");
-        app.WaitForAssertion(() => app.FindAll("button").First(b => b.TextContent.Trim() == "Disconnect").Click(), Wait);
+        app.WaitForAssertion(() => Assert.Contains(T(ctx, "ConnectWhatsApp"), Text(app)), Wait);
+        await Click(app, T(ctx, "ConnectWhatsApp"));
+        app.WaitForAssertion(() => app.FindAll("button").First(b => b.TextContent.Trim() == T(ctx, "Disconnect")).Click(), Wait);
         app.WaitForAssertion(() => Assert.Equal("disconnected", standIn.Store.NotifierStatus), Wait);
     }
 
@@ -235,11 +244,11 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
 
         app.WaitForAssertion(() =>
         {
-            Assert.Contains("Enqueued (12)", app.Markup);
+            Assert.Contains($"{T(ctx, "Enqueued")} (12)", Text(app));
             Assert.Equal(10, app.FindAll("tr").Count(r => r.TextContent.Contains("enqueued-")));
         }, Wait);
 
-        app.FindAll(".mud-tab").First(t => t.TextContent.Contains("HangfireFailed")).Click();
+        app.FindAll(".mud-tab").First(t => t.TextContent.Contains(T(ctx, "HangfireFailed"))).Click();
         app.WaitForAssertion(() => Assert.Contains("broken-one", app.Markup), Wait);
         Assert.DoesNotContain("enqueued-00", app.Markup);
 
@@ -250,15 +259,15 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         // A job that vanished meanwhile: the delete is refused and the page carries on.
         lock (standIn.Store.Sync) standIn.Store.Jobs.RemoveAll(j => j.Id == gone);
         ClickRowButton(app, "gone-one", 1);
-        Confirm(app, "Delete");
+        Confirm(app, T(ctx, "Delete"));
         app.WaitForAssertion(() => Assert.Empty(app.FindAll(".mud-dialog")), Wait);
         Assert.Contains("gone-one", app.Markup);
 
-        app.FindAll(".mud-tab").First(t => t.TextContent.Contains("Enqueued")).Click();
+        app.FindAll(".mud-tab").First(t => t.TextContent.Contains(T(ctx, "Enqueued"))).Click();
         app.WaitForAssertion(() => Assert.Contains("enqueued-00", app.Markup), Wait);
         ClickRowButton(app, "enqueued-00", 1);
-        Confirm(app, "Delete");
-        app.WaitForAssertion(() => Assert.Contains("Enqueued (12)", app.Markup), Wait);
+        Confirm(app, T(ctx, "Delete"));
+        app.WaitForAssertion(() => Assert.Contains($"{T(ctx, "Enqueued")} (12)", Text(app)), Wait);
         lock (standIn.Store.Sync) Assert.DoesNotContain(standIn.Store.Jobs, j => j.Arguments == "enqueued-00");
     }
 
@@ -274,12 +283,12 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         var app = OpenAdmin(ctx);
 
         app.WaitForAssertion(() => app.FindAll(".mud-chip").First(c => c.TextContent.Contains(instance)).Click(), Wait);
-        app.WaitForAssertion(() => Assert.Contains("ForceProxyRotationActiveMessagesWarning", app.Markup), Wait);
-        var confirm = app.FindAll(".mud-dialog-actions button").Single(b => b.TextContent.Contains("ForceProxyRotationConfirm"));
+        app.WaitForAssertion(() => Assert.Contains(T(ctx, "ForceProxyRotationActiveMessagesWarning"), Text(app)), Wait);
+        var confirm = app.FindAll(".mud-dialog-actions button").Single(b => b.TextContent.Contains(T(ctx, "ForceProxyRotationConfirm")));
         Assert.True(confirm.HasAttribute("disabled"));
 
         app.Find(".mud-dialog input[type=checkbox]").Change(true);
-        app.WaitForAssertion(() => app.FindAll(".mud-dialog-actions button").Single(b => b.TextContent.Contains("ForceProxyRotationConfirm")).Click(), Wait);
+        app.WaitForAssertion(() => app.FindAll(".mud-dialog-actions button").Single(b => b.TextContent.Contains(T(ctx, "ForceProxyRotationConfirm"))).Click(), Wait);
         app.WaitForAssertion(() => Assert.NotEqual(before, standIn.Store.ProxyOf(instance).Id), Wait);
     }
 
@@ -299,9 +308,13 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
 
         await Type(app, "Email", "new@x");
         await Click(app, "Criar");
-        app.WaitForAssertion(() => Assert.Contains("new@x", app.Markup), Wait);
-        StoredInvite created;
-        lock (standIn.Store.Sync) created = standIn.Store.Invites.Single(i => i.Email == "new@x");
+        // The typed address stays in the field until the create returns, so wait for the new code in the list.
+        StoredInvite created = null!;
+        app.WaitForAssertion(() =>
+        {
+            lock (standIn.Store.Sync) created = standIn.Store.Invites.Single(i => i.Email == "new@x");
+            Assert.Contains(created.Code, Text(app));
+        }, Wait);
         Assert.Equal(("Basic", 30), (created.Plan, created.ValidDays));
 
         await Select(app, "Status", "expired");
@@ -317,7 +330,7 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         await Select(app, "Plano", null);
         await Type(app, "Email", "noplan@x");
         await Click(app, "Criar");
-        app.WaitForAssertion(() => Assert.Contains("Erro ao criar convite.", app.Markup), Wait);
+        app.WaitForAssertion(() => Assert.Contains("Erro ao criar convite.", Text(app)), Wait);
         lock (standIn.Store.Sync) Assert.DoesNotContain(standIn.Store.Invites, i => i.Email == "noplan@x");
     }
 
@@ -331,7 +344,7 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         var app = OpenAdmin(ctx);
 
         ClickRowButton(app, "last-super@x", 0);
-        Confirm(app, "RemoveAdmin");
+        Confirm(app, T(ctx, "RemoveAdmin"));
         app.WaitForAssertion(() => Assert.Contains("The last super-admin cannot be demoted.", app.Markup), Wait);
         Assert.Equal("super-admin", me.Role);
     }
@@ -343,8 +356,8 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         await ctx.SignInAsync(standIn, "plain-user@x");
         var app = ctx.RenderApp("admin");
 
-        app.WaitForAssertion(() => Assert.Contains("AccessDenied", app.Markup), Wait);
-        Assert.DoesNotContain("BackgroundJobs", app.Markup);
+        app.WaitForAssertion(() => Assert.Contains(T(ctx, "AccessDenied"), Text(app)), Wait);
+        Assert.DoesNotContain(T(ctx, "BackgroundJobs"), Text(app));
         var response = await ctx.Services.GetRequiredService<IAdminApi>().GetUsersAsync();
         Assert.Equal(HttpStatusCode.Forbidden, response.StatusCode);
     }

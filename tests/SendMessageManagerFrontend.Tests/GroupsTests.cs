@@ -135,7 +135,9 @@ public class GroupsTests(StandIn standIn) : IClassFixture<StandIn>
 
         Do(app, () => IconButton(Row(app, "Trabalho"), Icons.Material.Filled.Delete).Click());
         Confirm(app, T(ctx, "Delete"));
-        app.WaitForAssertion(() => Assert.Equal(["Família", "Futebol"], StoredWhatsAppGroups(user.Id)), Wait);
+        // The page drops its selection once the delete returns, so select only after it has reloaded.
+        app.WaitForAssertion(() => Assert.Equal(["Família", "Futebol"], GroupNames(app)), Wait);
+        Assert.Equal(["Família", "Futebol"], StoredWhatsAppGroups(user.Id));
 
         Do(app, () => Row(app, "Família").QuerySelector("input.mud-checkbox-input")!.Change(true));
         Do(app, () => Row(app, "Futebol").QuerySelector("input.mud-checkbox-input")!.Change(true));

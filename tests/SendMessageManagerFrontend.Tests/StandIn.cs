@@ -54,6 +54,13 @@ public class AppTestContext : BunitContext
         return user;
     }
 
+    /// <summary>
+    /// Disposes on the renderer's dispatcher, where the pages' continuations run, so a page still
+    /// finishing an action (adding a snackbar, say) never runs while its services are disposed.
+    /// </summary>
+    protected override ValueTask DisposeAsyncCore() =>
+        new(Renderer.Dispatcher.InvokeAsync(() => base.DisposeAsyncCore().AsTask()));
+
     /// <summary>Renders the app's root component at the given address.</summary>
     public IRenderedComponent<App> RenderApp(string uri)
     {
