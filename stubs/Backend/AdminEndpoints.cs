@@ -125,8 +125,9 @@ public static class AdminEndpoints
                 return Results.Text("The instance still has active messages.", statusCode: 409);
             lock (store.Sync)
             {
-                var index = store.Proxies.IndexOf(store.ProxyOf(instanceName));
-                store.InstanceProxies[instanceName] = store.Proxies[(index + 1) % store.Proxies.Count].Id;
+                if (store.ProxyOf(instanceName) is not { } current) return Results.NotFound();
+                var index = store.ProxyPool.IndexOf(current);
+                store.ProxyOfInstance[instanceName] = store.ProxyPool[(index + 1) % store.ProxyPool.Count].Id;
             }
             Push();
             return Results.Ok();
@@ -183,15 +184,6 @@ public static class AdminEndpoints
         lock (store.Sync) return store.Users.FirstOrDefault(u => Store.InstanceOf(u) == instanceName);
     }
 
-    private static List<InstanceProxyAssignmentDto> Assignments(Store store)
-    {
-        lock (store.Sync)
-            return store.Users.Select(u => (User: u, Proxy: store.ProxyOf(Store.InstanceOf(u))))
-                .Select(x => new InstanceProxyAssignmentDto(Store.InstanceOf(x.User), x.Proxy.Id, x.Proxy.ProxyAddress,
-                    x.Proxy.ProxyPort, x.Proxy.CountryCode, x.User.Name, x.User.PhoneNumber ?? ""))
-                .ToList();
-    }
-
     private static InstanceActiveMessageCountDto ActiveCount(Store store, StoredUser user, string instanceName)
     {
         lock (store.Sync)
@@ -213,7 +205,7 @@ public static class AdminEndpoints
             DateTime LocalDay(StoredMessage m) => m.CreatedAt.AddMinutes(offsetMinutes).Date;
             var todays = store.Messages.Where(m => LocalDay(m) == today).ToList();
             var linked = store.Users.Count(u => store.WhatsAppLinked(u.Id));
-            var assignments = Assignments(store);
+            var assignments = store.ProxyAssignments();
             return new AdminDashboardDto(
                 linked, store.Users.Count - linked,
                 todays.Count, store.Messages.Count(m => LocalDay(m) > today.AddDays(-7)),
@@ -221,7 +213,7 @@ public static class AdminEndpoints
                 store.Messages.Count(m => m.Item.Attachment is not null),
                 store.Messages.Count(m => m.Item.Content.Contains("http", StringComparison.OrdinalIgnoreCase)),
                 store.Users.Count, store.Users.Count(u => u.Roles.Contains("admin")), store.Users.Count(u => u.IsBanned),
-                store.ProxyEnabled, store.Proxies.Count,
+                store.ProxyEnabled, store.ProxyPool.Count,
                 todays.Sum(m => m.Item.MessageSizeBytes), store.Messages.Sum(m => m.Item.MessageSizeBytes),
                 assignments.GroupBy(a => $"{a.ProxyAddress}:{a.ProxyPort}").Select(g => new ProxyAssignmentDto(g.Key, g.Count())).ToList(),
                 todays.GroupBy(m => m.UserId).Select(g => new UserTrafficDto(g.Key,

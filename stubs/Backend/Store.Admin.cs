@@ -87,25 +87,16 @@ public partial class Store
         }
     }
 
-    public List<ProxyDto> Proxies { get; } =
-    [
-        new(Guid.NewGuid(), "186.10.0.11", 8080, "http", "BR", "São Paulo", true),
-        new(Guid.NewGuid(), "186.10.0.12", 8080, "http", "BR", "Rio de Janeiro", true),
-    ];
+    /// <summary>A user's WhatsApp instance, named as the proxy pool names it.</summary>
+    public static string InstanceOf(StoredUser user) => InstanceName(user.Id);
 
-    /// <summary>The proxy each WhatsApp instance goes out through, by instance name.</summary>
-    public Dictionary<string, Guid> InstanceProxies { get; } = new();
-
-    public static string InstanceOf(StoredUser user) => "wa-" + user.Id.ToString("N")[..8];
-
-    /// <summary>The proxy of an instance, assigned in turn on first use.</summary>
-    public ProxyDto ProxyOf(string instance)
+    /// <summary>The pool's proxy of a connected instance, or null.</summary>
+    public StoredProxy? ProxyOf(string instance)
     {
         lock (Sync)
         {
-            if (!InstanceProxies.TryGetValue(instance, out var id))
-                InstanceProxies[instance] = id = Proxies[InstanceProxies.Count % Proxies.Count].Id;
-            return Proxies.First(p => p.Id == id);
+            var assignment = ProxyAssignments().FirstOrDefault(a => a.InstanceName == instance);
+            return assignment is null ? null : ProxyPool.First(p => p.Id == assignment.ProxyId);
         }
     }
 

@@ -278,8 +278,10 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         await ctx.SignInAsync(standIn, "rotate-admin@x", "admin");
         var owner = Seed("rotate-owner@x");
         SeedMessage(owner.Id, MessageStatus.Queued);
+        standIn.Store.SetWhatsAppStatus(owner.Id, "connected");
+        standIn.Store.SyncProxyPool();
         var instance = Store.InstanceOf(owner);
-        var before = standIn.Store.ProxyOf(instance).Id;
+        var before = standIn.Store.ProxyOf(instance)!.Id;
         var app = OpenAdmin(ctx);
 
         app.WaitForAssertion(() => app.FindAll(".mud-chip").First(c => c.TextContent.Contains(instance)).Click(), Wait);
@@ -289,7 +291,7 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
 
         app.Find(".mud-dialog input[type=checkbox]").Change(true);
         app.WaitForAssertion(() => app.FindAll(".mud-dialog-actions button").Single(b => b.TextContent.Contains(T(ctx, "ForceProxyRotationConfirm"))).Click(), Wait);
-        app.WaitForAssertion(() => Assert.NotEqual(before, standIn.Store.ProxyOf(instance).Id), Wait);
+        app.WaitForAssertion(() => Assert.NotEqual(before, standIn.Store.ProxyOf(instance)!.Id), Wait);
     }
 
     [Fact]
