@@ -74,7 +74,11 @@ public class AppointmentsTests(StandIn standIn) : IClassFixture<StandIn>
         app.WaitForAssertion(() => app.InvokeAsync(() => find().Click()).GetAwaiter().GetResult(), Wait);
 
     private static IRenderedComponent<MudIconButton> IconButton(IRenderedComponent<App> app, string icon, int index = 0) =>
-        app.FindComponents<MudIconButton>().Where(b => b.Instance.Icon == icon).ElementAt(index);
+        PageIconButtons(app, icon).ElementAt(index);
+
+    /// <summary>The page's icon buttons with that icon; a snackbar's close button is no part of the page.</summary>
+    private static IEnumerable<IRenderedComponent<MudIconButton>> PageIconButtons(IRenderedComponent<App> app, string icon) =>
+        app.FindComponent<Layout.MainLayout>().FindComponents<MudIconButton>().Where(b => b.Instance.Icon == icon);
 
     [Fact]
     public async Task WeekCalendarPagesWeeksFiltersByProviderAndRefreshesLive()
@@ -166,14 +170,14 @@ public class AppointmentsTests(StandIn standIn) : IClassFixture<StandIn>
 
         Click(app, () => IconButton(app, Icons.Material.Filled.Check).Find("button"));
         app.WaitForAssertion(() => Assert.Equal(AppointmentStatus.Confirmed, StatusOf(mon)), Wait);
-        app.WaitForAssertion(() => Assert.Equal(3, app.FindComponents<MudIconButton>().Count(b => b.Instance.Icon == Icons.Material.Filled.Close)), Wait);
+        app.WaitForAssertion(() => Assert.Equal(3, PageIconButtons(app, Icons.Material.Filled.Close).Count()), Wait);
 
         Click(app, () => IconButton(app, Icons.Material.Filled.Close, 1).Find("button"));
         Click(app, () => Button(app, T(ctx, "CancelThisOnlyButton"), ".mud-dialog"));
         app.WaitForAssertion(() => Assert.Equal(AppointmentStatus.Cancelled, StatusOf(wed)), Wait);
         Assert.Equal(AppointmentStatus.Scheduled, StatusOf(fri));
 
-        app.WaitForAssertion(() => Assert.Equal(2, app.FindComponents<MudIconButton>().Count(b => b.Instance.Icon == Icons.Material.Filled.Close)), Wait);
+        app.WaitForAssertion(() => Assert.Equal(2, PageIconButtons(app, Icons.Material.Filled.Close).Count()), Wait);
         Click(app, () => IconButton(app, Icons.Material.Filled.Close, 1).Find("button"));
         Click(app, () => Button(app, T(ctx, "CancelSeriesButton"), ".mud-dialog"));
         app.WaitForAssertion(() => Assert.All(AppointmentsOf(user.Id), a => Assert.Equal(AppointmentStatus.Cancelled, a.Status)), Wait);
