@@ -358,7 +358,7 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         await ctx.SignInAsync(standIn, "plain-user@x");
         var app = ctx.RenderApp("admin");
 
-        app.WaitForAssertion(() => Assert.Contains(T(ctx, "AccessDenied"), Text(app)), Wait);
+        app.WaitForAssertion(() => Assert.Contains(T(ctx, "NotAuthorized"), Text(app)), Wait);
         Assert.DoesNotContain(T(ctx, "BackgroundJobs"), Text(app));
         var response = await ctx.Services.GetRequiredService<IAdminApi>().GetUsersAsync();
         Assert.Equal(HttpStatusCode.Forbidden, response.StatusCode);

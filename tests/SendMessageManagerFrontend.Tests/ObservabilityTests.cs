@@ -54,7 +54,7 @@ public class ObservabilityTests(StandIn standIn) : IClassFixture<StandIn>
             await ctx.SignInAsync(standIn, "obs-user@x");
             var L = ctx.Services.GetRequiredService<IStringLocalizer<Strings>>();
             var app = ctx.RenderApp(page);
-            app.WaitForAssertion(() => Assert.Contains(L["AccessDenied"].Value, app.Markup), Wait);
+            app.WaitForAssertion(() => Assert.Contains(L["NotAuthorized"].Value, app.Markup), Wait);
             Assert.Empty(app.FindAll(".mud-table, .ops-metric-card"));
 
             var http = ctx.Services.GetRequiredService<IHttpClientFactory>().CreateClient("Authenticated");
