@@ -33,13 +33,13 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         app.FindAll("tr").First(r => r.TextContent.Contains(text));
 
     private static void ClickRowButton(IRenderedComponent<App> app, string text, int index) =>
-        app.WaitForAssertion(() => Row(app, text).QuerySelectorAll("td:last-child button")[index].Click(), Wait);
+        ContactsTests.Do(app, () => Row(app, text).QuerySelectorAll("td:last-child button")[index].Click());
 
     private static Task Click(IRenderedComponent<App> app, string text) =>
         app.InvokeAsync(() => app.FindAll("button").First(b => b.TextContent.Trim() == text).Click());
 
     private static void Confirm(IRenderedComponent<App> app, string yes) =>
-        app.WaitForAssertion(() => app.FindAll(".mud-dialog-actions button").Last(b => b.TextContent.Trim() == yes).Click(), Wait);
+        ContactsTests.Do(app, () => app.FindAll(".mud-dialog-actions button").Last(b => b.TextContent.Trim() == yes).Click());
 
     private static Task Toggle(IRenderedComponent<App> app, string label, bool value) =>
         app.InvokeAsync(() => app.FindComponents<MudSwitch<bool>>().First(s => s.Instance.Label == label).Find("input").Change(value));
@@ -218,16 +218,23 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         standIn.Store.NotifierScanDelay = TimeSpan.FromSeconds(30);
         var app = OpenAdmin(ctx);
 
-        app.WaitForAssertion(() => Assert.Contains(T(ctx, "ConnectWhatsApp"), Text(app)), Wait);
+        // The page loads the notifier's status, and connects by itself if it finds one pending, before
+        // it is ready: a click before that would race that load.
+        app.WaitForAssertion(() => Assert.Contains($"{T(ctx, "Status")}: disconnected", Text(app)), Wait);
+        Assert.Contains(T(ctx, "ConnectWhatsApp"), Text(app));
         await Click(app, T(ctx, "ConnectWhatsApp"));
         app.WaitForAssertion(() => Assert.StartsWith("data:image/svg+xml", app.Find($"img[alt='{T(ctx, "QRCode")}']").GetAttribute("src")), Wait);
         await Click(app, T(ctx, "Cancel"));
         app.WaitForAssertion(() => Assert.Equal("disconnected", standIn.Store.NotifierStatus), Wait);
 
         standIn.Store.NotifierScanDelay = TimeSpan.FromSeconds(1);
-        app.WaitForAssertion(() => Assert.Contains(T(ctx, "ConnectWhatsApp"), Text(app)), Wait);
+        app.WaitForAssertion(() =>
+        {
+            Assert.Contains($"{T(ctx, "Status")}: disconnected", Text(app));
+            Assert.Contains(T(ctx, "ConnectWhatsApp"), Text(app));
+        }, Wait);
         await Click(app, T(ctx, "ConnectWhatsApp"));
-        app.WaitForAssertion(() => app.FindAll("button").First(b => b.TextContent.Trim() == T(ctx, "Disconnect")).Click(), Wait);
+        ContactsTests.Do(app, () => app.FindAll("button").First(b => b.TextContent.Trim() == T(ctx, "Disconnect")).Click());
         app.WaitForAssertion(() => Assert.Equal("disconnected", standIn.Store.NotifierStatus), Wait);
     }
 
@@ -248,7 +255,7 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
             Assert.Equal(10, app.FindAll("tr").Count(r => r.TextContent.Contains("enqueued-")));
         }, Wait);
 
-        app.FindAll(".mud-tab").First(t => t.TextContent.Contains(T(ctx, "HangfireFailed"))).Click();
+        ContactsTests.Do(app, () => app.FindAll(".mud-tab").First(t => t.TextContent.Contains(T(ctx, "HangfireFailed"))).Click());
         app.WaitForAssertion(() => Assert.Contains("broken-one", app.Markup), Wait);
         Assert.DoesNotContain("enqueued-00", app.Markup);
 
@@ -263,7 +270,7 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         app.WaitForAssertion(() => Assert.Empty(app.FindAll(".mud-dialog")), Wait);
         Assert.Contains("gone-one", app.Markup);
 
-        app.FindAll(".mud-tab").First(t => t.TextContent.Contains(T(ctx, "Enqueued"))).Click();
+        ContactsTests.Do(app, () => app.FindAll(".mud-tab").First(t => t.TextContent.Contains(T(ctx, "Enqueued"))).Click());
         app.WaitForAssertion(() => Assert.Contains("enqueued-00", app.Markup), Wait);
         ClickRowButton(app, "enqueued-00", 1);
         Confirm(app, T(ctx, "Delete"));
@@ -284,13 +291,13 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         var before = standIn.Store.ProxyOf(instance)!.Id;
         var app = OpenAdmin(ctx);
 
-        app.WaitForAssertion(() => app.FindAll(".mud-chip").First(c => c.TextContent.Contains(instance)).Click(), Wait);
+        ContactsTests.Do(app, () => app.FindAll(".mud-chip").First(c => c.TextContent.Contains(instance)).Click());
         app.WaitForAssertion(() => Assert.Contains(T(ctx, "ForceProxyRotationActiveMessagesWarning"), Text(app)), Wait);
         var confirm = app.FindAll(".mud-dialog-actions button").Single(b => b.TextContent.Contains(T(ctx, "ForceProxyRotationConfirm")));
         Assert.True(confirm.HasAttribute("disabled"));
 
-        app.Find(".mud-dialog input[type=checkbox]").Change(true);
-        app.WaitForAssertion(() => app.FindAll(".mud-dialog-actions button").Single(b => b.TextContent.Contains(T(ctx, "ForceProxyRotationConfirm"))).Click(), Wait);
+        ContactsTests.Do(app, () => app.Find(".mud-dialog input[type=checkbox]").Change(true));
+        ContactsTests.Do(app, () => app.FindAll(".mud-dialog-actions button").Single(b => b.TextContent.Contains(T(ctx, "ForceProxyRotationConfirm"))).Click());
         app.WaitForAssertion(() => Assert.NotEqual(before, standIn.Store.ProxyOf(instance)!.Id), Wait);
     }
 
@@ -325,7 +332,7 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         await Select(app, "Status", "pending");
         app.WaitForAssertion(() => Assert.DoesNotContain("OLDCODE1", app.Markup), Wait);
 
-        app.WaitForAssertion(() => Row(app, created.Code).QuerySelector("button")!.Click(), Wait);
+        ContactsTests.Do(app, () => Row(app, created.Code).QuerySelector("button")!.Click());
         app.WaitForAssertion(() => { lock (standIn.Store.Sync) Assert.Single(standIn.Store.Invites); }, Wait);
 
         // An invite with no plan is refused.

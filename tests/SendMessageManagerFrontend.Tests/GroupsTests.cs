@@ -117,7 +117,13 @@ public class GroupsTests(StandIn standIn) : IClassFixture<StandIn>
         var app = ctx.RenderApp("groups");
         app.WaitForAssertion(() => Row(app, "Antigo"), Wait);
 
-        Do(app, () => Button(app, T(ctx, "SyncGroups")).Click());
+        // The list shows before the page has read the connection; until then the button is disabled.
+        Do(app, () =>
+        {
+            var sync = Button(app, T(ctx, "SyncGroups"));
+            Assert.False(sync.HasAttribute("disabled"));
+            sync.Click();
+        });
         app.WaitForAssertion(() => Assert.Equal(["Família", "Futebol", "Trabalho"], GroupNames(app)), Wait);
         Assert.Equal(["Família", "Futebol", "Trabalho"], StoredWhatsAppGroups(user.Id));
 
