@@ -223,7 +223,7 @@ public class AppointmentsTests(StandIn standIn) : IClassFixture<StandIn>
         ctx.JSInterop.Setup<int>("getEmojiCursor", _ => true).SetResult(3);
 
         var app = ctx.RenderApp("care-config");
-        app.WaitForAssertion(() => app.Find("textarea#care-reminder-template, #care-reminder-template textarea").Change("Oi {nome}"), Wait);
+        ContactsTests.Do(app, () => app.Find("textarea#care-reminder-template, #care-reminder-template textarea").Change("Oi {nome}"));
         Click(app, () => app.Find(".emoji-btn"));
         var emoji = app.Find(".emoji-char").TextContent;
         Click(app, () => app.Find(".emoji-char"));
@@ -258,7 +258,7 @@ public class AppointmentsTests(StandIn standIn) : IClassFixture<StandIn>
         Click(app, () => Button(app, T(ctx, "HumanHandoffClaim")));
         app.WaitForAssertion(() => Assert.Equal("Human", HandoffOf("5511922220001").Status), Wait);
 
-        app.WaitForAssertion(() => app.FindComponents<MudTextField<string>>().Single().Find("textarea").Change("Liguei e resolvi"), Wait);
+        ContactsTests.Do(app, () => app.FindComponents<MudTextField<string>>().Single().Find("textarea").Change("Liguei e resolvi"));
         Click(app, () => Button(app, T(ctx, "HumanHandoffResume")));
         Click(app, () => Button(app, T(ctx, "HumanHandoffResume"), ".mud-dialog"));
         app.WaitForAssertion(() => Assert.Equal("Resumed", HandoffOf("5511922220001").Status), Wait);

@@ -21,7 +21,7 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
     private static string Uri(AppTestContext ctx) => ctx.Services.GetRequiredService<NavigationManager>().Uri;
 
     /// <summary>Retries a user action until the element it needs is rendered and current.</summary>
-    private static void Act(IRenderedComponent<App> app, Action action) => app.WaitForAssertion(action, Wait);
+    private static void Act(IRenderedComponent<App> app, Action action) => app.WaitForAssertion(() => app.InvokeAsync(action).GetAwaiter().GetResult(), Wait);
 
     private static IElement Number(IRenderedComponent<App> app) => app.FindComponent<MudTextField<string>>().Find("input");
 
@@ -46,7 +46,7 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
     {
         await using var ctx = new AppTestContext(standIn);
         var app = ctx.RenderApp("login");
-        app.WaitForAssertion(() => Button(app, T(ctx, "LoginWithGalroTix")).Click(), Wait);
+        Act(app, () => Button(app, T(ctx, "LoginWithGalroTix")).Click());
         app.WaitForAssertion(() => Assert.Contains("/api/standin/sign-in", Uri(ctx)), Wait);
 
         var html = await new HttpClient(standIn.Server.CreateHandler()).GetStringAsync(Uri(ctx));
@@ -107,7 +107,7 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
         try
         {
             var app = ctx.RenderApp("login");
-            app.WaitForAssertion(() => Button(app, T(ctx, "LoginAsDevUser")).Click(), Wait);
+            Act(app, () => Button(app, T(ctx, "LoginAsDevUser")).Click());
             app.WaitForAssertion(() => Assert.NotEqual("/login", new Uri(Uri(ctx)).AbsolutePath), Wait);
         }
         finally
@@ -124,7 +124,7 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
     {
         await using var ctx = new AppTestContext(standIn);
         var app = ctx.RenderApp("login");
-        app.WaitForAssertion(() => app.Find("div[style*=inline-flex] button").Click(), Wait);
+        Act(app, () => app.Find("div[style*=inline-flex] button").Click());
         Act(app, () => app.FindAll("span").First(s => s.TextContent == "English (US)").Click());
 
         Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "localStorage.setItem" && i.Arguments.Contains("appLanguage")
@@ -193,7 +193,7 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
         app.WaitForAssertion(() => Button(app, T(ctx, action)), Wait);
 
         Act(app, () => Button(app, T(ctx, action)).Click());
-        app.WaitForAssertion(() => app.FindAll(".mud-dialog button").First(b => b.TextContent.Contains(T(ctx, confirm))).Click(), Wait);
+        Act(app, () => app.FindAll(".mud-dialog button").First(b => b.TextContent.Contains(T(ctx, confirm))).Click());
 
         app.WaitForAssertion(() => Assert.EndsWith("/login?deleted=1", Uri(ctx)), Wait);
         Assert.Equal(deleted, !standIn.Store.Users.Contains(user));
@@ -255,8 +255,8 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
 
         Act(app, () => Number(app).Change("11911112222"));
         Act(app, () => Button(app, T(ctx, "SendCodeViaWhatsApp")).Click());
-        app.WaitForAssertion(() => Button(app, T(ctx, "ChangeNumberLabel")).Click(), Wait);
-        app.WaitForAssertion(() => Number(app).Change("11933334444"), Wait);
+        Act(app, () => Button(app, T(ctx, "ChangeNumberLabel")).Click());
+        Act(app, () => Number(app).Change("11933334444"));
         Act(app, () => Button(app, T(ctx, "SendCodeViaWhatsApp")).Click());
 
         app.WaitForAssertion(() => Assert.Equal("5511933334444", standIn.Store.PhoneCodes[user.Id].Phone), Wait);
@@ -268,8 +268,8 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
         await using var ctx = new AppTestContext(standIn);
         await ctx.SignInAsync(standIn, "logout@x");
         var app = ctx.RenderApp("no-such-page");
-        app.WaitForAssertion(() => app.Find(".mud-appbar [style*='cursor:pointer']").Click(), Wait);
-        app.WaitForAssertion(() => app.FindAll(".mud-menu-item").First(i => i.TextContent.Contains(T(ctx, "Logout"))).Click(), Wait);
+        Act(app, () => app.Find(".mud-appbar [style*='cursor:pointer']").Click());
+        Act(app, () => app.FindAll(".mud-menu-item").First(i => i.TextContent.Contains(T(ctx, "Logout"))).Click());
 
         app.WaitForAssertion(() => Assert.EndsWith("/login", Uri(ctx)), Wait);
         var api = ctx.Services.GetRequiredService<IAuthApi>();
