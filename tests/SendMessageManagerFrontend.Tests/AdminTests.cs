@@ -18,7 +18,13 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
     private IRenderedComponent<App> OpenAdmin(AppTestContext ctx)
     {
         var app = ctx.RenderApp("admin");
-        app.WaitForAssertion(() => Assert.Contains(T(ctx, "BackgroundJobs"), Text(app)), Wait);
+        app.WaitForAssertion(() =>
+        {
+            Assert.Contains(T(ctx, "BackgroundJobs"), Text(app));
+            // The notifier's status is the last thing the page loads before it subscribes to the hub;
+            // the figures can show before that, when the layout re-renders the page.
+            Assert.DoesNotContain($"{T(ctx, "Status")}: -", Text(app));
+        }, Wait);
         return app;
     }
 

@@ -113,15 +113,21 @@ public class ProfileTests(StandIn standIn) : IClassFixture<StandIn>
 
         app.FindComponent<PhoneFormCard>().Find("input:not([type=hidden]):not([readonly])").Change("11955554444");
         Button(app, T(ctx, "SendCodeViaWhatsApp")).Click();
-        app.WaitForAssertion(() => Assert.True(standIn.Store.PhoneCodes.ContainsKey(user.Id)));
+        app.WaitForAssertion(() => Assert.True(standIn.Store.PhoneCodes.ContainsKey(user.Id)), ContactsTests.Wait);
         var (phone, sent) = standIn.Store.PhoneCodes[user.Id];
         Assert.Equal("5511955554444", phone);
-        app.FindComponent<PhoneVerificationCard>().Find("input").Change(sent);
-        Button(app, T(ctx, "Verify")).Click();
+        // The stand-in holds the code before the page has its answer: type it once the card asks for it.
+        IElement Verify() => app.FindComponent<PhoneVerificationCard>().FindAll("button").Single(b => b.TextContent.Trim() == T(ctx, "Verify"));
+        ContactsTests.Do(app, () =>
+        {
+            Assert.False(Verify().HasAttribute("disabled"));
+            app.FindComponent<PhoneVerificationCard>().Find("input").Change(sent);
+        });
+        ContactsTests.Do(app, () => Verify().Click());
 
-        app.WaitForAssertion(() => Assert.True(user.PhoneVerified));
+        app.WaitForAssertion(() => Assert.True(user.PhoneVerified), ContactsTests.Wait);
         Assert.Equal("5511955554444", user.PhoneNumber);
-        app.WaitForAssertion(() => Assert.Contains(T(ctx, "PhoneVerifiedSuccess"), app.FindComponent<PhoneVerificationCard>().Markup));
+        app.WaitForAssertion(() => Assert.Contains(T(ctx, "PhoneVerifiedSuccess"), app.FindComponent<PhoneVerificationCard>().Markup), ContactsTests.Wait);
     }
 
     [Fact]

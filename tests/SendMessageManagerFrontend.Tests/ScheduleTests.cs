@@ -280,8 +280,9 @@ public class ScheduleTests(StandIn standIn) : IClassFixture<StandIn>
         }
         var app = ctx.RenderApp("messages");
         app.WaitForAssertion(() => Assert.Contains("Hi Ivo", app.Markup), Wait);
-        // Times follow the profile's time zone (UTC+9), not the browser's (UTC in bUnit).
-        Assert.Contains("02/01/2025 21:00", app.FindAll("tr").First(r => r.TextContent.Contains("Hi Ivo")).TextContent);
+        // Times follow the profile's time zone (UTC+9), not the browser's (UTC in bUnit); the rows can
+        // show before the page has read the profile, so the zone is awaited.
+        app.WaitForAssertion(() => Assert.Contains("02/01/2025 21:00", app.FindAll("tr").First(r => r.TextContent.Contains("Hi Ivo")).TextContent), Wait);
 
         var status = app.FindComponent<MudSelect<MessageStatus?>>();
         await app.InvokeAsync(() => status.Instance.ValueChanged.InvokeAsync(MessageStatus.Failed));
