@@ -24,6 +24,9 @@ public class AppTestContext : BunitContext
 
     public AppTestContext(StandIn standIn)
     {
+        // The pages answer through an in-process server; on a busy machine that takes more than
+        // bUnit's one second, so a wait without its own timeout gets the suite's ten.
+        DefaultWaitTimeout = TimeSpan.FromSeconds(10);
         JSInterop.Mode = JSRuntimeMode.Loose;
         // bUnit's placeholders give way to the app's own authorization services.
         Services.RemoveAll<Microsoft.AspNetCore.Authorization.IAuthorizationService>();
