@@ -72,7 +72,7 @@ public class WhatsAppTests(StandIn standIn) : IClassFixture<StandIn>
         await using var ctx = new AppTestContext(standIn);
         ctx.Services.ConfigureAll<HttpClientFactoryOptions>(o =>
         {
-            o.HttpClientActions.Add(c => c.Timeout = TimeSpan.FromSeconds(1));
+            o.HttpClientActions.Add(c => c.Timeout = TimeSpan.FromSeconds(3));
             o.HttpMessageHandlerBuilderActions.Add(b => b.AdditionalHandlers.Add(new SlowConnect()));
         });
         await ctx.SignInAsync(standIn, "wa-timeout@x");
@@ -90,7 +90,7 @@ public class WhatsAppTests(StandIn standIn) : IClassFixture<StandIn>
     {
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {
-            if (request.RequestUri!.AbsolutePath.EndsWith("/whatsapp/connect")) await Task.Delay(TimeSpan.FromSeconds(5), cancellationToken);
+            if (request.RequestUri!.AbsolutePath.EndsWith("/whatsapp/connect")) await Task.Delay(TimeSpan.FromSeconds(20), cancellationToken);
             return await base.SendAsync(request, cancellationToken);
         }
     }
