@@ -8,6 +8,7 @@ using MudBlazor;
 using SendMessageManagerFrontend.DTOs;
 using SendMessageManagerFrontend.Resources;
 using SendMessageManagerFrontend.Services;
+using static SendMessageManagerFrontend.Tests.Ui;
 
 namespace SendMessageManagerFrontend.Tests;
 
@@ -28,9 +29,6 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         return app;
     }
 
-    /// <summary>The app's text for a key, in the culture the page renders in.</summary>
-    private static string T(AppTestContext ctx, string key) =>
-        ctx.Services.GetRequiredService<IStringLocalizer<Strings>>()[key].Value;
 
     /// <summary>The rendered text, decoded (markup encodes accented letters).</summary>
     private static string Text(IRenderedComponent<App> app) => string.Concat(app.Nodes.Select(n => n.TextContent));
@@ -39,13 +37,13 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         app.FindAll("tr").First(r => r.TextContent.Contains(text));
 
     private static void ClickRowButton(IRenderedComponent<App> app, string text, int index) =>
-        ContactsTests.Do(app, () => Row(app, text).QuerySelectorAll("td:last-child button")[index].Click());
+        Ui.Do(app, () => Row(app, text).QuerySelectorAll("td:last-child button")[index].Click());
 
     private static Task Click(IRenderedComponent<App> app, string text) =>
         app.InvokeAsync(() => app.FindAll("button").First(b => b.TextContent.Trim() == text).Click());
 
     private static void Confirm(IRenderedComponent<App> app, string yes) =>
-        ContactsTests.Do(app, () => app.FindAll(".mud-dialog-actions button").Last(b => b.TextContent.Trim() == yes).Click());
+        Ui.Do(app, () => app.FindAll(".mud-dialog-actions button").Last(b => b.TextContent.Trim() == yes).Click());
 
     private static Task Toggle(IRenderedComponent<App> app, string label, bool value) =>
         app.InvokeAsync(() => app.FindComponents<MudSwitch<bool>>().First(s => s.Instance.Label == label).Find("input").Change(value));
@@ -240,7 +238,7 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
             Assert.Contains(T(ctx, "ConnectWhatsApp"), Text(app));
         }, Wait);
         await Click(app, T(ctx, "ConnectWhatsApp"));
-        ContactsTests.Do(app, () => app.FindAll("button").First(b => b.TextContent.Trim() == T(ctx, "Disconnect")).Click());
+        Ui.Do(app, () => app.FindAll("button").First(b => b.TextContent.Trim() == T(ctx, "Disconnect")).Click());
         app.WaitForAssertion(() => Assert.Equal("disconnected", standIn.Store.NotifierStatus), Wait);
     }
 
@@ -261,7 +259,7 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
             Assert.Equal(10, app.FindAll("tr").Count(r => r.TextContent.Contains("enqueued-")));
         }, Wait);
 
-        ContactsTests.Do(app, () => app.FindAll(".mud-tab").First(t => t.TextContent.Contains(T(ctx, "HangfireFailed"))).Click());
+        Ui.Do(app, () => app.FindAll(".mud-tab").First(t => t.TextContent.Contains(T(ctx, "HangfireFailed"))).Click());
         app.WaitForAssertion(() => Assert.Contains("broken-one", app.Markup), Wait);
         Assert.DoesNotContain("enqueued-00", app.Markup);
 
@@ -276,7 +274,7 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         app.WaitForAssertion(() => Assert.Empty(app.FindAll(".mud-dialog")), Wait);
         Assert.Contains("gone-one", app.Markup);
 
-        ContactsTests.Do(app, () => app.FindAll(".mud-tab").First(t => t.TextContent.Contains(T(ctx, "Enqueued"))).Click());
+        Ui.Do(app, () => app.FindAll(".mud-tab").First(t => t.TextContent.Contains(T(ctx, "Enqueued"))).Click());
         app.WaitForAssertion(() => Assert.Contains("enqueued-00", app.Markup), Wait);
         ClickRowButton(app, "enqueued-00", 1);
         Confirm(app, T(ctx, "Delete"));
@@ -297,13 +295,13 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         var before = standIn.Store.ProxyOf(instance)!.Id;
         var app = OpenAdmin(ctx);
 
-        ContactsTests.Do(app, () => app.FindAll(".mud-chip").First(c => c.TextContent.Contains(instance)).Click());
+        Ui.Do(app, () => app.FindAll(".mud-chip").First(c => c.TextContent.Contains(instance)).Click());
         app.WaitForAssertion(() => Assert.Contains(T(ctx, "ForceProxyRotationActiveMessagesWarning"), Text(app)), Wait);
         var confirm = app.FindAll(".mud-dialog-actions button").Single(b => b.TextContent.Contains(T(ctx, "ForceProxyRotationConfirm")));
         Assert.True(confirm.HasAttribute("disabled"));
 
-        ContactsTests.Do(app, () => app.Find(".mud-dialog input[type=checkbox]").Change(true));
-        ContactsTests.Do(app, () => app.FindAll(".mud-dialog-actions button").Single(b => b.TextContent.Contains(T(ctx, "ForceProxyRotationConfirm"))).Click());
+        Ui.Do(app, () => app.Find(".mud-dialog input[type=checkbox]").Change(true));
+        Ui.Do(app, () => app.FindAll(".mud-dialog-actions button").Single(b => b.TextContent.Contains(T(ctx, "ForceProxyRotationConfirm"))).Click());
         app.WaitForAssertion(() => Assert.NotEqual(before, standIn.Store.ProxyOf(instance)!.Id), Wait);
     }
 
@@ -338,7 +336,7 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         await Select(app, "Status", "pending");
         app.WaitForAssertion(() => Assert.DoesNotContain("OLDCODE1", app.Markup), Wait);
 
-        ContactsTests.Do(app, () => Row(app, created.Code).QuerySelector("button")!.Click());
+        Ui.Do(app, () => Row(app, created.Code).QuerySelector("button")!.Click());
         app.WaitForAssertion(() => { lock (standIn.Store.Sync) Assert.Single(standIn.Store.Invites); }, Wait);
 
         // An invite with no plan is refused.

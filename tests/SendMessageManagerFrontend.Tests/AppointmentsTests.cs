@@ -8,6 +8,7 @@ using SendMessageManagerFrontend.Dialogs;
 using SendMessageManagerFrontend.DTOs;
 using SendMessageManagerFrontend.Resources;
 using SendMessageManagerFrontend.Services;
+using static SendMessageManagerFrontend.Tests.Ui;
 
 namespace SendMessageManagerFrontend.Tests;
 
@@ -64,14 +65,12 @@ public class AppointmentsTests(StandIn standIn) : IClassFixture<StandIn>
         (await http.PostAsJsonAsync("/api/gateway/inbound", new { to, from, text })).EnsureSuccessStatusCode();
     }
 
-    private static string T(AppTestContext ctx, string key) => ctx.Services.GetRequiredService<IStringLocalizer<Strings>>()[key];
 
     private static IElement Button(IRenderedComponent<App> app, string text, string scope = "") =>
         app.FindAll(scope + " button").First(b => b.TextContent.Trim() == text);
 
     /// <summary>Finds and clicks in one go, as a re-render in between would drop the found handler.</summary>
-    private static void Click(IRenderedComponent<App> app, Func<IElement> find) =>
-        app.WaitForAssertion(() => app.InvokeAsync(() => find().Click()).GetAwaiter().GetResult(), Wait);
+    private static void Click(IRenderedComponent<App> app, Func<IElement> find) => Ui.Do(app, () => find().Click());
 
     private static IRenderedComponent<MudIconButton> IconButton(IRenderedComponent<App> app, string icon, int index = 0) =>
         PageIconButtons(app, icon).ElementAt(index);
@@ -223,7 +222,7 @@ public class AppointmentsTests(StandIn standIn) : IClassFixture<StandIn>
         ctx.JSInterop.Setup<int>("getEmojiCursor", _ => true).SetResult(3);
 
         var app = ctx.RenderApp("care-config");
-        ContactsTests.Do(app, () => app.Find("textarea#care-reminder-template, #care-reminder-template textarea").Change("Oi {nome}"));
+        Ui.Do(app, () => app.Find("textarea#care-reminder-template, #care-reminder-template textarea").Change("Oi {nome}"));
         Click(app, () => app.Find(".emoji-btn"));
         var emoji = app.Find(".emoji-char").TextContent;
         Click(app, () => app.Find(".emoji-char"));
@@ -258,7 +257,7 @@ public class AppointmentsTests(StandIn standIn) : IClassFixture<StandIn>
         Click(app, () => Button(app, T(ctx, "HumanHandoffClaim")));
         app.WaitForAssertion(() => Assert.Equal("Human", HandoffOf("5511922220001").Status), Wait);
 
-        ContactsTests.Do(app, () => app.FindComponents<MudTextField<string>>().Single().Find("textarea").Change("Liguei e resolvi"));
+        Ui.Do(app, () => app.FindComponents<MudTextField<string>>().Single().Find("textarea").Change("Liguei e resolvi"));
         Click(app, () => Button(app, T(ctx, "HumanHandoffResume")));
         Click(app, () => Button(app, T(ctx, "HumanHandoffResume"), ".mud-dialog"));
         app.WaitForAssertion(() => Assert.Equal("Resumed", HandoffOf("5511922220001").Status), Wait);

@@ -6,6 +6,7 @@ using MudBlazor;
 using SendMessageManagerFrontend.DTOs;
 using SendMessageManagerFrontend.Resources;
 using SendMessageManagerFrontend.Services;
+using static SendMessageManagerFrontend.Tests.Ui;
 
 namespace SendMessageManagerFrontend.Tests;
 
@@ -165,8 +166,6 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
         }, Wait);
     }
 
-    internal static string T(AppTestContext ctx, string key) =>
-        ctx.Services.GetRequiredService<IStringLocalizer<Strings>>()[key].Value;
 
     internal static ContactDto Seed(StandIn standIn, Guid userId, string name, string phone, List<string>? tags = null,
         bool optOut = false, string? email = null, string? notes = null)
@@ -211,8 +210,4 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     internal static void Confirm(IRenderedComponent<App> app, string yes) => Do(app, () => Button(app, yes, ".mud-dialog").Click());
-
-    /// <summary>Acts on an element once it is there, found and acted on without a render in between.</summary>
-    internal static void Do(IRenderedComponent<App> app, Action act) =>
-        app.WaitForAssertion(() => app.InvokeAsync(act).GetAwaiter().GetResult(), Wait);
 }

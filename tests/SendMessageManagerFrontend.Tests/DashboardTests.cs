@@ -5,6 +5,7 @@ using Microsoft.Extensions.Localization;
 using SendMessageManagerFrontend.DTOs;
 using SendMessageManagerFrontend.Resources;
 using SendMessageManagerFrontend.Services;
+using static SendMessageManagerFrontend.Tests.Ui;
 
 namespace SendMessageManagerFrontend.Tests;
 
@@ -133,16 +134,12 @@ public class DashboardTests(StandIn standIn) : IClassFixture<StandIn>
         Assert.Equal(0, (await DataAsync(ctx, Widget("Leitura", WidgetType.Counter, WidgetMetric.ReadRate))).Value);
     }
 
-    private static string T(AppTestContext ctx, string key) =>
-        ctx.Services.GetRequiredService<IStringLocalizer<Strings>>()[key];
 
     /// <summary>Finds and clicks in one go on the renderer, as the app re-renders all the time.</summary>
-    private static void Click(IRenderedComponent<App> app, Func<IElement> find) =>
-        app.WaitForAssertion(() => app.InvokeAsync(() => find().Click()).GetAwaiter().GetResult(), Wait);
+    private static void Click(IRenderedComponent<App> app, Func<IElement> find) => Do(app, () => find().Click());
 
     /// <summary>Types into the open dialog's first field.</summary>
-    private static void Change(IRenderedComponent<App> app, string value) =>
-        app.WaitForAssertion(() => app.InvokeAsync(() => app.Find(".mud-dialog input").Change(value)).GetAwaiter().GetResult(), Wait);
+    private static void Change(IRenderedComponent<App> app, string value) => Do(app, () => app.Find(".mud-dialog input").Change(value));
 
     private static IElement Button(IRenderedComponent<App> app, string text) =>
         app.FindAll("button").Last(b => b.TextContent.Trim() == text);

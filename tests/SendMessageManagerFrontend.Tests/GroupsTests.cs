@@ -15,23 +15,23 @@ public class GroupsTests(StandIn standIn) : IClassFixture<StandIn>
         var user = await ctx.SignInAsync(standIn, "crud@groups");
         SeedGroup(user.Id, "Beta");
         var app = ctx.RenderApp("contact-groups");
-        Do(app, () => Button(app, T(ctx, "NewContactGroup")).Click());
-        Do(app, () => Field(app, T(ctx, "Name")).Input("Alpha"));
-        Do(app, () => Field(app, T(ctx, "Description")).Change("First clients"));
-        Do(app, () => Button(app, T(ctx, "Save"), ".mud-dialog").Click());
+        Ui.Do(app, () => Button(app, Ui.T(ctx, "NewContactGroup")).Click());
+        Ui.Do(app, () => Field(app, Ui.T(ctx, "Name")).Input("Alpha"));
+        Ui.Do(app, () => Field(app, Ui.T(ctx, "Description")).Change("First clients"));
+        Ui.Do(app, () => Button(app, Ui.T(ctx, "Save"), ".mud-dialog").Click());
         app.WaitForAssertion(() => Assert.Equal(["Alpha", "Beta"], GroupNames(app)), Wait);
         Assert.Equal("First clients", Groups(user.Id).Single(g => g.Name == "Alpha").Description);
 
-        Do(app, () => app.Find($"input[placeholder='{T(ctx, "Search")}']").Input("alp"));
+        Ui.Do(app, () => app.Find($"input[placeholder='{Ui.T(ctx, "Search")}']").Input("alp"));
         app.WaitForAssertion(() => Assert.Equal(["Alpha"], GroupNames(app)), Wait);
 
-        Do(app, () => IconButton(Row(app, "Alpha"), Icons.Material.Filled.Edit).Click());
-        Do(app, () => Field(app, T(ctx, "Name")).Input("Alpha Prime"));
-        Do(app, () => Button(app, T(ctx, "Save"), ".mud-dialog").Click());
+        Ui.Do(app, () => IconButton(Row(app, "Alpha"), Icons.Material.Filled.Edit).Click());
+        Ui.Do(app, () => Field(app, Ui.T(ctx, "Name")).Input("Alpha Prime"));
+        Ui.Do(app, () => Button(app, Ui.T(ctx, "Save"), ".mud-dialog").Click());
         app.WaitForAssertion(() => Assert.Contains("Alpha Prime", Groups(user.Id).Select(g => g.Name)), Wait);
 
-        Do(app, () => IconButton(Row(app, "Alpha Prime"), Icons.Material.Filled.Delete).Click());
-        Confirm(app, T(ctx, "Delete"));
+        Ui.Do(app, () => IconButton(Row(app, "Alpha Prime"), Icons.Material.Filled.Delete).Click());
+        Confirm(app, Ui.T(ctx, "Delete"));
         app.WaitForAssertion(() => Assert.Equal(["Beta"], Groups(user.Id).Select(g => g.Name)), Wait);
     }
 
@@ -47,22 +47,22 @@ public class GroupsTests(StandIn standIn) : IClassFixture<StandIn>
         var family = SeedGroup(user.Id, "Family");
         var app = ctx.RenderApp("contact-groups");
 
-        Do(app, () => Row(app, "Friends").QuerySelector("td:nth-child(4) button")!.Click());
-        Do(app, () => Row(app, "Bia").QuerySelector("input.mud-checkbox-input")!.Change(true));
-        Do(app, () => IconButton(app.Find(".mud-dialog"), Icons.Material.Filled.Save).Click());
+        Ui.Do(app, () => Row(app, "Friends").QuerySelector("td:nth-child(4) button")!.Click());
+        Ui.Do(app, () => Row(app, "Bia").QuerySelector("input.mud-checkbox-input")!.Change(true));
+        Ui.Do(app, () => IconButton(app.Find(".mud-dialog"), Icons.Material.Filled.Save).Click());
         app.WaitForAssertion(() => Assert.Equal([ana.Id, bia.Id], Members(friends.Id)), Wait);
-        Do(app, () => IconButton(app.FindAll(".mud-dialog .mud-paper").First(p => p.TextContent.Contains("Ana")),
+        Ui.Do(app, () => IconButton(app.FindAll(".mud-dialog .mud-paper").First(p => p.TextContent.Contains("Ana")),
             Icons.Material.Filled.RemoveCircle).Click());
         app.WaitForAssertion(() => Assert.Equal([bia.Id], Members(friends.Id)), Wait);
-        Do(app, () => Button(app, T(ctx, "OK"), ".mud-dialog").Click());
+        Ui.Do(app, () => Button(app, Ui.T(ctx, "OK"), ".mud-dialog").Click());
         app.WaitForAssertion(() => Assert.Contains("1", Row(app, "Friends").QuerySelector("td:nth-child(4)")!.TextContent), Wait);
 
-        Do(app, () => Row(app, "Friends").QuerySelector("input.mud-checkbox-input")!.Change(true));
-        Do(app, () => Row(app, "Family").QuerySelector("input.mud-checkbox-input")!.Change(true));
-        Do(app, () => Button(app, T(ctx, "AddContacts")).Click());
-        Do(app, () => app.FindAll(".mud-dialog tbody tr").First(r => r.TextContent.Contains("Cau"))
+        Ui.Do(app, () => Row(app, "Friends").QuerySelector("input.mud-checkbox-input")!.Change(true));
+        Ui.Do(app, () => Row(app, "Family").QuerySelector("input.mud-checkbox-input")!.Change(true));
+        Ui.Do(app, () => Button(app, Ui.T(ctx, "AddContacts")).Click());
+        Ui.Do(app, () => app.FindAll(".mud-dialog tbody tr").First(r => r.TextContent.Contains("Cau"))
             .QuerySelector("input.mud-checkbox-input")!.Change(true));
-        Do(app, () => Button(app, T(ctx, "Save"), ".mud-dialog").Click());
+        Ui.Do(app, () => Button(app, Ui.T(ctx, "Save"), ".mud-dialog").Click());
         app.WaitForAssertion(() =>
         {
             Assert.Equal([bia.Id, cau.Id], Members(friends.Id));
@@ -81,9 +81,9 @@ public class GroupsTests(StandIn standIn) : IClassFixture<StandIn>
         lock (standIn.Store.Sync) standIn.Store.SetWhatsAppStatus(user.Id, "connected");
         var app = ctx.RenderApp("contact-groups");
 
-        Do(app, () => Row(app, "Runners").QuerySelectorAll("button").Last().Click());
-        Do(app, () => Button(app, T(ctx, "CreateGroup"), ".mud-dialog").Click());
-        Confirm(app, T(ctx, "YesConvert"));
+        Ui.Do(app, () => Row(app, "Runners").QuerySelectorAll("button").Last().Click());
+        Ui.Do(app, () => Button(app, Ui.T(ctx, "CreateGroup"), ".mud-dialog").Click());
+        Confirm(app, Ui.T(ctx, "YesConvert"));
 
         app.WaitForAssertion(() =>
         {
@@ -118,37 +118,37 @@ public class GroupsTests(StandIn standIn) : IClassFixture<StandIn>
         app.WaitForAssertion(() => Row(app, "Antigo"), Wait);
 
         // The list shows before the page has read the connection; until then the button is disabled.
-        Do(app, () =>
+        Ui.Do(app, () =>
         {
-            var sync = Button(app, T(ctx, "SyncGroups"));
+            var sync = Button(app, Ui.T(ctx, "SyncGroups"));
             Assert.False(sync.HasAttribute("disabled"));
             sync.Click();
         });
         app.WaitForAssertion(() => Assert.Equal(["Família", "Futebol", "Trabalho"], GroupNames(app)), Wait);
         Assert.Equal(["Família", "Futebol", "Trabalho"], StoredWhatsAppGroups(user.Id));
 
-        Do(app, () => Field(app, T(ctx, "Search")).Input("fam"));
+        Ui.Do(app, () => Field(app, Ui.T(ctx, "Search")).Input("fam"));
         app.WaitForAssertion(() => Assert.Equal(["Família"], GroupNames(app)), Wait);
-        Do(app, () => Row(app, "Família").QuerySelector("td:nth-child(3) button")!.Click());
+        Ui.Do(app, () => Row(app, "Família").QuerySelector("td:nth-child(3) button")!.Click());
         app.WaitForAssertion(() =>
         {
             var dialog = app.Find(".mud-dialog").TextContent;
             Assert.Contains("Tia Rosa", dialog);
             Assert.Contains("+55 (11) 98888-0001", dialog);
         }, Wait);
-        Do(app, () => Button(app, T(ctx, "Close"), ".mud-dialog").Click());
-        Do(app, () => Field(app, T(ctx, "Search")).Input(""));
+        Ui.Do(app, () => Button(app, Ui.T(ctx, "Close"), ".mud-dialog").Click());
+        Ui.Do(app, () => Field(app, Ui.T(ctx, "Search")).Input(""));
 
-        Do(app, () => IconButton(Row(app, "Trabalho"), Icons.Material.Filled.Delete).Click());
-        Confirm(app, T(ctx, "Delete"));
+        Ui.Do(app, () => IconButton(Row(app, "Trabalho"), Icons.Material.Filled.Delete).Click());
+        Confirm(app, Ui.T(ctx, "Delete"));
         // The page drops its selection once the delete returns, so select only after it has reloaded.
         app.WaitForAssertion(() => Assert.Equal(["Família", "Futebol"], GroupNames(app)), Wait);
         Assert.Equal(["Família", "Futebol"], StoredWhatsAppGroups(user.Id));
 
-        Do(app, () => Row(app, "Família").QuerySelector("input.mud-checkbox-input")!.Change(true));
-        Do(app, () => Row(app, "Futebol").QuerySelector("input.mud-checkbox-input")!.Change(true));
-        Do(app, () => Button(app, T(ctx, "DeleteSelected")).Click());
-        Confirm(app, T(ctx, "Delete"));
+        Ui.Do(app, () => Row(app, "Família").QuerySelector("input.mud-checkbox-input")!.Change(true));
+        Ui.Do(app, () => Row(app, "Futebol").QuerySelector("input.mud-checkbox-input")!.Change(true));
+        Ui.Do(app, () => Button(app, Ui.T(ctx, "DeleteSelected")).Click());
+        Confirm(app, Ui.T(ctx, "Delete"));
         app.WaitForAssertion(() => Assert.Empty(StoredWhatsAppGroups(user.Id)), Wait);
     }
 
@@ -160,7 +160,7 @@ public class GroupsTests(StandIn standIn) : IClassFixture<StandIn>
         lock (standIn.Store.Sync)
             standIn.Store.WhatsAppGatewayGroups[user.Id] = [new() { Jid = "1@g.us", Name = "Família", Participants = ["5511988880001"] }];
         var app = ctx.RenderApp("groups");
-        app.WaitForAssertion(() => Assert.True(Button(app, T(ctx, "SyncGroups")).HasAttribute("disabled")), Wait);
+        app.WaitForAssertion(() => Assert.True(Button(app, Ui.T(ctx, "SyncGroups")).HasAttribute("disabled")), Wait);
 
         var response = await ctx.Services.GetRequiredService<IGroupApi>().SyncGroupsAsync();
         Assert.False(response.IsSuccessStatusCode);

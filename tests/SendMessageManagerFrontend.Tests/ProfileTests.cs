@@ -8,12 +8,12 @@ using Microsoft.Extensions.Localization;
 using MudBlazor;
 using SendMessageManagerFrontend.Components.Profile;
 using SendMessageManagerFrontend.Resources;
+using static SendMessageManagerFrontend.Tests.Ui;
 
 namespace SendMessageManagerFrontend.Tests;
 
 public class ProfileTests(StandIn standIn) : IClassFixture<StandIn>
 {
-    private static string T(AppTestContext ctx, string key) => ctx.Services.GetRequiredService<IStringLocalizer<Strings>>()[key];
 
     private static IElement Button(IRenderedComponent<App> app, string text, string scope = "") => Ui.Button(app, text, scope);
 
@@ -118,12 +118,12 @@ public class ProfileTests(StandIn standIn) : IClassFixture<StandIn>
         Assert.Equal("5511955554444", phone);
         // The stand-in holds the code before the page has its answer: type it once the card asks for it.
         IElement Verify() => app.FindComponent<PhoneVerificationCard>().FindAll("button").Single(b => b.TextContent.Trim() == T(ctx, "Verify"));
-        ContactsTests.Do(app, () =>
+        Ui.Do(app, () =>
         {
             Assert.False(Verify().HasAttribute("disabled"));
             app.FindComponent<PhoneVerificationCard>().Find("input").Change(sent);
         });
-        ContactsTests.Do(app, () => Verify().Click());
+        Ui.Do(app, () => Verify().Click());
 
         app.WaitForAssertion(() => Assert.True(user.PhoneVerified), ContactsTests.Wait);
         Assert.Equal("5511955554444", user.PhoneNumber);
@@ -306,32 +306,5 @@ public class ProfileTests(StandIn standIn) : IClassFixture<StandIn>
         Wait(app, () => app.FindAll(".mud-fab").FirstOrDefault()).Click();
 
         app.WaitForAssertion(() => Assert.Contains(title, app.Find(".mud-dialog").TextContent));
-    }
-}
-
-internal static class Ui
-{
-    public static TResult Wait<TResult>(IRenderedComponent<App> app, Func<TResult?> get) where TResult : class
-    {
-        TResult? result = null;
-        app.WaitForAssertion(() => Assert.NotNull(result = get()), TimeSpan.FromSeconds(5));
-        return result!;
-    }
-
-    public static IElement Button(IRenderedComponent<App> app, string text, string scope = "") =>
-        Wait(app, () => app.FindAll($"{scope} button").FirstOrDefault(b => b.TextContent.Trim() == text));
-
-    /// <summary>
-    /// Waits until the component stops re-rendering: the layout re-renders the page once its own
-    /// start-up ends, and pages reload after each action; tests act on the settled page.
-    /// </summary>
-    public static async Task SettleAsync<TComponent>(IRenderedComponent<App> app) where TComponent : IComponent
-    {
-        var component = app.FindComponent<TComponent>();
-        for (var seen = -1; seen != component.RenderCount;)
-        {
-            seen = component.RenderCount;
-            await Task.Delay(300);
-        }
     }
 }

@@ -75,7 +75,7 @@ public class ProxyAdminTests(StandIn standIn) : IClassFixture<StandIn>
 
         var countries = app.FindComponent<CountryConfigPanel>();
         await ClickAsync(app, () => countries.FindAll("tr").FirstOrDefault(r => r.TextContent.Contains("AR"))?.QuerySelector("button"));
-        ContactsTests.Do(app, () => app.Find(".mud-dialog input").Change("3"));
+        Ui.Do(app, () => app.Find(".mud-dialog input").Change("3"));
         await app.InvokeAsync(() => app.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == L["Save"]).Click());
         app.WaitForAssertion(() => Assert.Equal(3, app.FindComponent<CountryConfigPanel>().Instance.CountryConfigs.Single(c => c.CountryCode == "AR").MaxProxies), Wait);
         WaitLoaded(app);

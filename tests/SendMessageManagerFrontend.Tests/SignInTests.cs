@@ -8,6 +8,7 @@ using MudBlazor;
 using SendMessageManagerFrontend.DTOs;
 using SendMessageManagerFrontend.Resources;
 using SendMessageManagerFrontend.Services;
+using static SendMessageManagerFrontend.Tests.Ui;
 
 namespace SendMessageManagerFrontend.Tests;
 
@@ -15,13 +16,8 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
 {
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
 
-    private static string T(AppTestContext ctx, string key) =>
-        ctx.Services.GetRequiredService<IStringLocalizer<Strings>>()[key].Value;
 
     private static string Uri(AppTestContext ctx) => ctx.Services.GetRequiredService<NavigationManager>().Uri;
-
-    /// <summary>Retries a user action until the element it needs is rendered and current.</summary>
-    private static void Act(IRenderedComponent<App> app, Action action) => app.WaitForAssertion(() => app.InvokeAsync(action).GetAwaiter().GetResult(), Wait);
 
     private static IElement Number(IRenderedComponent<App> app) => app.FindComponent<MudTextField<string>>().Find("input");
 
@@ -46,7 +42,7 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
     {
         await using var ctx = new AppTestContext(standIn);
         var app = ctx.RenderApp("login");
-        Act(app, () => Button(app, T(ctx, "LoginWithGalroTix")).Click());
+        Do(app, () => Button(app, T(ctx, "LoginWithGalroTix")).Click());
         app.WaitForAssertion(() => Assert.Contains("/api/standin/sign-in", Uri(ctx)), Wait);
 
         var html = await new HttpClient(standIn.Server.CreateHandler()).GetStringAsync(Uri(ctx));
@@ -107,7 +103,7 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
         try
         {
             var app = ctx.RenderApp("login");
-            Act(app, () => Button(app, T(ctx, "LoginAsDevUser")).Click());
+            Do(app, () => Button(app, T(ctx, "LoginAsDevUser")).Click());
             app.WaitForAssertion(() => Assert.NotEqual("/login", new Uri(Uri(ctx)).AbsolutePath), Wait);
         }
         finally
@@ -124,8 +120,8 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
     {
         await using var ctx = new AppTestContext(standIn);
         var app = ctx.RenderApp("login");
-        Act(app, () => app.Find("div[style*=inline-flex] button").Click());
-        Act(app, () => app.FindAll("span").First(s => s.TextContent == "English (US)").Click());
+        Do(app, () => app.Find("div[style*=inline-flex] button").Click());
+        Do(app, () => app.FindAll("span").First(s => s.TextContent == "English (US)").Click());
 
         Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "localStorage.setItem" && i.Arguments.Contains("appLanguage")
             && i.Arguments.OfType<string>().Any(a => a.Contains("en-US")));
@@ -149,10 +145,10 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
         var app = ctx.RenderApp("accept-terms");
         app.WaitForAssertion(() => Assert.Contains("Termos de Uso", app.Markup), Wait);
 
-        Act(app, () => Button(app, "EN").Click());
+        Do(app, () => Button(app, "EN").Click());
         app.WaitForAssertion(() => Assert.Contains("Terms of Service", app.Markup), Wait);
-        Act(app, () => app.Find("input[type=checkbox]").Change(true));
-        Act(app, () => Button(app, T(ctx, "IAgreeWithTerms")).Click());
+        Do(app, () => app.Find("input[type=checkbox]").Change(true));
+        Do(app, () => Button(app, T(ctx, "IAgreeWithTerms")).Click());
 
         app.WaitForAssertion(() => Assert.EndsWith("/onboarding", Uri(ctx)), Wait);
         Assert.True(user.TermsAccepted);
@@ -170,8 +166,8 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
         standIn.Store.LegalDocuments["pt-BR"] = published with { TermsSha256 = "republished" };
         try
         {
-            Act(app, () => app.Find("input[type=checkbox]").Change(true));
-            Act(app, () => Button(app, T(ctx, "IAgreeWithTerms")).Click());
+            Do(app, () => app.Find("input[type=checkbox]").Change(true));
+            Do(app, () => Button(app, T(ctx, "IAgreeWithTerms")).Click());
             app.WaitForAssertion(() => Assert.Contains(T(ctx, "ErrorAcceptingTerms"), app.Markup), Wait);
         }
         finally
@@ -192,8 +188,8 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
         var app = ctx.RenderApp("accept-terms");
         app.WaitForAssertion(() => Button(app, T(ctx, action)), Wait);
 
-        Act(app, () => Button(app, T(ctx, action)).Click());
-        Act(app, () => app.FindAll(".mud-dialog button").First(b => b.TextContent.Contains(T(ctx, confirm))).Click());
+        Do(app, () => Button(app, T(ctx, action)).Click());
+        Do(app, () => app.FindAll(".mud-dialog button").First(b => b.TextContent.Contains(T(ctx, confirm))).Click());
 
         app.WaitForAssertion(() => Assert.EndsWith("/login?deleted=1", Uri(ctx)), Wait);
         Assert.Equal(deleted, !standIn.Store.Users.Contains(user));
@@ -211,7 +207,7 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
         app.WaitForAssertion(() => app.FindComponent<MudSelect<string>>(), Wait);
 
         await app.InvokeAsync(() => app.FindComponent<MudSelect<string>>().Instance.ValueChanged.InvokeAsync("America/Manaus"));
-        Act(app, () => app.FindAll(".mud-stepper button").Last().Click());
+        Do(app, () => app.FindAll(".mud-stepper button").Last().Click());
 
         app.WaitForAssertion(() => Assert.Equal(standIn.Server.BaseAddress + expected.TrimStart('/'), Uri(ctx)), Wait);
         Assert.Equal("America/Manaus", user.TimeZone);
@@ -226,19 +222,19 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
         app.WaitForAssertion(() => app.FindComponent<MudSelect<string>>(), Wait);
 
         await app.InvokeAsync(() => app.FindComponent<MudSelect<string>>().Instance.ValueChanged.InvokeAsync("PT"));
-        Act(app, () => Number(app).Change("912345678"));
-        Act(app, () => Button(app, T(ctx, "SendCodeViaWhatsApp")).Click());
+        Do(app, () => Number(app).Change("912345678"));
+        Do(app, () => Button(app, T(ctx, "SendCodeViaWhatsApp")).Click());
         app.WaitForAssertion(() => Assert.Contains(T(ctx, "VerificationCode"), app.Markup), Wait);
         var sent = standIn.Store.PhoneCodes[user.Id];
         Assert.Equal("351912345678", sent.Phone);
 
-        Act(app, () => Number(app).Change(sent.Code == "000000" ? "111111" : "000000"));
-        Act(app, () => Button(app, T(ctx, "Verify")).Click());
+        Do(app, () => Number(app).Change(sent.Code == "000000" ? "111111" : "000000"));
+        Do(app, () => Button(app, T(ctx, "Verify")).Click());
         app.WaitForAssertion(() => Assert.Contains("Código inválido.", app.Markup), Wait);
         Assert.False(user.PhoneVerified);
 
-        Act(app, () => Number(app).Change(sent.Code));
-        Act(app, () => Button(app, T(ctx, "Verify")).Click());
+        Do(app, () => Number(app).Change(sent.Code));
+        Do(app, () => Button(app, T(ctx, "Verify")).Click());
 
         app.WaitForAssertion(() => Assert.Equal(standIn.Server.BaseAddress + "", Uri(ctx)), Wait);
         Assert.True(user.PhoneVerified);
@@ -253,11 +249,11 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
         var app = ctx.RenderApp("verify-phone?setup=1");
         app.WaitForAssertion(() => Number(app), Wait);
 
-        Act(app, () => Number(app).Change("11911112222"));
-        Act(app, () => Button(app, T(ctx, "SendCodeViaWhatsApp")).Click());
-        Act(app, () => Button(app, T(ctx, "ChangeNumberLabel")).Click());
-        Act(app, () => Number(app).Change("11933334444"));
-        Act(app, () => Button(app, T(ctx, "SendCodeViaWhatsApp")).Click());
+        Do(app, () => Number(app).Change("11911112222"));
+        Do(app, () => Button(app, T(ctx, "SendCodeViaWhatsApp")).Click());
+        Do(app, () => Button(app, T(ctx, "ChangeNumberLabel")).Click());
+        Do(app, () => Number(app).Change("11933334444"));
+        Do(app, () => Button(app, T(ctx, "SendCodeViaWhatsApp")).Click());
 
         app.WaitForAssertion(() => Assert.Equal("5511933334444", standIn.Store.PhoneCodes[user.Id].Phone), Wait);
     }
@@ -268,8 +264,8 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
         await using var ctx = new AppTestContext(standIn);
         await ctx.SignInAsync(standIn, "logout@x");
         var app = ctx.RenderApp("no-such-page");
-        Act(app, () => app.Find(".mud-appbar [style*='cursor:pointer']").Click());
-        Act(app, () => app.FindAll(".mud-menu-item").First(i => i.TextContent.Contains(T(ctx, "Logout"))).Click());
+        Do(app, () => app.Find(".mud-appbar [style*='cursor:pointer']").Click());
+        Do(app, () => app.FindAll(".mud-menu-item").First(i => i.TextContent.Contains(T(ctx, "Logout"))).Click());
 
         app.WaitForAssertion(() => Assert.EndsWith("/login", Uri(ctx)), Wait);
         var api = ctx.Services.GetRequiredService<IAuthApi>();

@@ -1,3 +1,7 @@
+using SendMessageManagerFrontend.Resources;
+using Microsoft.Extensions.Localization;
+using Microsoft.AspNetCore.Components;
+using AngleSharp.Dom;
 using System.Net;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.AspNetCore.Mvc.Testing.Handlers;
@@ -69,5 +73,41 @@ public class AppTestContext : BunitContext
     {
         Services.GetRequiredService<Microsoft.AspNetCore.Components.NavigationManager>().NavigateTo(uri);
         return Render<App>();
+    }
+}
+
+/// <summary>Ways of acting on and reading the rendered app that several test classes share.</summary>
+internal static class Ui
+{
+    /// <summary>The app's text for a key, in the culture the page renders in.</summary>
+    public static string T(AppTestContext ctx, string key) =>
+        ctx.Services.GetRequiredService<IStringLocalizer<Strings>>()[key].Value;
+
+    /// <summary>Acts on an element once it is there, found and acted on without a render in between.</summary>
+    public static void Do(IRenderedComponent<App> app, Action act) =>
+        app.WaitForAssertion(() => app.InvokeAsync(act).GetAwaiter().GetResult(), TimeSpan.FromSeconds(10));
+
+    public static TResult Wait<TResult>(IRenderedComponent<App> app, Func<TResult?> get) where TResult : class
+    {
+        TResult? result = null;
+        app.WaitForAssertion(() => Assert.NotNull(result = get()), TimeSpan.FromSeconds(5));
+        return result!;
+    }
+
+    public static IElement Button(IRenderedComponent<App> app, string text, string scope = "") =>
+        Wait(app, () => app.FindAll($"{scope} button").FirstOrDefault(b => b.TextContent.Trim() == text));
+
+    /// <summary>
+    /// Waits until the component stops re-rendering: the layout re-renders the page once its own
+    /// start-up ends, and pages reload after each action; tests act on the settled page.
+    /// </summary>
+    public static async Task SettleAsync<TComponent>(IRenderedComponent<App> app) where TComponent : IComponent
+    {
+        var component = app.FindComponent<TComponent>();
+        for (var seen = -1; seen != component.RenderCount;)
+        {
+            seen = component.RenderCount;
+            await Task.Delay(300);
+        }
     }
 }

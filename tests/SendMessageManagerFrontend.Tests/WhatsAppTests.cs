@@ -20,7 +20,7 @@ public class WhatsAppTests(StandIn standIn) : IClassFixture<StandIn>
         var L = ctx.Services.GetRequiredService<IStringLocalizer<Strings>>();
         var app = ctx.RenderApp("whatsapp");
 
-        ContactsTests.Do(app, () => Button(app, L["ConnectWhatsApp"]).Click());
+        Ui.Do(app, () => Button(app, L["ConnectWhatsApp"]).Click());
 
         app.WaitForAssertion(() => Assert.StartsWith("data:image/png;base64,", app.Find("img[src^='data:']").GetAttribute("src")));
         app.WaitForAssertion(() =>
@@ -40,11 +40,11 @@ public class WhatsAppTests(StandIn standIn) : IClassFixture<StandIn>
         var L = ctx.Services.GetRequiredService<IStringLocalizer<Strings>>();
         var app = ctx.RenderApp("whatsapp");
 
-        ContactsTests.Do(app, () => Button(app, L["Disconnect"]).Click());
+        Ui.Do(app, () => Button(app, L["Disconnect"]).Click());
         app.WaitForAssertion(() => Assert.Contains(L["DisconnectConfirm"].Value, app.Find(".mud-dialog").TextContent));
         Assert.True(standIn.Store.IsWhatsAppConnected(user.Id));
 
-        ContactsTests.Do(app, () => Button(app, L["Disconnect"], ".mud-dialog").Click());
+        Ui.Do(app, () => Button(app, L["Disconnect"], ".mud-dialog").Click());
 
         app.WaitForAssertion(() => Assert.Contains(L["NoActiveSession"].Value, app.Markup), TimeSpan.FromSeconds(10));
         Assert.Equal("disconnected", standIn.Store.WhatsAppSessionOf(user.Id).Status);
@@ -61,7 +61,7 @@ public class WhatsAppTests(StandIn standIn) : IClassFixture<StandIn>
         var app = ctx.RenderApp("whatsapp");
 
         app.WaitForAssertion(() => Assert.Contains("Gateway offline", app.Find(".mud-alert").TextContent), TimeSpan.FromSeconds(10));
-        ContactsTests.Do(app, () => Button(app, L["ConnectWhatsApp"]).Click());
+        Ui.Do(app, () => Button(app, L["ConnectWhatsApp"]).Click());
         app.WaitForAssertion(() => Assert.Contains("Gateway offline", app.Find(".mud-snackbar").TextContent), TimeSpan.FromSeconds(10));
         Assert.Equal("disconnected", session.Status);
     }
@@ -80,7 +80,7 @@ public class WhatsAppTests(StandIn standIn) : IClassFixture<StandIn>
         var app = ctx.RenderApp("whatsapp");
         app.WaitForAssertion(() => Button(app, L["ConnectWhatsApp"]), TimeSpan.FromSeconds(10));
 
-        ContactsTests.Do(app, () => Button(app, L["ConnectWhatsApp"]).Click());
+        Ui.Do(app, () => Button(app, L["ConnectWhatsApp"]).Click());
 
         app.WaitForAssertion(() => Assert.Contains(L["WhatsAppConnectionTimeout"].Value, app.Find(".mud-alert").TextContent), TimeSpan.FromSeconds(10));
     }
