@@ -56,9 +56,7 @@ public static class ContactEndpoints
         {
             var userId = context.CurrentUser().Id;
             var phone = Digits(dto.PhoneNumber);
-            if (string.IsNullOrWhiteSpace(dto.Name) || string.IsNullOrWhiteSpace(dto.PhoneNumber))
-                return Results.BadRequest(new { error = "Name and phone number are required." });
-            if (!ValidPhone(dto.PhoneNumber)) return Results.BadRequest(new { error = "Invalid phone number." });
+            if (Refused(dto.Name, dto.PhoneNumber) is { } refused) return refused;
             ContactDto contact;
             lock (store.Sync)
             {
@@ -80,9 +78,7 @@ public static class ContactEndpoints
         {
             var userId = context.CurrentUser().Id;
             var phone = Digits(dto.PhoneNumber);
-            if (string.IsNullOrWhiteSpace(dto.Name) || string.IsNullOrWhiteSpace(dto.PhoneNumber))
-                return Results.BadRequest(new { error = "Name and phone number are required." });
-            if (!ValidPhone(dto.PhoneNumber)) return Results.BadRequest(new { error = "Invalid phone number." });
+            if (Refused(dto.Name, dto.PhoneNumber) is { } refused) return refused;
             ContactDto contact;
             lock (store.Sync)
             {
@@ -179,6 +175,12 @@ public static class ContactEndpoints
     }
 
     /// <summary>Imports CSV rows (comma or semicolon separated): name and phone, in either order.</summary>
+    /// <summary>Why a contact's name and phone can't be saved, or null when they can.</summary>
+    private static IResult? Refused(string? name, string? phoneNumber) =>
+        string.IsNullOrWhiteSpace(name) || string.IsNullOrWhiteSpace(phoneNumber)
+            ? Results.BadRequest(new { error = "Name and phone number are required." })
+            : !ValidPhone(phoneNumber) ? Results.BadRequest(new { error = "Invalid phone number." }) : null;
+
     private static CsvImportResult ImportCsv(Store store, Guid userId, string text, bool hasHeader)
     {
         var lines = text.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Trim().Length > 0).ToList();
