@@ -31,7 +31,7 @@ public static class AdminEndpoints
             Push();
             return result;
         });
-        admin.MapPost("/users/{userId:guid}/disconnect-whatsapp", (Guid userId) => Act(userId, u => { store.UnlinkWhatsApp(u.Id); return Results.Ok(); }));
+        admin.MapPost("/users/{userId:guid}/disconnect-whatsapp", (Guid userId) => Act(userId, u => { store.SetWhatsAppStatus(u.Id, "disconnected"); return Results.Ok(); }));
         admin.MapPost("/users/{userId:guid}/logout", (Guid userId) => Act(userId, u =>
         {
             store.EndSessionsOf(u.Id);
@@ -176,7 +176,7 @@ public static class AdminEndpoints
     {
         lock (store.Sync)
             return new(u.Id, u.Name, u.Email, u.PhoneNumber, IsActive: true, u.IsBanned, u.Role, u.Role == "super-admin", u.Roles,
-                store.WhatsAppLinked(u.Id) ? 1 : 0, store.Messages.Count(m => m.UserId == u.Id), LastLoginAt: null, u.CreatedAt);
+                store.IsWhatsAppConnected(u.Id) ? 1 : 0, store.Messages.Count(m => m.UserId == u.Id), LastLoginAt: null, u.CreatedAt);
     }
 
     private static StoredUser? Owner(Store store, string instanceName)
@@ -204,7 +204,7 @@ public static class AdminEndpoints
             var today = DateTime.UtcNow.AddMinutes(offsetMinutes).Date;
             DateTime LocalDay(StoredMessage m) => m.CreatedAt.AddMinutes(offsetMinutes).Date;
             var todays = store.Messages.Where(m => LocalDay(m) == today).ToList();
-            var linked = store.Users.Count(u => store.WhatsAppLinked(u.Id));
+            var linked = store.Users.Count(u => store.IsWhatsAppConnected(u.Id));
             var assignments = store.ProxyAssignments();
             return new AdminDashboardDto(
                 linked, store.Users.Count - linked,

@@ -12,10 +12,6 @@ public partial class Store
     public bool ProxyEnabled { get; set; }
     public bool InviteOnly { get; set; }
 
-    /// <summary>Whether a user's WhatsApp is connected, and how to disconnect it.</summary>
-    public bool WhatsAppLinked(Guid userId) => IsWhatsAppConnected(userId);
-    public void UnlinkWhatsApp(Guid userId) => SetWhatsAppStatus(userId, "disconnected");
-
     /// <summary>Ends every sign-in session of a user.</summary>
     public void EndSessionsOf(Guid userId)
     {
