@@ -9,6 +9,7 @@ public interface IScheduleService
     Task<bool> UpdateScheduleAsync(Guid id, UpdateScheduleDto dto);
     Task<bool> DeleteScheduleAsync(Guid id);
     Task<bool> ToggleScheduleAsync(Guid id);
+    Task<ScheduleDto?> DuplicateScheduleAsync(Guid id);
     Task<List<PushBroadcastDto>> GetActivePushBroadcastsAsync();
     Task<bool> CancelPushBroadcastAsync(Guid broadcastId);
 }

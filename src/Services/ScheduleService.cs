@@ -45,6 +45,12 @@ public class ScheduleService : IScheduleService
         return response.IsSuccessStatusCode;
     }
 
+    public async Task<ScheduleDto?> DuplicateScheduleAsync(Guid id)
+    {
+        var response = await _scheduleApi.DuplicateScheduleAsync(id);
+        return response.IsSuccessStatusCode ? response.Content : null;
+    }
+
     public async Task<List<PushBroadcastDto>> GetActivePushBroadcastsAsync()
     {
         var response = await _scheduleApi.GetActivePushBroadcastsAsync();

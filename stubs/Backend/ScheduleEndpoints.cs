@@ -113,6 +113,21 @@ public static class ScheduleEndpoints
             return Results.Ok(new ToggleResult(isActive));
         });
 
+        schedules.MapPost("{id:guid}/duplicate", async (HttpContext context, Guid id) =>
+        {
+            ScheduleDto copy;
+            lock (store.Sync)
+            {
+                if (Find(store, context, id) is not { } schedule) return Results.NotFound();
+                var duplicate = new Owned<ScheduleDto>(schedule.UserId, schedule.Item with { Id = Guid.NewGuid(), LastExecutedAt = null });
+                store.Schedules.Add(duplicate);
+                Plan(store, duplicate, context.CurrentUser(), DateTime.UtcNow);
+                copy = store.Fresh(duplicate.Item);
+            }
+            await dispatcher.SchedulesChanged(context.CurrentUser().Id);
+            return Results.Ok(copy);
+        });
+
         schedules.MapPost("{id:guid}/contacts", async (HttpContext context, Guid id, List<Guid> contactIds) =>
         {
             int added;

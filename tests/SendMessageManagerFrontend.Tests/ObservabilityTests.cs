@@ -27,6 +27,7 @@ public class ObservabilityTests(StandIn standIn) : IClassFixture<StandIn>
             Assert.Equal(2, app.FindAll(".ai-health__card").Count);
             Assert.Contains("GET /api/v1/admin/observability", app.Markup);
             Assert.Contains("request_log", app.Markup);
+            Assert.Matches($@"{L["Total"]}: \d", app.Markup);
         }, Wait);
         var before = TotalRequests();
         Assert.True(before >= 30);

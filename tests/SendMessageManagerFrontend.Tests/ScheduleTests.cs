@@ -92,18 +92,52 @@ public class ScheduleTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     [Fact]
-    public async Task SwitchingOnAFileScheduleOpensTheReactivateDialog()
+    public async Task DuplicatingAScheduleShowsACopyWithTheSameMessageRecipientsAndRecurrence()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "schedules-duplicate@x");
+        var promo = AddSchedule(user, "Promo semanal", type: ScheduleType.Weekly, contacts: AddContact(user, "Ana"));
+        promo.Item = promo.Item with { DaysOfWeek = [DayOfWeek.Monday, DayOfWeek.Friday] };
+        var app = ctx.RenderApp("schedules");
+        Click(app, () => Card(app, "Promo semanal").QuerySelectorAll("button")[0]);
+
+        app.WaitForAssertion(() => Assert.Equal(2, app.FindAll(".mud-card").Count(c => c.TextContent.Contains("Promo semanal"))), Wait);
+        lock (Store.Sync)
+        {
+            var copy = Store.Schedules.Single(s => s.UserId == user.Id && s.Item.Id != promo.Item.Id).Item;
+            Assert.Equal((promo.Item.MessageContent, promo.Item.Type), (copy.MessageContent, copy.Type));
+            Assert.Equal(promo.Item.DaysOfWeek, copy.DaysOfWeek);
+            Assert.Equal(promo.Item.Contacts.Select(c => c.Id), copy.Contacts.Select(c => c.Id));
+        }
+    }
+
+    [Fact]
+    public async Task SwitchingOnAFileScheduleReactivatesItWithANewFileForTheSameGroup()
     {
         await using var ctx = new AppTestContext(standIn);
         var user = await ctx.SignInAsync(standIn, "schedules-reactivate@x");
+        var team = new ContactGroupDto(Guid.NewGuid(), "Team", null, null, false, null, 0);
+        lock (Store.Sync) Store.ContactGroups.Add(new(user.Id, team));
         var report = AddSchedule(user, "Report", isActive: false, messageType: MessageType.File);
+        report.Item = report.Item with { ContactGroups = [team] };
         var app = ctx.RenderApp("schedules");
         app.WaitForAssertion(() => Assert.NotEmpty(app.FindAll(".mud-switch-input")), Wait);
         Change(app, () => app.FindAll(".mud-switch-input").First(), false);
         Change(app, () => Card(app, "Report").QuerySelector("input[type=checkbox]")!, true);
 
         app.WaitForAssertion(() => Assert.Contains(L(ctx)["ReactivateSchedule"].Value, app.Markup), Wait);
+        WaitForDialog(app, "Report");
         Assert.False(report.Item.IsActive);
+        app.WaitForAssertion(() => Assert.Contains(app.FindAll(".mud-dialog button"),
+            b => b.TextContent.Trim() == L(ctx)["ScheduleDialogContactGroupsTitle"] + " (1)"), Wait);
+        app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary([1, 2, 3], "report.pdf", contentType: "application/pdf"));
+        Click(app, () => Button(app, L(ctx)["Save"]));
+
+        app.WaitForAssertion(() =>
+        {
+            Assert.True(report.Item.IsActive);
+            Assert.Equal([team.Id], report.Item.ContactGroups.Select(g => g.Id));
+        }, Wait);
     }
 
     [Fact]
