@@ -425,6 +425,7 @@ public class AcceptTerms : ComponentBase
         if (result == true)
         {
             await LocalStorage.RemoveItemAsync("user");
+            await AuthService.LogoutAsync();
             NavigationManager.NavigateTo("/login?deleted=1", false);
         }
     }

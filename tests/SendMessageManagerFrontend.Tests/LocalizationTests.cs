@@ -1,6 +1,8 @@
 using System.Globalization;
+using System.Reflection;
 using System.Resources;
 using System.Text.RegularExpressions;
+using SendMessageManagerFrontend.Dialogs;
 using SendMessageManagerFrontend.Resources;
 
 namespace SendMessageManagerFrontend.Tests;
@@ -20,7 +22,10 @@ public class LocalizationTests(StandIn standIn) : IClassFixture<StandIn>
             .Where(f => (f.EndsWith(".cs") || f.EndsWith(".razor")) && !f.Contains("/obj/") && !f.Contains("/bin/") && !f.Contains("/Refit/"))
             // Files left out of the build (Compile Remove / Content Remove) are not shown to anyone.
             .Where(f => !built.Contains(Path.GetFileName(f)))
-            .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"\b(?:L|_localizer)\[\s*""(\w+)""\s*[\],]").Select(m => m.Groups[1].Value))
+            .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"\b(?:(?:L|_localizer)\[\s*""(\w+)""\s*[\],]|Localized\(\s*""(\w+)""\s*\))")
+                .Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value))
+            // ScheduleDialog looks its weekday names up by the DayOfWeek name.
+            .Concat(((DayOfWeek[])typeof(ScheduleDialog).GetField("WeekDays", BindingFlags.NonPublic | BindingFlags.Static)!.GetValue(null)!).Select(d => d.ToString()))
             .Distinct().ToList();
         var neutral = Resources.GetResourceSet(CultureInfo.InvariantCulture, true, false)!;
         var english = Resources.GetResourceSet(new CultureInfo("en-US"), true, false)!;

@@ -145,7 +145,10 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
         var app = ctx.RenderApp("accept-terms");
         app.WaitForAssertion(() => Assert.Contains("Termos de Uso", app.Markup), Wait);
 
-        Do(app, () => Button(app, "EN").Click());
+        var loading = "";
+        Do(app, () => { Button(app, "EN").Click(); loading = app.Markup; });
+        Assert.Contains(T(ctx, "LoadingTerms") + "...", loading);
+        Assert.DoesNotContain("....", loading);
         app.WaitForAssertion(() => Assert.Contains("Terms of Service", app.Markup), Wait);
         Do(app, () => app.Find("input[type=checkbox]").Change(true));
         Do(app, () => Button(app, T(ctx, "IAgreeWithTerms")).Click());
@@ -193,6 +196,7 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
 
         app.WaitForAssertion(() => Assert.EndsWith("/login?deleted=1", Uri(ctx)), Wait);
         Assert.Equal(deleted, !standIn.Store.Users.Contains(user));
+        Assert.Equal(HttpStatusCode.Unauthorized, (await ctx.Services.GetRequiredService<IAuthApi>().GetMeAsync()).StatusCode);
     }
 
     [Theory]
