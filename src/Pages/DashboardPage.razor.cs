@@ -122,6 +122,7 @@ public class DashboardPage : ComponentBase, IAsyncDisposable
     [Inject] private IStringLocalizer<Strings> L { get; set; } = default!;
     [Inject] private IDialogService DialogService { get; set; } = default!;
     [Inject] private ISnackbar Snackbar { get; set; } = default!;
+    [Inject] private IAuthService AuthService { get; set; } = default!;
 
     private List<DashboardSummaryDto> _dashboards = [];
     private DashboardSummaryDto? _selectedDashboard;
@@ -387,6 +388,11 @@ public class DashboardPage : ComponentBase, IAsyncDisposable
         // alive.
         SignalRService.OnUserDashboardStatsUpdated += HandleStatsUpdated;
         await LoadDashboards();
+        var user = await AuthService.GetCurrentUserAsync();
+        if (user != null)
+        {
+            await SignalRService.JoinUserDashboardAsync(user.Id);
+        }
     }
 
     /// <summary>

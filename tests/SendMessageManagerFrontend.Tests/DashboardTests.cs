@@ -89,9 +89,13 @@ public class DashboardTests(StandIn standIn) : IClassFixture<StandIn>
         var app = ctx.RenderApp("dashboards");
         app.WaitForAssertion(() => Assert.Equal("0", Card(app, "Contatos").QuerySelector(".counter-value")?.TextContent), Wait);
 
+        // The page joins the user's dashboard group, which the service joins on the hub once connected.
+        var signalR = ctx.Services.GetRequiredService<BroadcastSignalRService>();
+        app.WaitForAssertion(() => Assert.Equal(user.Id.ToString("N"), typeof(BroadcastSignalRService)
+            .GetField("_pendingUserDashboard", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(signalR)), Wait);
+
         SeedContacts(user.Id, ["vip"]);
         // The hub's UserDashboardStatsUpdated handler raises this event.
-        var signalR = ctx.Services.GetRequiredService<BroadcastSignalRService>();
         var handler = (Action<UserDashboardStatsDto>)typeof(BroadcastSignalRService)
             .GetField(nameof(BroadcastSignalRService.OnUserDashboardStatsUpdated), BindingFlags.NonPublic | BindingFlags.Instance)!
             .GetValue(signalR)!;
