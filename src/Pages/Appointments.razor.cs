@@ -234,9 +234,8 @@ public partial class Appointments : ComponentBase, IDisposable
     }
 
     /// <summary>
-    /// Keeps only the calendar date and stamps it as UTC without converting. The grid therefore
-    /// buckets appointments by the date part of StartDateTime as stored, while card times are shown
-    /// via ToLocalTime.
+    /// Keeps only the calendar date and stamps it as UTC without converting. The grid passes it
+    /// the local start time, so an appointment is filed under the day its card's time belongs to.
     /// </summary>
     private static DateTime StartOfDay(DateTime dt) =>
         new DateTime(dt.Year, dt.Month, dt.Day, 0, 0, 0, DateTimeKind.Utc);

@@ -16,12 +16,16 @@ public static class AppointmentEndpoints
 
         g.MapGet("/week", (DateOnly weekStart, Guid? providerId, HttpContext c, Store store) =>
         {
-            var userId = c.CurrentUser().Id;
-            var from = weekStart.ToDateTime(TimeOnly.MinValue);
+            var user = c.CurrentUser();
+            var userId = user.Id;
+            // The week runs from the Monday's midnight in the user's zone.
+            var zone = Store.ZoneOf(user);
+            var from = TimeZoneInfo.ConvertTimeToUtc(weekStart.ToDateTime(TimeOnly.MinValue), zone);
+            var to = TimeZoneInfo.ConvertTimeToUtc(weekStart.AddDays(7).ToDateTime(TimeOnly.MinValue), zone);
             lock (store.Sync)
                 return new CalendarWeekResponse(weekStart, store.Appointments
                     .Where(a => a.UserId == userId && (providerId is null || a.Item.ProviderId == providerId)
-                        && a.Item.StartDateTime >= from && a.Item.StartDateTime < from.AddDays(7))
+                        && a.Item.StartDateTime >= from && a.Item.StartDateTime < to)
                     .Select(a => a.Item).OrderBy(a => a.StartDateTime).ToList());
         });
 

@@ -114,6 +114,42 @@ public class AppointmentsTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     [Fact]
+    public async Task EveningAppointmentsShowUnderTheirOwnDayAndWeekInTheUsersZone()
+    {
+        // The browser and the profile both in São Paulo (UTC-3), where 21:30 is the next day in UTC.
+        var previous = Environment.GetEnvironmentVariable("TZ");
+        Environment.SetEnvironmentVariable("TZ", "America/Sao_Paulo");
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            await using var ctx = new AppTestContext(standIn);
+            var user = await ctx.SignInAsync(standIn, "evening@x");
+            var zone = TimeZoneInfo.FindSystemTimeZoneById(user.TimeZone);
+            var today = DateOnly.FromDateTime(TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, zone));
+            var monday = today.AddDays(-(((int)today.DayOfWeek + 6) % 7));
+            DateTime Local(int day, int hour, int minute) =>
+                TimeZoneInfo.ConvertTimeToUtc(monday.AddDays(day).ToDateTime(new TimeOnly(hour, minute)), zone);
+            var ana = SeedContact(user.Id, "Ana", "5511911110009");
+            var provider = SeedProvider(user.Id, "Dra. Clara");
+            SeedAppointment(user.Id, ana, provider, Local(2, 21, 30));
+            SeedAppointment(user.Id, ana, provider, Local(6, 22, 0));
+
+            var app = ctx.RenderApp("appointments");
+            app.WaitForAssertion(() =>
+            {
+                var days = app.FindAll(".day-appointments");
+                Assert.Contains("21:30 - 22:15", Assert.Single(days[2].QuerySelectorAll(".appointment-card")).TextContent);
+                Assert.Contains("22:00 - 22:45", Assert.Single(days[6].QuerySelectorAll(".appointment-card")).TextContent);
+            }, Wait);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", previous);
+            TimeZoneInfo.ClearCachedData();
+        }
+    }
+
+    [Fact]
     public async Task DoubleClickBooksAWeeklySeriesAndOneOccurrenceCanBeMoved()
     {
         await using var ctx = new AppTestContext(standIn);
