@@ -32,13 +32,14 @@ public static class AdminEndpoints
             return result;
         });
         admin.MapPost("/users/{userId:guid}/disconnect-whatsapp", (Guid userId) => Act(userId, u => { store.SetWhatsAppStatus(u.Id, "disconnected"); return Results.Ok(); }));
-        admin.MapPost("/users/{userId:guid}/logout", (Guid userId) => Act(userId, u =>
+        IResult Logout(StoredUser u)
         {
             store.EndSessionsOf(u.Id);
             _ = hub.Clients.Group(BroadcastHub.UserGroup(u.Id)).SendAsync("ForceLogout");
             return Results.Ok();
-        }));
-        admin.MapPost("/users/{userId:guid}/ban", (Guid userId) => Act(userId, u => { u.IsBanned = true; return Results.Ok(); }));
+        }
+        admin.MapPost("/users/{userId:guid}/logout", (Guid userId) => Act(userId, Logout));
+        admin.MapPost("/users/{userId:guid}/ban", (Guid userId) => Act(userId, u => { u.IsBanned = true; return Logout(u); }));
         admin.MapPost("/users/{userId:guid}/unban", (Guid userId) => Act(userId, u => { u.IsBanned = false; return Results.Ok(); }));
         admin.MapPost("/users/{userId:guid}/promote", (Guid userId) => Act(userId, u =>
         {

@@ -9,6 +9,8 @@ namespace Backend;
 public static class AuthEndpoints
 {
     private const string SignInPage = "/standin/sign-in";
+    // Where the sign-in page sends an email it refuses: the app's login, which shows "account unavailable".
+    private const string AccountUnavailable = "/login?oidc_error=account_unavailable";
 
     public static void MapAuth(this RouteGroupBuilder api)
     {
@@ -39,6 +41,7 @@ public static class AuthEndpoints
             string? email = form["email"], role = form["role"], redirectUri = form["redirectUri"];
             if (string.IsNullOrWhiteSpace(email) || role is not ("user" or "admin" or "super-admin")) return Results.BadRequest();
             var user = store.FindOrCreateUser(email.Trim(), role);
+            if (user.IsBanned) return Results.Redirect(AccountUnavailable);
             store.StartSession(context, user);
             var target = Uri.TryCreate(redirectUri, UriKind.Absolute, out var uri) && uri.Authority == context.Request.Host.Value
                 ? redirectUri! : "/oidc-login";

@@ -60,7 +60,7 @@ public partial class Store
         lock (Sync)
         {
             if (!_accessTokens.TryGetValue(access, out var entry) || entry.ExpiresAt < DateTime.UtcNow) return null;
-            return Users.FirstOrDefault(u => u.Id == entry.UserId);
+            return Users.FirstOrDefault(u => u.Id == entry.UserId && !u.IsBanned);
         }
     }
 

@@ -157,6 +157,31 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     [Fact]
+    public async Task ABanEndsTheUsersSessionsAndRefusesSignInUntilUnbanned()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        await ctx.SignInAsync(standIn, "ban-admin@x", "admin");
+        var user = Seed("ban-user@x");
+        var (access, _) = standIn.Store.CreateSession(user.Id);
+        using var client = standIn.CreateClient(new() { AllowAutoRedirect = false });
+        client.DefaultRequestHeaders.Add("Cookie", $"{Store.AccessCookie}={access}");
+        async Task<string> SignIn() => (await client.PostAsync("/api/standin/sign-in", new FormUrlEncodedContent(
+            new Dictionary<string, string> { ["email"] = "ban-user@x", ["role"] = "user" }))).Headers.Location!.ToString();
+        var app = OpenAdmin(ctx);
+
+        ClickRowButton(app, "ban-user@x", 3);
+        Confirm(app, T(ctx, "Ban"));
+        app.WaitForAssertion(() => Assert.True(user.IsBanned), Wait);
+        Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("/api/v1/auth/me")).StatusCode);
+        Assert.Equal("/login?oidc_error=account_unavailable", await SignIn());
+
+        ClickRowButton(app, "ban-user@x", 3);
+        Confirm(app, T(ctx, "Unban"));
+        app.WaitForAssertion(() => Assert.False(user.IsBanned), Wait);
+        Assert.StartsWith("/oidc-login?sid=", await SignIn());
+    }
+
+    [Fact]
     public async Task UsersTableFiltersBySearchRoleAndBan()
     {
         await using var ctx = new AppTestContext(standIn);
