@@ -40,6 +40,7 @@ public static class AuthEndpoints
             var form = await context.Request.ReadFormAsync();
             string? email = form["email"], role = form["role"], redirectUri = form["redirectUri"];
             if (string.IsNullOrWhiteSpace(email) || role is not ("user" or "admin" or "super-admin")) return Results.BadRequest();
+            if (!store.Admits(email.Trim())) return Results.Redirect(AccountUnavailable);
             var user = store.FindOrCreateUser(email.Trim(), role);
             if (user.IsBanned) return Results.Redirect(AccountUnavailable);
             store.StartSession(context, user);

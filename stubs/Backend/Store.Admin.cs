@@ -97,6 +97,19 @@ public partial class Store
     }
 
     public List<StoredInvite> Invites { get; } = new();
+
+    /// <summary>Whether the sign-in page lets an email in: while sign-in is invite-only, a new email
+    /// needs a pending, unexpired invite naming it, which is then used.</summary>
+    public bool Admits(string email)
+    {
+        lock (Sync)
+        {
+            if (!InviteOnly || Users.Any(u => string.Equals(u.Email, email, StringComparison.OrdinalIgnoreCase))) return true;
+            var index = Invites.FindIndex(i => !i.IsUsed && i.ExpiresAt >= DateTime.UtcNow && string.Equals(i.Email, email, StringComparison.OrdinalIgnoreCase));
+            if (index >= 0) Invites[index] = Invites[index] with { IsUsed = true };
+            return index >= 0;
+        }
+    }
 }
 
 public sealed record StoredInvite(Guid Id, string Code, string? Email, string? Phone, string Plan,

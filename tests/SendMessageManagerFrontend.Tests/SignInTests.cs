@@ -57,6 +57,28 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
         Assert.Equal("oidc@x", state.User.FindFirst(System.Security.Claims.ClaimTypes.Email)?.Value);
     }
 
+    [Fact]
+    public async Task InviteOnlySignInLetsANewEmailInOnlyByItsPendingInvite()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var invite = new Backend.StoredInvite(Guid.NewGuid(), "INVITED1", "invited@x", null, "Basic", DateTime.UtcNow, DateTime.UtcNow.AddDays(7), 7, false);
+        lock (standIn.Store.Sync) standIn.Store.Invites.Add(invite);
+        standIn.Store.InviteOnly = true;
+        try
+        {
+            var app = ctx.RenderApp(await SubmitProviderFormAsync(ctx, "uninvited@x"));
+            app.WaitForAssertion(() => Assert.Contains("Falha ao fazer login", app.Markup), Wait);
+
+            ctx.Services.GetRequiredService<NavigationManager>().NavigateTo(await SubmitProviderFormAsync(ctx, "invited@x"));
+            app.WaitForAssertion(() => Assert.EndsWith("/accept-terms", Uri(ctx)), Wait);
+        }
+        finally
+        {
+            standIn.Store.InviteOnly = false;
+        }
+        lock (standIn.Store.Sync) Assert.True(standIn.Store.Invites.Single(i => i.Id == invite.Id).IsUsed);
+    }
+
     [Theory]
     [InlineData(false, "", false, "/accept-terms")]
     [InlineData(true, "", false, "/onboarding")]
