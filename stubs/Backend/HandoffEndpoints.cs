@@ -1,6 +1,6 @@
 // Stands in for the app's server: the queues of conversations handed from the bot to a person (a
 // user's own, and the system WhatsApp's subscription-support queue for admins), and the simulated
-// WhatsApp gateway's inbound messages that fill them.
+// WhatsApp gateway's inbound messages that fill them (and opt a user's contacts out).
 using SendMessageManagerFrontend.DTOs;
 
 namespace Backend;
@@ -31,7 +31,9 @@ public static class HandoffEndpoints
                 owner = m.To == "system" ? Guid.Empty
                     : store.Users.FirstOrDefault(u => string.Equals(u.Email, m.To, StringComparison.OrdinalIgnoreCase))?.Id ?? default;
             if (owner == default && m.To != "system") return Results.NotFound("No such user.");
-            var handoff = store.ReceiveInbound(owner, new string(m.From.Where(char.IsDigit).ToArray()), m.Text);
+            var phone = new string(m.From.Where(char.IsDigit).ToArray());
+            if (m.To != "system") store.OptOutOnReply(owner, phone, m.Text);
+            var handoff = store.ReceiveInbound(owner, phone, m.Text);
             return handoff is null ? Results.Accepted() : Results.Ok(handoff);
         });
     }

@@ -1,5 +1,6 @@
 // Stands in for the app's server: the simulated WhatsApp gateway's address book and groups of each
-// user (empty until a test or a conversion fills them) and the sexual-orientation reference list.
+// user (empty until a test or a conversion fills them), the opt-out of contacts by an inbound
+// message, and the sexual-orientation reference list.
 using SendMessageManagerFrontend.DTOs;
 
 namespace Backend;
@@ -11,6 +12,19 @@ public partial class Store
 
     /// <summary>The groups each user's WhatsApp account belongs to, as the gateway reports them.</summary>
     public Dictionary<Guid, List<GatewayGroup>> WhatsAppGatewayGroups { get; } = new();
+
+    private static readonly string[] OptOutWords = ["SAIR", "STOP"];
+
+    /// <summary>An inbound opt-out word from the phone of one of the user's contacts opts that contact out.</summary>
+    public void OptOutOnReply(Guid userId, string phone, string text)
+    {
+        if (!OptOutWords.Contains(text.Trim(), StringComparer.OrdinalIgnoreCase)) return;
+        var now = DateTime.UtcNow;
+        lock (Sync)
+            foreach (var c in Contacts.Where(c => c.UserId == userId
+                && (c.Item.PhoneNumber == phone || ContactEndpoints.Digits(c.Item.DialCode) + c.Item.PhoneNumber == phone)))
+                c.Item = c.Item with { IsActive = false, OptOut = true, OptOutAt = now, OptOutReason = text.Trim(), UpdatedAt = now };
+    }
 
     public static readonly List<SexualOrientationDto> SexualOrientations =
     [

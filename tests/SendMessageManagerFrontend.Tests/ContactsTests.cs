@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using AngleSharp.Dom;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.DependencyInjection;
@@ -104,6 +105,20 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     [Fact]
+    public async Task AnInboundOptOutWordOptsTheSendersContactOut()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "optout@contacts");
+        Seed(standIn, user.Id, "Gil", "5511966660001");
+        await InboundAsync(new { to = "optout@contacts", from = "+55 11 96666-0001", text = "sair" });
+        var app = ctx.RenderApp("contacts");
+
+        app.WaitForAssertion(() => IconButton(Row(app, "Gil"), Icons.Material.Filled.CheckCircle), Wait);
+        Assert.Contains(T(ctx, "OptOut"), Row(app, "Gil").TextContent);
+        Assert.False(Assert.Single(ContactsOf(standIn, user.Id)).IsActive);
+    }
+
+    [Fact]
     public async Task ACsvImportReportsImportedDuplicateInvalidAndMissingPhoneRows()
     {
         await using var ctx = new AppTestContext(standIn);
@@ -166,6 +181,12 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
         }, Wait);
     }
 
+
+    private async Task InboundAsync(object message)
+    {
+        using var http = standIn.CreateClient();
+        (await http.PostAsJsonAsync("/api/gateway/inbound", message)).EnsureSuccessStatusCode();
+    }
 
     internal static ContactDto Seed(StandIn standIn, Guid userId, string name, string phone, List<string>? tags = null,
         bool optOut = false, string? email = null, string? notes = null)
