@@ -1,14 +1,15 @@
 // Stands in for the app's server: the queues of conversations handed from the bot to a person (a
 // user's own, and the system WhatsApp's subscription-support queue for admins), and the simulated
-// WhatsApp gateway's inbound messages that fill them (and opt a user's contacts out).
+// WhatsApp gateway's inbound messages that fill them (and a user's address book and opt-outs).
 using SendMessageManagerFrontend.DTOs;
 
 namespace Backend;
 
 public static class HandoffEndpoints
 {
-    /// <summary>An inbound message to a user's WhatsApp (To = their email) or to the system's (To = "system").</summary>
-    public sealed record InboundMessage(string To, string From, string Text);
+    /// <summary>An inbound message to a user's WhatsApp (To = their email) or to the system's (To = "system"),
+    /// with the sender's name when WhatsApp gives one.</summary>
+    public sealed record InboundMessage(string To, string From, string Text, string? Name = null);
 
     public static void MapHandoffs(this RouteGroupBuilder api)
     {
@@ -32,7 +33,11 @@ public static class HandoffEndpoints
                     : store.Users.FirstOrDefault(u => string.Equals(u.Email, m.To, StringComparison.OrdinalIgnoreCase))?.Id ?? default;
             if (owner == default && m.To != "system") return Results.NotFound("No such user.");
             var phone = new string(m.From.Where(char.IsDigit).ToArray());
-            if (m.To != "system") store.OptOutOnReply(owner, phone, m.Text);
+            if (m.To != "system")
+            {
+                store.AddToAddressBook(owner, phone, m.Name);
+                store.OptOutOnReply(owner, phone, m.Text);
+            }
             var handoff = store.ReceiveInbound(owner, phone, m.Text);
             return handoff is null ? Results.Accepted() : Results.Ok(handoff);
         });

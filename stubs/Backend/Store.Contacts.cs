@@ -1,6 +1,6 @@
-// Stands in for the app's server: the simulated WhatsApp gateway's address book and groups of each
-// user (empty until a test or a conversion fills them), the opt-out of contacts by an inbound
-// message, and the sexual-orientation reference list.
+// Stands in for the app's server: the simulated WhatsApp gateway's address book (filled by the
+// senders of inbound messages) and groups (filled by a test or a conversion) of each user, the
+// opt-out of contacts by an inbound message, and the sexual-orientation reference list.
 using SendMessageManagerFrontend.DTOs;
 
 namespace Backend;
@@ -12,6 +12,16 @@ public partial class Store
 
     /// <summary>The groups each user's WhatsApp account belongs to, as the gateway reports them.</summary>
     public Dictionary<Guid, List<GatewayGroup>> WhatsAppGatewayGroups { get; } = new();
+
+    /// <summary>The sender of an inbound message joins the user's address book, by the name it gives or else its phone.</summary>
+    public void AddToAddressBook(Guid userId, string phone, string? name)
+    {
+        lock (Sync)
+        {
+            var book = WhatsAppAddressBook.TryGetValue(userId, out var list) ? list : WhatsAppAddressBook[userId] = [];
+            if (!book.Exists(e => e.PhoneNumber == phone)) book.Add(new(name ?? phone, phone));
+        }
+    }
 
     private static readonly string[] OptOutWords = ["SAIR", "STOP"];
 

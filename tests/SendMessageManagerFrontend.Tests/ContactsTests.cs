@@ -164,6 +164,23 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     [Fact]
+    public async Task SendersOfInboundMessagesAreImportedFromWhatsApp()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "wa-inbound@contacts");
+        standIn.Store.SetWhatsAppStatus(user.Id, "connected");
+        await InboundAsync(new { to = "wa-inbound@contacts", from = "5511977770001", text = "Oi", name = "Rui" });
+        await InboundAsync(new { to = "wa-inbound@contacts", from = "5511977770002", text = "Oi" });
+        var app = ctx.RenderApp("contacts");
+        Do(app, () => Button(app, T(ctx, "Import")).Click());
+        app.WaitForAssertion(() => Assert.False(Button(app, T(ctx, "ImportFromWhatsApp"), ".mud-dialog").HasAttribute("disabled")), Wait);
+        Do(app, () => Button(app, T(ctx, "ImportFromWhatsApp"), ".mud-dialog").Click());
+
+        app.WaitForAssertion(() => Assert.Equal(["5511977770002", "Rui"], Names(app)), Wait);
+        Assert.Contains(string.Format(T(ctx, "WhatsAppImportSummary"), 2, 0), app.Markup);
+    }
+
+    [Fact]
     public async Task AContactsDetailsOpenFromItsRow()
     {
         await using var ctx = new AppTestContext(standIn);
