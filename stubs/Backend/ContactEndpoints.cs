@@ -174,25 +174,27 @@ public static class ContactEndpoints
         }).RequireUser();
     }
 
-    /// <summary>Imports CSV rows (comma or semicolon separated): name and phone, in either order.</summary>
     /// <summary>Why a contact's name and phone can't be saved, or null when they can.</summary>
     private static IResult? Refused(string? name, string? phoneNumber) =>
         string.IsNullOrWhiteSpace(name) || string.IsNullOrWhiteSpace(phoneNumber)
             ? Results.BadRequest(new { error = "Name and phone number are required." })
             : !ValidPhone(phoneNumber) ? Results.BadRequest(new { error = "Invalid phone number." }) : null;
 
+    /// <summary>Imports CSV rows (comma or semicolon separated) with the dialog's columns,
+    /// Nome,Telefone,DDI,Email,Empresa,Tags: in that order without a header, by name with one.</summary>
     private static CsvImportResult ImportCsv(Store store, Guid userId, string text, bool hasHeader)
     {
         var lines = text.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Trim().Length > 0).ToList();
         var separator = lines.Count > 0 && lines[0].Count(ch => ch == ';') > lines[0].Count(ch => ch == ',') ? ';' : ',';
         string[] Cells(string line) => line.Split(separator).Select(c => c.Trim().Trim('"').Trim()).ToArray();
-        int phoneColumn = -1, nameColumn = -1, emailColumn = -1, companyColumn = -1, tagsColumn = -1;
+        int nameColumn = 0, phoneColumn = 1, dialColumn = 2, emailColumn = 3, companyColumn = 4, tagsColumn = 5;
         if (hasHeader && lines.Count > 0)
         {
             var header = Cells(lines[0]).Select(h => h.ToLowerInvariant()).ToList();
             int Column(params string[] names) => header.FindIndex(h => names.Any(h.Contains));
             phoneColumn = Column("phone", "fone", "celular", "whatsapp", "numero", "número", "number");
             nameColumn = Column("name", "nome");
+            dialColumn = Column("ddi", "dial");
             emailColumn = Column("mail");
             companyColumn = Column("company", "empresa");
             tagsColumn = Column("tag");
@@ -209,11 +211,8 @@ public static class ContactEndpoints
                 lineNumber++;
                 var cells = Cells(line);
                 string Cell(int i) => i >= 0 && i < cells.Length ? cells[i] : "";
-                // Without known columns, the phone is the first of the first two cells that has no letters.
-                var phoneFirst = Cell(0).Any(char.IsDigit) && !Cell(0).Any(char.IsLetter);
-                var phoneAt = phoneColumn >= 0 ? phoneColumn : phoneFirst ? 0 : 1;
-                var rawPhone = Cell(phoneAt);
-                var name = Cell(nameColumn >= 0 ? nameColumn : phoneAt == 0 ? 1 : 0);
+                var rawPhone = Cell(phoneColumn);
+                var name = Cell(nameColumn);
                 var phone = Digits(rawPhone);
                 string status;
                 if (rawPhone.Length == 0)
@@ -236,7 +235,8 @@ public static class ContactEndpoints
                     var tags = Cell(tagsColumn).Split(['|', ',', ';'], StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).ToList();
                     store.Contacts.Add(new Owned<ContactDto>(userId, NewContact(phone, name.Length > 0 ? name : phone, false) with
                     {
-                        Email = NullIfEmpty(Cell(emailColumn)), Company = NullIfEmpty(Cell(companyColumn)), Tags = tags,
+                        DialCode = NullIfEmpty(Cell(dialColumn)), Email = NullIfEmpty(Cell(emailColumn)),
+                        Company = NullIfEmpty(Cell(companyColumn)), Tags = tags,
                     }));
                     status = "imported";
                     created++;

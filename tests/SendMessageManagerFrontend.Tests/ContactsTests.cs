@@ -142,6 +142,29 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     [Fact]
+    public async Task TheDialogsCsvExampleWithoutAHeaderImportsEveryColumn()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "csv-example@contacts");
+        var app = ctx.RenderApp("contacts");
+        Do(app, () => Button(app, T(ctx, "Import")).Click());
+        app.WaitForAssertion(() => app.FindComponent<InputFile>(), Wait);
+
+        app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText(
+            "João Silva,11987654321,55,joao@exemplo.com,Empresa X,cliente\n", "contacts.csv"));
+        // The dialog takes the line for a header; the box is unticked after that guess.
+        app.WaitForAssertion(() => Assert.True(app.Find(".mud-dialog input[type=checkbox]").HasAttribute("checked")), Wait);
+        Do(app, () => app.Find(".mud-dialog input[type=checkbox]").Change(false));
+        Do(app, () => Button(app, T(ctx, "ImportCSV"), ".mud-dialog").Click());
+
+        app.WaitForAssertion(() => Assert.Single(ContactsOf(standIn, user.Id)), Wait);
+        var joao = ContactsOf(standIn, user.Id)[0];
+        Assert.Equal(("João Silva", "11987654321", "55", "joao@exemplo.com", "Empresa X"),
+            (joao.Name, joao.PhoneNumber, joao.DialCode, joao.Email, joao.Company));
+        Assert.Equal(["cliente"], joao.Tags);
+    }
+
+    [Fact]
     public async Task TheWhatsAppAddressBookIsImportedWhileConnected()
     {
         await using var ctx = new AppTestContext(standIn);
