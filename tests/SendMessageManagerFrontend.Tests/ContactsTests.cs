@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using AngleSharp.Dom;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.DependencyInjection;
@@ -104,6 +105,20 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     [Fact]
+    public async Task AnInboundOptOutWordOptsTheSendersContactOut()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "optout@contacts");
+        Seed(standIn, user.Id, "Gil", "5511966660001");
+        await InboundAsync(new { to = "optout@contacts", from = "+55 11 96666-0001", text = "sair" });
+        var app = ctx.RenderApp("contacts");
+
+        app.WaitForAssertion(() => IconButton(Row(app, "Gil"), Icons.Material.Filled.CheckCircle), Wait);
+        Assert.Contains(T(ctx, "OptOut"), Row(app, "Gil").TextContent);
+        Assert.False(Assert.Single(ContactsOf(standIn, user.Id)).IsActive);
+    }
+
+    [Fact]
     public async Task ACsvImportReportsImportedDuplicateInvalidAndMissingPhoneRows()
     {
         await using var ctx = new AppTestContext(standIn);
@@ -124,6 +139,29 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
         Assert.Single(rows, r => r.InnerHtml.Contains("mud-warning-text") && r.TextContent.Contains("Old again"));
         Assert.Equal(2, rows.Count(r => r.InnerHtml.Contains("mud-error-text")));
         Assert.Equal(["Nina", "Old"], ContactsOf(standIn, user.Id).Select(c => c.Name).Order());
+    }
+
+    [Fact]
+    public async Task TheDialogsCsvExampleWithoutAHeaderImportsEveryColumn()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "csv-example@contacts");
+        var app = ctx.RenderApp("contacts");
+        Do(app, () => Button(app, T(ctx, "Import")).Click());
+        app.WaitForAssertion(() => app.FindComponent<InputFile>(), Wait);
+
+        app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText(
+            "João Silva,11987654321,55,joao@exemplo.com,Empresa X,cliente\n", "contacts.csv"));
+        // The dialog takes the line for a header; the box is unticked after that guess.
+        app.WaitForAssertion(() => Assert.True(app.Find(".mud-dialog input[type=checkbox]").HasAttribute("checked")), Wait);
+        Do(app, () => app.Find(".mud-dialog input[type=checkbox]").Change(false));
+        Do(app, () => Button(app, T(ctx, "ImportCSV"), ".mud-dialog").Click());
+
+        app.WaitForAssertion(() => Assert.Single(ContactsOf(standIn, user.Id)), Wait);
+        var joao = ContactsOf(standIn, user.Id)[0];
+        Assert.Equal(("João Silva", "11987654321", "55", "joao@exemplo.com", "Empresa X"),
+            (joao.Name, joao.PhoneNumber, joao.DialCode, joao.Email, joao.Company));
+        Assert.Equal(["cliente"], joao.Tags);
     }
 
     [Fact]
@@ -149,6 +187,23 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     [Fact]
+    public async Task SendersOfInboundMessagesAreImportedFromWhatsApp()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "wa-inbound@contacts");
+        standIn.Store.SetWhatsAppStatus(user.Id, "connected");
+        await InboundAsync(new { to = "wa-inbound@contacts", from = "5511977770001", text = "Oi", name = "Rui" });
+        await InboundAsync(new { to = "wa-inbound@contacts", from = "5511977770002", text = "Oi" });
+        var app = ctx.RenderApp("contacts");
+        Do(app, () => Button(app, T(ctx, "Import")).Click());
+        app.WaitForAssertion(() => Assert.False(Button(app, T(ctx, "ImportFromWhatsApp"), ".mud-dialog").HasAttribute("disabled")), Wait);
+        Do(app, () => Button(app, T(ctx, "ImportFromWhatsApp"), ".mud-dialog").Click());
+
+        app.WaitForAssertion(() => Assert.Equal(["5511977770002", "Rui"], Names(app)), Wait);
+        Assert.Contains(string.Format(T(ctx, "WhatsAppImportSummary"), 2, 0), app.Markup);
+    }
+
+    [Fact]
     public async Task AContactsDetailsOpenFromItsRow()
     {
         await using var ctx = new AppTestContext(standIn);
@@ -166,6 +221,12 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
         }, Wait);
     }
 
+
+    private async Task InboundAsync(object message)
+    {
+        using var http = standIn.CreateClient();
+        (await http.PostAsJsonAsync("/api/gateway/inbound", message)).EnsureSuccessStatusCode();
+    }
 
     internal static ContactDto Seed(StandIn standIn, Guid userId, string name, string phone, List<string>? tags = null,
         bool optOut = false, string? email = null, string? notes = null)
