@@ -939,6 +939,7 @@ public class ScheduleDialog : ComponentBase
             foreach (var day in WeekDays)
                 AddSelectItem(items, day, TextContent(Localized(day.ToString())));
         }));
+        builder.AddComponentParameter(9, "ToStringFunc", (Func<DayOfWeek, string?>)(day => Localized(day.ToString())));
         builder.CloseComponent();
     }
 

@@ -146,10 +146,12 @@ public class ScheduleTests(StandIn standIn) : IClassFixture<StandIn>
         await using var ctx = new AppTestContext(standIn);
         var user = await ctx.SignInAsync(standIn, "schedules-edit@x");
         var ana = AddContact(user, "Ana");
-        var schedule = AddSchedule(user, "Morning", lastExecutedAt: DateTime.UtcNow, contacts: ana);
+        var schedule = AddSchedule(user, "Morning", type: ScheduleType.Weekly, lastExecutedAt: DateTime.UtcNow, contacts: ana);
+        schedule.Item = schedule.Item with { DaysOfWeek = [DayOfWeek.Monday] };
         var app = ctx.RenderApp("schedules");
         Click(app, () => Card(app, "Morning").QuerySelectorAll("button")[1]);
         WaitForDialog(app, "Morning");
+        Assert.Equal(L(ctx)["Monday"].Value, app.FindComponent<MudSelect<DayOfWeek>>().Find("input").GetAttribute("value"));
 
         Input(app, () => NameField(app), "Evening");
         Input(app, () => app.Find("#msg-content-field"), "Good evening");
