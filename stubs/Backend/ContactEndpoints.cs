@@ -162,9 +162,11 @@ public static class ContactEndpoints
                         created++;
                         if (phone.Length == 0) hidden++;
                     }
-                    else if (!existing.Item.IsMyContact || existing.Item.Name != entry.Name)
+                    // A sender who gave no name is listed under the phone, which renames no one.
+                    else if ((entry.Name == entry.PhoneNumber ? existing.Item.Name : entry.Name) is var name
+                        && (!existing.Item.IsMyContact || existing.Item.Name != name))
                     {
-                        existing.Item = existing.Item with { Name = entry.Name, IsMyContact = true, UpdatedAt = DateTime.UtcNow };
+                        existing.Item = existing.Item with { Name = name, IsMyContact = true, UpdatedAt = DateTime.UtcNow };
                         updated++;
                     }
                 }
@@ -283,8 +285,10 @@ public static class ContactEndpoints
     private static Owned<ContactDto>? Find(Store store, Guid userId, Guid id) =>
         store.Contacts.FirstOrDefault(c => c.UserId == userId && c.Item.Id == id);
 
+    /// <summary>The user's contact with that number, written with or without its DDI.</summary>
     private static Owned<ContactDto>? FindByPhone(Store store, Guid userId, string digits) =>
-        digits.Length == 0 ? null : store.Contacts.FirstOrDefault(c => c.UserId == userId && c.Item.PhoneNumber == digits);
+        digits.Length == 0 ? null : store.Contacts.FirstOrDefault(c => c.UserId == userId
+            && (c.Item.PhoneNumber == digits || Digits(c.Item.DialCode) + c.Item.PhoneNumber == digits));
 
     private static int Delete(Store store, Guid userId, ICollection<Guid> ids)
     {

@@ -194,13 +194,16 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
         standIn.Store.SetWhatsAppStatus(user.Id, "connected");
         await InboundAsync(new { to = "wa-inbound@contacts", from = "5511977770001", text = "Oi", name = "Rui" });
         await InboundAsync(new { to = "wa-inbound@contacts", from = "5511977770002", text = "Oi" });
+        // A contact saved without its DDI is the same number, and keeps its name.
+        Seed(standIn, user.Id, "Eva", "11977770003");
+        await InboundAsync(new { to = "wa-inbound@contacts", from = "5511977770003", text = "Oi" });
         var app = ctx.RenderApp("contacts");
         Do(app, () => Button(app, T(ctx, "Import")).Click());
         app.WaitForAssertion(() => Assert.False(Button(app, T(ctx, "ImportFromWhatsApp"), ".mud-dialog").HasAttribute("disabled")), Wait);
         Do(app, () => Button(app, T(ctx, "ImportFromWhatsApp"), ".mud-dialog").Click());
 
-        app.WaitForAssertion(() => Assert.Equal(["5511977770002", "Rui"], Names(app)), Wait);
-        Assert.Contains(string.Format(T(ctx, "WhatsAppImportSummary"), 2, 0), app.Markup);
+        app.WaitForAssertion(() => Assert.Equal(["5511977770002", "Eva", "Rui"], Names(app)), Wait);
+        Assert.Contains(string.Format(T(ctx, "WhatsAppImportSummary"), 2, 1), app.Markup);
     }
 
     [Fact]
