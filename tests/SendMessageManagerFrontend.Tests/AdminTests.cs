@@ -174,6 +174,8 @@ public class AdminTests(StandIn standIn) : IClassFixture<StandIn>
         app.WaitForAssertion(() => Assert.True(user.IsBanned), Wait);
         Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("/api/v1/auth/me")).StatusCode);
         Assert.Equal("/login?oidc_error=account_unavailable", await SignIn());
+        // The list reloads after the ban; the row then offers Unban in the Ban button's place.
+        app.WaitForAssertion(() => Assert.Contains(T(ctx, "Banned"), Row(app, "ban-user@x").TextContent), Wait);
 
         ClickRowButton(app, "ban-user@x", 3);
         Confirm(app, T(ctx, "Unban"));

@@ -202,8 +202,11 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
         app.WaitForAssertion(() => Assert.False(Button(app, T(ctx, "ImportFromWhatsApp"), ".mud-dialog").HasAttribute("disabled")), Wait);
         Do(app, () => Button(app, T(ctx, "ImportFromWhatsApp"), ".mud-dialog").Click());
 
-        app.WaitForAssertion(() => Assert.Equal(["5511977770002", "Eva", "Rui"], Names(app)), Wait);
-        Assert.Contains(string.Format(T(ctx, "WhatsAppImportSummary"), 2, 1), app.Markup);
+        app.WaitForAssertion(() =>
+        {
+            Assert.Equal(["5511977770002", "Eva", "Rui"], Names(app));
+            Assert.Contains(string.Format(T(ctx, "WhatsAppImportSummary"), 2, 1), app.Markup);
+        }, Wait);
     }
 
     [Fact]
