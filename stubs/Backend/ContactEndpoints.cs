@@ -285,10 +285,12 @@ public static class ContactEndpoints
     private static Owned<ContactDto>? Find(Store store, Guid userId, Guid id) =>
         store.Contacts.FirstOrDefault(c => c.UserId == userId && c.Item.Id == id);
 
-    /// <summary>The user's contact with that number, written with or without its DDI.</summary>
     private static Owned<ContactDto>? FindByPhone(Store store, Guid userId, string digits) =>
-        digits.Length == 0 ? null : store.Contacts.FirstOrDefault(c => c.UserId == userId
-            && (c.Item.PhoneNumber == digits || Digits(c.Item.DialCode) + c.Item.PhoneNumber == digits));
+        digits.Length == 0 ? null : store.Contacts.FirstOrDefault(c => c.UserId == userId && HasNumber(c.Item, digits));
+
+    /// <summary>Whether the contact has that number, written with or without its DDI.</summary>
+    internal static bool HasNumber(ContactDto contact, string digits) =>
+        contact.PhoneNumber == digits || Digits(contact.DialCode) + contact.PhoneNumber == digits;
 
     private static int Delete(Store store, Guid userId, ICollection<Guid> ids)
     {

@@ -32,7 +32,7 @@ public static class HandoffEndpoints
                 owner = m.To == "system" ? Guid.Empty
                     : store.Users.FirstOrDefault(u => string.Equals(u.Email, m.To, StringComparison.OrdinalIgnoreCase))?.Id ?? default;
             if (owner == default && m.To != "system") return Results.NotFound("No such user.");
-            var phone = new string(m.From.Where(char.IsDigit).ToArray());
+            var phone = ContactEndpoints.Digits(m.From);
             if (m.To != "system")
             {
                 store.AddToAddressBook(owner, phone, m.Name);

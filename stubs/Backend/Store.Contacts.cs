@@ -31,8 +31,7 @@ public partial class Store
         if (!OptOutWords.Contains(text.Trim(), StringComparer.OrdinalIgnoreCase)) return;
         var now = DateTime.UtcNow;
         lock (Sync)
-            foreach (var c in Contacts.Where(c => c.UserId == userId
-                && (c.Item.PhoneNumber == phone || ContactEndpoints.Digits(c.Item.DialCode) + c.Item.PhoneNumber == phone)))
+            foreach (var c in Contacts.Where(c => c.UserId == userId && ContactEndpoints.HasNumber(c.Item, phone)))
                 c.Item = c.Item with { IsActive = false, OptOut = true, OptOutAt = now, OptOutReason = text.Trim(), UpdatedAt = now };
     }
 
