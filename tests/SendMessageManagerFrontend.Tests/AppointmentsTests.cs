@@ -1,4 +1,3 @@
-using System.Net.Http.Json;
 using System.Reflection;
 using AngleSharp.Dom;
 using Microsoft.Extensions.DependencyInjection;
@@ -59,11 +58,6 @@ public class AppointmentsTests(StandIn standIn) : IClassFixture<StandIn>
         lock (standIn.Store.Sync) return standIn.Store.Handoffs.Single(h => h.Item.Phone == phone).Item;
     }
 
-    private async Task InboundAsync(string to, string from, string text)
-    {
-        using var http = standIn.CreateClient();
-        (await http.PostAsJsonAsync("/api/gateway/inbound", new { to, from, text })).EnsureSuccessStatusCode();
-    }
 
 
     private static IElement Button(IRenderedComponent<App> app, string text, string scope = "") =>
@@ -286,8 +280,8 @@ public class AppointmentsTests(StandIn standIn) : IClassFixture<StandIn>
     {
         await using var ctx = new AppTestContext(standIn);
         var user = await ctx.SignInAsync(standIn, "handoff@x");
-        await InboundAsync(user.Email, "+55 11 92222-0001", "Bom dia");
-        await InboundAsync(user.Email, "+55 11 92222-0001", "Quero falar com um atendente");
+        await standIn.InboundAsync(user.Email, "+55 11 92222-0001", "Bom dia");
+        await standIn.InboundAsync(user.Email, "+55 11 92222-0001", "Quero falar com um atendente");
 
         var app = ctx.RenderApp("human-handoffs");
         Click(app, () => Button(app, T(ctx, "HumanHandoffClaim")));
@@ -310,11 +304,11 @@ public class AppointmentsTests(StandIn standIn) : IClassFixture<StandIn>
     {
         await using var ctx = new AppTestContext(standIn);
         var user = await ctx.SignInAsync(standIn, "stale@x");
-        await InboundAsync(user.Email, "5511922220002", "Preciso de um humano");
+        await standIn.InboundAsync(user.Email, "5511922220002", "Preciso de um humano");
 
         var app = ctx.RenderApp("human-handoffs");
         app.WaitForAssertion(() => Assert.Contains("5511922220002", app.Markup), Wait);
-        await InboundAsync(user.Email, "5511922220002", "Alô?");
+        await standIn.InboundAsync(user.Email, "5511922220002", "Alô?");
         Click(app, () => Button(app, T(ctx, "HumanHandoffClaim")));
 
         app.WaitForAssertion(() => Assert.Contains(T(ctx, "HumanHandoffConflict"), app.Find(".mud-alert-filled-error, .mud-alert-text-error").TextContent), Wait);
@@ -326,7 +320,7 @@ public class AppointmentsTests(StandIn standIn) : IClassFixture<StandIn>
     {
         await using var ctx = new AppTestContext(standIn);
         await ctx.SignInAsync(standIn, "support@x", "admin");
-        await InboundAsync("system", "5511922220003", "Quero falar com uma pessoa sobre minha assinatura");
+        await standIn.InboundAsync("system", "5511922220003", "Quero falar com uma pessoa sobre minha assinatura");
 
         var app = ctx.RenderApp("admin/system-support");
         Click(app, () => Button(app, T(ctx, "HumanHandoffClaim")));

@@ -1,4 +1,3 @@
-using System.Net.Http.Json;
 using AngleSharp.Dom;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.DependencyInjection;
@@ -110,7 +109,7 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
         await using var ctx = new AppTestContext(standIn);
         var user = await ctx.SignInAsync(standIn, "optout@contacts");
         Seed(standIn, user.Id, "Gil", "5511966660001");
-        await InboundAsync(new { to = "optout@contacts", from = "+55 11 96666-0001", text = "sair" });
+        await standIn.InboundAsync("optout@contacts", "+55 11 96666-0001", "sair");
         var app = ctx.RenderApp("contacts");
 
         app.WaitForAssertion(() => IconButton(Row(app, "Gil"), Icons.Material.Filled.CheckCircle), Wait);
@@ -192,11 +191,11 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
         await using var ctx = new AppTestContext(standIn);
         var user = await ctx.SignInAsync(standIn, "wa-inbound@contacts");
         standIn.Store.SetWhatsAppStatus(user.Id, "connected");
-        await InboundAsync(new { to = "wa-inbound@contacts", from = "5511977770001", text = "Oi", name = "Rui" });
-        await InboundAsync(new { to = "wa-inbound@contacts", from = "5511977770002", text = "Oi" });
+        await standIn.InboundAsync("wa-inbound@contacts", "5511977770001", "Oi", "Rui");
+        await standIn.InboundAsync("wa-inbound@contacts", "5511977770002", "Oi");
         // A contact saved without its DDI is the same number, and keeps its name.
         Seed(standIn, user.Id, "Eva", "11977770003");
-        await InboundAsync(new { to = "wa-inbound@contacts", from = "5511977770003", text = "Oi" });
+        await standIn.InboundAsync("wa-inbound@contacts", "5511977770003", "Oi");
         var app = ctx.RenderApp("contacts");
         Do(app, () => Button(app, T(ctx, "Import")).Click());
         app.WaitForAssertion(() => Assert.False(Button(app, T(ctx, "ImportFromWhatsApp"), ".mud-dialog").HasAttribute("disabled")), Wait);
@@ -228,11 +227,6 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
 
-    private async Task InboundAsync(object message)
-    {
-        using var http = standIn.CreateClient();
-        (await http.PostAsJsonAsync("/api/gateway/inbound", message)).EnsureSuccessStatusCode();
-    }
 
     internal static ContactDto Seed(StandIn standIn, Guid userId, string name, string phone, List<string>? tags = null,
         bool optOut = false, string? email = null, string? notes = null)

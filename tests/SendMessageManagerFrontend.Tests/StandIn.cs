@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using SendMessageManagerFrontend.Resources;
 using Microsoft.Extensions.Localization;
 using Microsoft.AspNetCore.Components;
@@ -16,6 +17,13 @@ namespace SendMessageManagerFrontend.Tests;
 public sealed class StandIn : WebApplicationFactory<Backend.Store>
 {
     public Backend.Store Store => Services.GetRequiredService<Backend.Store>();
+
+    /// <summary>Posts a message to the simulated WhatsApp gateway, as a sender's phone would.</summary>
+    public async Task InboundAsync(string to, string from, string text, string? name = null)
+    {
+        using var http = CreateClient();
+        (await http.PostAsJsonAsync("/api/gateway/inbound", new { to, from, text, name })).EnsureSuccessStatusCode();
+    }
 }
 
 /// <summary>
