@@ -122,6 +122,8 @@ public class ScheduleTests(StandIn standIn) : IClassFixture<StandIn>
         report.Item = report.Item with { ContactGroups = [team] };
         var app = ctx.RenderApp("schedules");
         app.WaitForAssertion(() => Assert.NotEmpty(app.FindAll(".mud-switch-input")), Wait);
+        // The page ignores a switch while a load runs, and a late first load would hide Report again.
+        app.WaitForAssertion(() => Assert.Contains(L(ctx)["NoSchedulesFound"].Value, app.Markup), Wait);
         Change(app, () => app.FindAll(".mud-switch-input").First(), false);
         Change(app, () => Card(app, "Report").QuerySelector("input[type=checkbox]")!, true);
 
