@@ -379,7 +379,7 @@ public class InviteManager : ComponentBase
             var result = await http.GetFromJsonAsync<List<InviteDto>>("/api/v1/admin/invites");
             _invites = result ?? [];
         }
-        catch { }
+        catch { Snackbar.Add("Erro ao carregar convites.", Severity.Error); }
         finally { _loading = false; StateHasChanged(); }
     }
 
@@ -424,7 +424,7 @@ public class InviteManager : ComponentBase
                 Snackbar.Add("Erro ao criar convite.", Severity.Error);
             }
         }
-        catch { }
+        catch { Snackbar.Add("Erro ao criar convite.", Severity.Error); }
         finally { _creating = false; StateHasChanged(); }
     }
 
