@@ -351,8 +351,8 @@ public class ProxyListTable : ComponentBase
             // substring test.
             var query = ProxySearch.Trim().ToLowerInvariant();
             matchesSearch = proxy.ProxyAddress.Contains(query, StringComparison.OrdinalIgnoreCase)
-                || proxy.CountryCode.Contains(query, StringComparison.OrdinalIgnoreCase)
-                || proxy.CityName.Contains(query, StringComparison.OrdinalIgnoreCase);
+                || (proxy.CountryCode?.Contains(query, StringComparison.OrdinalIgnoreCase) ?? false)
+                || (proxy.CityName?.Contains(query, StringComparison.OrdinalIgnoreCase) ?? false);
         }
 
         // Unlike the search, the country match is exact and case-sensitive. "de" does not select
