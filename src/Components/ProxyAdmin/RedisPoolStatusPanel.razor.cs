@@ -23,8 +23,7 @@ public class RedisPoolStatusPanel : ComponentBase
     private const string CheckedIcon = "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M12 2C6.48 2 2 6.48 2 12s4.48 10 10 10 10-4.48 10-10S17.52 2 12 2zm-2 15-5-5 1.41-1.41L10 14.17l7.59-7.59L19 8l-9 9z\"/>";
     private const string UncheckedIcon = "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M12 2C6.48 2 2 6.48 2 12s4.48 10 10 10 10-4.48 10-10S17.52 2 12 2zm0 18c-4.42 0-8-3.58-8-8s3.58-8 8-8 8 3.58 8 8-3.58 8-8 8z\"/>";
     /// <summary>
-    /// The options offered by both table pagers. FailedProxyPageSize starts at 10, which is one of
-    /// these values.
+    /// The options offered by both table pagers.
     /// </summary>
     private static readonly int[] PageSizeOptions = { 10, 25, 50, 100 };
 
@@ -48,9 +47,6 @@ public class RedisPoolStatusPanel : ComponentBase
 
     [Parameter]
     public string RedisProxyFilter { get; set; } = string.Empty;
-
-    private int FailedProxyPage { get; set; } = 1;
-    private int FailedProxyPageSize { get; set; } = 10;
 
     [Parameter]
     public string FailedProxyFilter { get; set; } = string.Empty;
@@ -235,7 +231,11 @@ public class RedisPoolStatusPanel : ComponentBase
     {
         RenderSection(builder, sequence, "Proxies Alocados", null, "font-weight: 600;", section =>
         {
-            RenderFilterField(section, 0, L["RedisProxyFilter"], RedisProxyFilter, value => RedisProxyFilter = value);
+            RenderFilterField(section, 0, L["RedisProxyFilter"], RedisProxyFilter, value =>
+            {
+                RedisProxyFilter = value;
+                _ = RedisProxyFilterChanged.InvokeAsync(value);
+            });
             RenderTable(section, 1, FilteredRedisProxies, RenderRedisProxyHeaders, RenderRedisProxyRow,
                 $" {status.Page} de {status.TotalPages} ({status.TotalCount} proxies)");
         });
@@ -301,17 +301,16 @@ public class RedisPoolStatusPanel : ComponentBase
 
     private void RenderFailedProxies(RenderTreeBuilder builder, int sequence, RedisProxyPoolStatusDto status)
     {
-        var failedCount = status.FailedProxies.Count;
-        // Pages are rounded up. For example, 23 failed proxies at 10 per page give 3 pages. An
-        // empty list still counts as 1 page so the pager text never shows 0.
-        var totalPages = failedCount > 0 ? Math.Ceiling((double)failedCount / FailedProxyPageSize) : 1d;
-
         RenderSection(builder, sequence, "Proxies em Failover", "border-left: 4px solid var(--mud-palette-error);",
             "font-weight: 600; color: var(--mud-palette-error);", section =>
         {
-            RenderFilterField(section, 0, L["FailedProxyFilter"], FailedProxyFilter, value => FailedProxyFilter = value);
+            RenderFilterField(section, 0, L["FailedProxyFilter"], FailedProxyFilter, value =>
+            {
+                FailedProxyFilter = value;
+                _ = FailedProxyFilterChanged.InvokeAsync(value);
+            });
             RenderTable(section, 1, FilteredFailedProxies, RenderFailedProxyHeaders, RenderFailedProxyRow,
-                $" {FailedProxyPage} de {totalPages} ({failedCount} proxies)");
+                " {first_item}-{last_item} de {all_items} proxies");
         });
     }
 
