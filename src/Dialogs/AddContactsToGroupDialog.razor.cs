@@ -467,7 +467,14 @@ public class AddContactsToGroupDialog : ComponentBase
             var all = await ContactService.GetContactsAsync(null, null, 1, 5000);
             _allContacts = all.Item1;
         }
-        catch { }
+        catch (Exception ex)
+        {
+            // Drop partial data so nothing can be queued or saved against it.
+            _groupMembersMap.Clear();
+            _commonContacts = new();
+            _allContacts = new();
+            Snackbar.Add(ex.Message, Severity.Error);
+        }
         _isLoading = false;
     }
 
