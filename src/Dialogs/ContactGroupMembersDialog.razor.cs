@@ -84,7 +84,10 @@ public partial class ContactGroupMembersDialog
             var allResult = await ContactService.GetContactsAsync(null, null, 1, 5000);
             _allContacts = allResult.Item1;
         }
-        catch { }
+        catch (Exception ex)
+        {
+            Snackbar.Add($"{L["ErrorWithDetailPrefix"]}: {ex.Message}", Severity.Error);
+        }
         // Loading ends even after a failure, and the lists keep their previous contents.
         _isLoading = false;
     }
