@@ -318,6 +318,10 @@ public class MessageDetailDialog : ComponentBase
                 Snackbar.Add(L["AttachmentUnavailable"], Severity.Warning);
             }
         }
+        catch (Exception ex) when (ex is HttpRequestException or JSException)
+        {
+            Snackbar.Add(L["AttachmentUnavailable"], Severity.Warning);
+        }
         finally
         {
             _downloadingAttachment = false;
