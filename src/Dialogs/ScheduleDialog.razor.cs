@@ -688,11 +688,11 @@ public class ScheduleDialog : ComponentBase
     }
 
     /// <summary>
-    /// ConvertTimeToUtc applies to the value's own Kind. A picker date of Unspecified kind is
-    /// converted from the runtime's local zone, not from _userTimeZone. Only the date part is kept
+    /// The picker date is treated as a wall-clock date in _userTimeZone, or in the runtime's local
+    /// zone when that is unknown. Only the date part is kept
     /// first, so midnight of the chosen day is what gets converted.
     /// </summary>
-    private static DateTime? ConvertSelectedDateToUtc(DateTime? date)
+    private DateTime? ConvertSelectedDateToUtc(DateTime? date)
     {
         if (!date.HasValue)
         {
@@ -700,8 +700,8 @@ public class ScheduleDialog : ComponentBase
         }
         // The time of day is dropped, so two picks on the same day always give the same UTC
         // instant.
-        var date1 = date.Value.Date;
-        var utcTime = TimeZoneInfo.ConvertTimeToUtc(date1);
+        var date1 = DateTime.SpecifyKind(date.Value.Date, DateTimeKind.Unspecified);
+        var utcTime = TimeZoneInfo.ConvertTimeToUtc(date1, _userTimeZone ?? TimeZoneInfo.Local);
         return utcTime;
     }
 
