@@ -149,9 +149,9 @@ public class WidgetDialog : ComponentBase
 
     private IEnumerable<Option> GetGroupByOptions()
     {
-        // Every type in this list gets the full option set, including "Schedule", so the
-        // per-metric table below is reached only for a type outside these four.
-        if (_type is WidgetType.Counter or WidgetType.Chart or WidgetType.Table or WidgetType.List)
+        // Table and List get the full option set, including "Schedule"; other types use the
+        // per-metric table below.
+        if (_type is WidgetType.Table or WidgetType.List)
             return AllGroupByOptions;
 
         // A metric with no entry gives no options; the group-by row then shows only when the type
