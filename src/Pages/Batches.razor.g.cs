@@ -880,10 +880,11 @@ using SendMessageManagerFrontend.Services;
 
     protected override async Task OnInitializedAsync()
     {
+        _refreshCts = new CancellationTokenSource();
+        var refreshToken = _refreshCts.Token;
         await LoadBatchesAsync();
 
-        _refreshCts = new CancellationTokenSource();
-        _ = RefreshLoopAsync(_refreshCts.Token);
+        _ = RefreshLoopAsync(refreshToken);
     }
 
     private async Task RefreshLoopAsync(CancellationToken cancellationToken)
