@@ -948,6 +948,10 @@ public class Billing : ComponentBase
                 Snackbar.Add("Não foi possível cancelar a assinatura.", Severity.Error);
             }
         }
+        catch (Exception)
+        {
+            Snackbar.Add("Não foi possível cancelar a assinatura.", Severity.Error);
+        }
         finally
         {
             _busy = false;
