@@ -26,6 +26,7 @@ public class CareConfig : ComponentBase
 
     private bool _loading = true;
     private bool _saving;
+    private bool _loadFailed;
 
     private bool _reminder24hEnabled = true;
     private bool _reminderDayOfEnabled = true;
@@ -81,7 +82,7 @@ public class CareConfig : ComponentBase
         builder.AddComponentParameter(14, "Variant", Variant.Filled);
         builder.AddComponentParameter(15, "Color", Color.Primary);
         builder.AddComponentParameter(16, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveAsync));
-        builder.AddComponentParameter(17, "Disabled", _saving);
+        builder.AddComponentParameter(17, "Disabled", _saving || _loadFailed);
         // The label switches while a save is running. Disabled above blocks a second click during
         // the same save.
         builder.AddComponentParameter(18, "ChildContent", TextFragment(_saving ? L["Saving"] : L["Save"]));
@@ -341,7 +342,11 @@ public class CareConfig : ComponentBase
                 _bookingCreatedTemplate = config.BookingCreatedTemplate;
             }
         }
-        catch { }
+        catch
+        {
+            _loadFailed = true;
+            Snackbar.Add("Erro ao carregar configurações", Severity.Error);
+        }
         finally { _loading = false; StateHasChanged(); }
     }
 
