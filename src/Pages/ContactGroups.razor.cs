@@ -323,11 +323,11 @@ public class ContactGroups : ComponentBase
     private async Task LoadGroups()
     {
         _isLoading = true;
-        // Any failure while loading is swallowed and the previous list is kept, so a failed
-        // refresh leaves stale rows on screen with no message; on first load the list stays empty
+        // Any failure while loading is reported in a snackbar and the previous list is kept, so a
+        // failed refresh leaves the earlier rows on screen; on first load the list stays empty
         // and the empty-state alert shows.
         try { _groups = await ContactGroupService.GetGroupsAsync(); }
-        catch { }
+        catch (Exception ex) { Snackbar.Add(ex.Message, Severity.Error); }
         // Reset outside the try so the progress bar never stays on after an exception.
         _isLoading = false;
     }
