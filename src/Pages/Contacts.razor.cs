@@ -505,7 +505,11 @@ public class Contacts : ComponentBase, IAsyncDisposable
         _lastContactsReload = DateTime.UtcNow;
         // The event can be raised off the render context, so the reload is marshalled through
         // InvokeAsync before it touches component state.
-        await InvokeAsync(ReloadTable);
+        await InvokeAsync(async () =>
+        {
+            await ReloadTable();
+            StateHasChanged();
+        });
     }
 
     /// <summary>
@@ -587,7 +591,9 @@ public class Contacts : ComponentBase, IAsyncDisposable
         // Stores the cursor for the page after this one, so moving forward one page can reuse it.
         // Jumping ahead to a page never visited finds no cursor and sends null.
         StoreNextCursor(state.Page, pageResult?.NextCursor);
-        _contacts = contacts;
+        // An empty page keeps the table in place so its no-records content is shown.
+        if (contacts.Count > 0)
+            _contacts = contacts;
         _totalCount = totalCount;
         // Cleared on every load so images that failed earlier get another try when rows are
         // fetched again.

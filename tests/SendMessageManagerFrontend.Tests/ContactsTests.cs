@@ -27,6 +27,8 @@ public class ContactsTests(StandIn standIn) : IClassFixture<StandIn>
 
         Do(app, () => Field(app, T(ctx, "Search")).Change("bob"));
         app.WaitForAssertion(() => Assert.Equal(["Bob"], Names(app)), Wait);
+        Do(app, () => Field(app, T(ctx, "Search")).Change("nobody"));
+        app.WaitForAssertion(() => Assert.Contains(T(ctx, "AddFirstContact"), app.Find("table").TextContent), Wait);
         Do(app, () => Field(app, T(ctx, "Search")).Change(""));
         app.WaitForAssertion(() => Assert.Equal(["Alice", "Bob", "Carol"], Names(app)), Wait);
         Pick(app, T(ctx, "FilterByTag"), "vip");
