@@ -434,6 +434,8 @@ public class DashboardPage : ComponentBase, IAsyncDisposable
     private async Task LoadWidgets(Guid dashboardId)
     {
         var full = await DashboardService.GetDashboardAsync(dashboardId);
+        // A response for a dashboard that is no longer selected is discarded.
+        if (_selectedDashboard?.Id != dashboardId) return;
         // A missing dashboard yields an empty widget list, which shows the "no widgets" panel.
         _widgets = full?.Widgets ?? [];
 
@@ -968,12 +970,21 @@ public class DashboardPage : ComponentBase, IAsyncDisposable
     {
         if (_selectedDashboard is not null)
         {
-            await InvokeAsync(async () =>
+            try
             {
-                // Every stats push reloads the widget list and all widget data for the selected
-                // dashboard. The payload itself is not used.
-                await LoadWidgets(_selectedDashboard.Id);
-            });
+                await InvokeAsync(async () =>
+                {
+                    // Every stats push reloads the widget list and all widget data for the selected
+                    // dashboard. The payload itself is not used.
+                    var current = _selectedDashboard;
+                    if (current is null) return;
+                    await LoadWidgets(current.Id);
+                });
+            }
+            catch
+            {
+                // A failed background reload leaves the current view as it is.
+            }
         }
     }
 
