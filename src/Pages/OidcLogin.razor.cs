@@ -116,8 +116,8 @@ public class OidcLogin : ComponentBase
 
         var sid = query["sid"];
 
-        // A missing or empty sid is fatal. There is nothing to look up without it.
-        if (string.IsNullOrEmpty(sid))
+        // A missing, empty or dot-segment sid is fatal. There is nothing to look up without it.
+        if (string.IsNullOrEmpty(sid) || sid is "." or "..")
         {
             _error = L["NoTokenReceived"].Value;
             StateHasChanged();
@@ -126,9 +126,9 @@ public class OidcLogin : ComponentBase
 
         try
         {
-            // The sid from the query string is put straight into the URL path. A failed request or
+            // The sid from the query string is escaped and put into the URL path. A failed request or
             // a non-success status throws and lands in the catch below.
-            var session = await Http.GetFromJsonAsync<OidcSessionResponse>($"/api/v1/oidc/session/{sid}");
+            var session = await Http.GetFromJsonAsync<OidcSessionResponse>($"/api/v1/oidc/session/{Uri.EscapeDataString(sid)}");
 
             // A JSON "null" body means the session is gone.
             if (session is null)
