@@ -140,7 +140,7 @@ public partial class Profile : ComponentBase, IDisposable
 
             if (!string.IsNullOrEmpty(_user.PhoneNumber))
             {
-                _phoneNumber = _user.PhoneNumber;
+                _phoneNumber = StripCountryCode(_user.PhoneNumber, ResolveEffectiveDialCode(_user));
             }
 
             // The ISO code is preferred. The resolved dial code is only used when no ISO code is

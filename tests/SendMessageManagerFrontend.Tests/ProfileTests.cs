@@ -131,6 +131,21 @@ public class ProfileTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     [Fact]
+    public async Task AStoredUnverifiedPhoneGetsItsCodeWithoutASecondDialCode()
+    {
+        await using var ctx = new AppTestContext(standIn);
+        var user = await ctx.SignInAsync(standIn, "phone-stored@x");
+        (user.PhoneNumber, user.PhoneVerified) = ("5511955554444", false);
+        var app = ctx.RenderApp("profile");
+        app.WaitForElement(".notice-preferences fieldset", TimeSpan.FromSeconds(10));
+        await Ui.SettleAsync<Layout.MainLayout>(app);
+
+        Button(app, T(ctx, "SendCodeViaWhatsApp")).Click();
+        app.WaitForAssertion(() => Assert.True(standIn.Store.PhoneCodes.ContainsKey(user.Id)), ContactsTests.Wait);
+        Assert.Equal("5511955554444", standIn.Store.PhoneCodes[user.Id].Phone);
+    }
+
+    [Fact]
     public async Task TimeZoneIsChosenFromTheListAndStored()
     {
         var (ctx, user, app) = await OpenProfileAsync(standIn, "zone@x");
