@@ -269,13 +269,21 @@ public class ServiceProviders : ComponentBase
         StateHasChanged();
 
         // The whole list is replaced, not merged, so any provider removed on the server vanishes
-        // here too. If this call throws, _isLoading stays true and the skeletons never go away,
-        // because nothing catches the exception.
-        _providers = await AppointmentService.GetServiceProvidersAsync();
-
-        // No StateHasChanged follows. The render after the awaiting lifecycle method or event
-        // handler shows the loaded list.
-        _isLoading = false;
+        // here too. If this call throws, the error is shown and the previous list is kept.
+        try
+        {
+            _providers = await AppointmentService.GetServiceProvidersAsync();
+        }
+        catch (Exception ex)
+        {
+            Snackbar.Add(ex.Message, Severity.Error);
+        }
+        finally
+        {
+            // No StateHasChanged follows. The render after the awaiting lifecycle method or event
+            // handler shows the loaded list.
+            _isLoading = false;
+        }
     }
 
     private async Task OpenCreateDialog()
