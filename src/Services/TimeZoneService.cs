@@ -50,7 +50,7 @@ public class TimeZoneService
         {
             // Used when the JavaScript call fails; as an offset of 180 minutes behind UTC it
             // yields a -03:00 zone.
-            return -180;
+            return 180;
         }
     }
 }
