@@ -126,7 +126,8 @@ public class WhatsAppService : IWhatsAppService
 
             foreach (var name in new[] { "detail", "error", "title", "message" })
             {
-                if (root.TryGetProperty(name, out var value)
+                if (root.ValueKind == System.Text.Json.JsonValueKind.Object
+                    && root.TryGetProperty(name, out var value)
                     && value.ValueKind == System.Text.Json.JsonValueKind.String
                     && !string.IsNullOrWhiteSpace(value.GetString()))
                 {
