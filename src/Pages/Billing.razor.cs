@@ -898,7 +898,8 @@ public class Billing : ComponentBase
 
     /// <summary>
     /// Returns the "message" string property of a JSON error body. An empty body, non-JSON text, a
-    /// missing or non-string property, or a blank message all yield the fallback.
+    /// JSON string or array, a missing or non-string property, or a blank message all yield the
+    /// fallback.
     /// </summary>
     private static string ExtractBillingError(string? content, string fallback)
     {
@@ -910,7 +911,8 @@ public class Billing : ComponentBase
         try
         {
             using var document = JsonDocument.Parse(content);
-            return document.RootElement.TryGetProperty("message", out var message)
+            return document.RootElement.ValueKind == JsonValueKind.Object
+                && document.RootElement.TryGetProperty("message", out var message)
                 && message.ValueKind == JsonValueKind.String
                 && !string.IsNullOrWhiteSpace(message.GetString())
                     ? message.GetString()!
