@@ -70,27 +70,12 @@ public partial class Program
         services.AddScoped<IMessageService, MessageService>();
         services.AddScoped<IScheduleService, ScheduleService>();
         services.AddScoped<IDashboardService, DashboardService>();
-        // #3 sign-in and phone
-
-        // #4 Home and WhatsApp
-
-        // #5 contacts and groups
-
-        // #6 schedules, batches, messages
+        // Schedules, batches, messages
         AddApi<IBatchApi>(services, api);
         services.AddScoped<IAttachmentService, AttachmentService>();
 
-        // #7 dashboards
-
-        // #8 appointments
+        // Appointments
         services.AddScoped<AppointmentService>();
-
-        // #9 profile and billing
-
-        // #10 admin
-
-        // #11 observability and proxies
-
     }
 
     private static void AddApi<T>(IServiceCollection services, Uri api) where T : class =>

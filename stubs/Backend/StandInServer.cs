@@ -20,32 +20,32 @@ public static class StandInServer
 
         var api = app.MapGroup("/api");
         api.MapAuth();
-        // #4 Home figures and WhatsApp
+        // Home figures and WhatsApp
         api.MapHome();
         api.MapWhatsApp();
 
-        // #5 contacts and groups
+        // Contacts and groups
         api.MapContacts();
         api.MapGroups();
 
-        // #6 schedules, batches, messages, attachments
+        // Schedules, batches, messages, attachments
         api.MapSchedules();
 
-        // #7 dashboards
+        // Dashboards
         api.MapDashboards();
 
-        // #8 appointments, providers, care settings, handoffs
+        // Appointments, providers, care settings, handoffs
         api.MapAppointments();
         api.MapHandoffs();
 
-        // #9 profile, billing, pricing
+        // Profile, billing, pricing
         api.MapProfile();
         api.MapBilling();
 
-        // #10 admin
+        // Admin
         api.MapAdmin();
 
-        // #11 observability and proxies
+        // Observability and proxies
         app.UseRequestLog();
         api.MapObservability();
         api.MapProxyAdmin();
