@@ -83,9 +83,7 @@ public class WhatsAppService : IWhatsAppService
             var response = await _whatsAppApi.GetStatusAsync();
             if (response.IsSuccessStatusCode)
     {
-        string? error = null;
-        error = response.Content?.Error;
-        return (response.Content, error);
+        return (response.Content, response.Content?.Error);
     }
 
     if (response.Error is ApiRequestException { InnerException: { } sendError }) return (null, GetExceptionMessage(sendError, "WhatsAppStatusError"));

@@ -179,7 +179,7 @@ public static class ObservabilityEndpoints
     {
         DatabaseTableSizeDto Table(string name, System.Collections.ICollection rows)
         {
-            var bytes = (long)JsonSerializer.SerializeToUtf8Bytes(rows).Length;
+            var bytes = JsonSerializer.SerializeToUtf8Bytes(rows).Length;
             return new() { TableName = name, EstimatedRows = rows.Count, TableBytes = bytes, TotalBytes = bytes };
         }
         List<DatabaseTableSizeDto> tables;
