@@ -155,7 +155,7 @@ public class SignInTests(StandIn standIn) : IClassFixture<StandIn>
         var ctx = new AppTestContext(standIn);
         var user = await ctx.SignInAsync(standIn, email);
         (user.TermsAccepted, user.TimeZone, user.PhoneVerified, user.PhoneNumber) = (terms, timeZone, false, null);
-        await ctx.Services.GetRequiredService<CustomAuthStateProvider>().NotifyUserLoggedIn("", "", user.ToDto(), 900);
+        await ctx.Services.GetRequiredService<CustomAuthStateProvider>().NotifyUserLoggedIn("", "", user.ToDto(), (int)Backend.Store.AccessLifetime.TotalSeconds);
         return (ctx, user);
     }
 

@@ -65,7 +65,7 @@ public class AppTestContext : BunitContext
         Cookies.Add(standIn.Server.BaseAddress, new Cookie(Backend.Store.AccessCookie, access));
         Cookies.Add(standIn.Server.BaseAddress, new Cookie(Backend.Store.RefreshCookie, refresh));
         await Services.GetRequiredService<SendMessageManagerFrontend.Services.CustomAuthStateProvider>()
-            .NotifyUserLoggedIn("", "", user.ToDto(), 900);
+            .NotifyUserLoggedIn("", "", user.ToDto(), (int)Backend.Store.AccessLifetime.TotalSeconds);
         return user;
     }
 
