@@ -338,9 +338,9 @@ public class MessageDetailDialog : ComponentBase
         while (lastIndex < span.Length)
         {
             int httpIndex = -1;
-            var httpsIndex = span[lastIndex..].IndexOf("http".AsSpan());
-            if (httpsIndex >= 0)
-                httpIndex = lastIndex + httpsIndex;
+            var relativeIndex = span[lastIndex..].IndexOf("http".AsSpan());
+            if (relativeIndex >= 0)
+                httpIndex = lastIndex + relativeIndex;
 
             if (httpIndex < 0)
             {

@@ -700,9 +700,8 @@ public class ScheduleDialog : ComponentBase
         }
         // The time of day is dropped, so two picks on the same day always give the same UTC
         // instant.
-        var date1 = DateTime.SpecifyKind(date.Value.Date, DateTimeKind.Unspecified);
-        var utcTime = TimeZoneInfo.ConvertTimeToUtc(date1, _userTimeZone ?? TimeZoneInfo.Local);
-        return utcTime;
+        var localMidnight = DateTime.SpecifyKind(date.Value.Date, DateTimeKind.Unspecified);
+        return TimeZoneInfo.ConvertTimeToUtc(localMidnight, _userTimeZone ?? TimeZoneInfo.Local);
     }
 
     /// <summary>
@@ -928,7 +927,7 @@ public class ScheduleDialog : ComponentBase
         builder.AddComponentParameter(1, "MultiSelection", true);
         // The HashSet is passed as a read-only collection. UpdateSelectedDays replaces it with a
         // new set, so a null selection becomes empty and duplicates collapse.
-        builder.AddComponentParameter(2, "SelectedValues", (IReadOnlyCollection<DayOfWeek>)_selectedDays);
+        builder.AddComponentParameter(2, "SelectedValues", _selectedDays);
         builder.AddComponentParameter(3, "SelectedValuesChanged", EventCallback.Factory.Create<IReadOnlyCollection<DayOfWeek>>(this, UpdateSelectedDays));
         builder.AddComponentParameter(4, "Label", Localized("DaysOfWeek"));
         builder.AddComponentParameter(5, "Style", "flex: 1");
@@ -949,8 +948,8 @@ public class ScheduleDialog : ComponentBase
         // months with fewer days.
         builder.OpenComponent<MudNumericField<int?>>(0);
         builder.AddComponentParameter(1, "Label", Localized("DayOfMonth"));
-        builder.AddComponentParameter(2, "Min", (int?)1);
-        builder.AddComponentParameter(3, "Max", (int?)31);
+        builder.AddComponentParameter(2, "Min", 1);
+        builder.AddComponentParameter(3, "Max", 31);
         builder.AddComponentParameter(4, "Style", "flex: 1");
         builder.AddComponentParameter(5, "Class", "mb-3");
         builder.AddComponentParameter(6, "Value", _dayOfMonth);
@@ -962,7 +961,7 @@ public class ScheduleDialog : ComponentBase
     {
         builder.OpenComponent<MudNumericField<int?>>(0);
         builder.AddComponentParameter(1, "Label", Localized("Interval"));
-        builder.AddComponentParameter(2, "Min", (int?)1);
+        builder.AddComponentParameter(2, "Min", 1);
         builder.AddComponentParameter(3, "Style", "flex: 1");
         builder.AddComponentParameter(4, "Value", _customInterval);
         builder.AddComponentParameter(5, "ValueChanged", EventCallback.Factory.Create<int?>(this, v => _customInterval = v));
@@ -992,7 +991,7 @@ public class ScheduleDialog : ComponentBase
         builder.AddComponentParameter(2, "Label", Localized("StartDate"));
         builder.AddComponentParameter(3, "Style", "flex: 1");
         builder.AddComponentParameter(4, "Class", "mb-3");
-        builder.AddComponentParameter(5, "MinDate", (DateTime?)_minDate);
+        builder.AddComponentParameter(5, "MinDate", _minDate);
         builder.AddComponentReferenceCapture(6, picker => _startDatePicker = (MudDatePicker)picker);
         builder.CloseComponent();
     }
@@ -1007,7 +1006,7 @@ public class ScheduleDialog : ComponentBase
         builder.AddComponentParameter(5, "Clearable", true);
         // The end date cannot be earlier than the start date. This uses the initial start, because
         // the field is never updated from the picker.
-        builder.AddComponentParameter(6, "MinDate", (DateTime?)(_startDate ?? _minDate));
+        builder.AddComponentParameter(6, "MinDate", _startDate ?? _minDate);
         builder.AddComponentReferenceCapture(7, picker => _endDatePicker = (MudDatePicker)picker);
         builder.CloseComponent();
     }
@@ -1161,7 +1160,7 @@ public class ScheduleDialog : ComponentBase
         builder.OpenComponent<MudStack>(0);
         builder.AddComponentParameter(1, "Row", true);
         builder.AddComponentParameter(2, "Spacing", 4);
-        builder.AddComponentParameter(3, "Justify", (Justify?)Justify.Center);
+        builder.AddComponentParameter(3, "Justify", Justify.Center);
         builder.AddComponentParameter(4, "Class", "pa-2");
         builder.AddComponentParameter(5, "ChildContent", (RenderFragment)(summary =>
         {
