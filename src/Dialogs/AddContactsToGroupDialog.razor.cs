@@ -241,7 +241,7 @@ public class AddContactsToGroupDialog : ComponentBase
             paper.OpenComponent<MudStack>(0);
             paper.AddComponentParameter(1, "Row", true);
             paper.AddComponentParameter(2, "Spacing", 2);
-            paper.AddComponentParameter(3, "AlignItems", (AlignItems?)AlignItems.Center);
+            paper.AddComponentParameter(3, "AlignItems", AlignItems.Center);
             paper.AddAttribute(4, "ChildContent", (RenderFragment)(row =>
             {
                 row.OpenComponent<MudAvatar>(0);
@@ -306,9 +306,9 @@ public class AddContactsToGroupDialog : ComponentBase
 
             builder.OpenComponent<MudChip<string>>(0);
             builder.AddComponentParameter(1, "OnClose", EventCallback.Factory.Create<MudChip<string>>(this, () => TogglePending(id)));
-            builder.AddComponentParameter(2, "Color", (Color?)Color.Info);
-            builder.AddComponentParameter(3, "Size", (Size?)Size.Small);
-            builder.AddComponentParameter(4, "Variant", (Variant?)Variant.Outlined);
+            builder.AddComponentParameter(2, "Color", Color.Info);
+            builder.AddComponentParameter(3, "Size", Size.Small);
+            builder.AddComponentParameter(4, "Variant", Variant.Outlined);
             builder.AddAttribute(5, "ChildContent", (RenderFragment)(b => b.AddContent(0, contact.Name)));
             builder.CloseComponent();
         }

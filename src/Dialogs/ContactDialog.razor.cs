@@ -56,9 +56,7 @@ public class ContactDialog : ComponentBase
             content.CloseComponent();
 
             content.OpenComponent<MudTextField<string>>(10);
-            // The cast lets this parameter take the IMask type the text field expects, rather than
-            // the concrete PatternMask type.
-            content.AddComponentParameter(11, "Mask", (IMask)_phoneMask);
+            content.AddComponentParameter(11, "Mask", _phoneMask);
             content.AddComponentParameter(12, "Label", L["PhoneRequired"].Value);
             content.AddComponentParameter(13, "Class", "mb-3");
             content.AddComponentParameter(14, "Required", true);

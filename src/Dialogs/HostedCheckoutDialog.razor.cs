@@ -57,7 +57,7 @@ public class HostedCheckoutDialog : ComponentBase
                 {
                     __builder4.OpenComponent<MudStack>(19);
                     __builder4.AddAttribute(20, nameof(MudStack.Spacing), 2);
-                    __builder4.AddAttribute(21, nameof(MudStack.AlignItems), (AlignItems?)AlignItems.Center);
+                    __builder4.AddAttribute(21, nameof(MudStack.AlignItems), AlignItems.Center);
                     __builder4.AddAttribute(22, nameof(MudStack.ChildContent), (RenderFragment)((__builder5) =>
                     {
                         __builder5.OpenComponent<MudAvatar>(23);

@@ -79,7 +79,7 @@ public class ImportDialog : ComponentBase
         builder.AddComponentParameter(7, "Variant", Variant.Filled);
         builder.AddComponentParameter(8, "Color", Color.Primary);
         builder.AddComponentParameter(9, "StartIcon", ChatIcon);
-        builder.AddComponentParameter(10, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(ImportFromWhatsApp)));
+        builder.AddComponentParameter(10, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ImportFromWhatsApp));
         builder.AddComponentParameter(11, "Class", "mb-3");
         // The button is disabled while any import runs or when the account is not ready.
         builder.AddComponentParameter(12, "Disabled", _isImporting || !_whatsappConnected);
@@ -115,7 +115,7 @@ public class ImportDialog : ComponentBase
         builder.AddComponentParameter(28, "Variant", Variant.Outlined);
         builder.AddComponentParameter(29, "Color", Color.Secondary);
         builder.AddComponentParameter(30, "StartIcon", UploadFileIcon);
-        builder.AddComponentParameter(31, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(OpenFilePicker)));
+        builder.AddComponentParameter(31, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, OpenFilePicker));
         builder.AddComponentParameter(32, "Class", "mb-3");
         builder.AddComponentParameter(33, "ChildContent", Text(L["SelectCSVFile"]));
         builder.CloseComponent();
@@ -159,7 +159,7 @@ public class ImportDialog : ComponentBase
             builder.AddComponentParameter(39, "Label", L["HasHeader"].Value);
             builder.AddComponentParameter(40, "Class", "mb-2");
             builder.AddComponentParameter(41, "Value", _hasHeader);
-            builder.AddComponentParameter(42, "ValueChanged", EventCallback.Factory.Create<bool>(this, (Action<bool>)(value => _hasHeader = value)));
+            builder.AddComponentParameter(42, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => _hasHeader = value));
             builder.CloseComponent();
 
             if (_headerDetected.HasValue)
@@ -211,7 +211,7 @@ public class ImportDialog : ComponentBase
         builder.AddComponentParameter(6, "Row", true);
         builder.AddComponentParameter(7, "Spacing", 4);
         builder.AddComponentParameter(8, "Class", "mb-4");
-        builder.AddComponentParameter(9, "Justify", (Justify?)Justify.Center);
+        builder.AddComponentParameter(9, "Justify", Justify.Center);
         builder.AddComponentParameter(10, "ChildContent", (RenderFragment)(b =>
         {
             RenderStat(b, 0, CheckCircleIcon, Color.Success, result.Created, L["Imported"]);
@@ -285,7 +285,7 @@ public class ImportDialog : ComponentBase
         builder.OpenComponent<MudStack>(0);
         builder.AddComponentParameter(1, "Row", true);
         builder.AddComponentParameter(2, "Spacing", 1);
-        builder.AddComponentParameter(3, "AlignItems", (AlignItems?)AlignItems.Center);
+        builder.AddComponentParameter(3, "AlignItems", AlignItems.Center);
         builder.AddComponentParameter(4, "ChildContent", (RenderFragment)(b =>
         {
             b.OpenComponent<MudIcon>(0);
@@ -343,7 +343,7 @@ public class ImportDialog : ComponentBase
             builder.OpenComponent<MudButton>(0);
             builder.AddComponentParameter(1, "Variant", Variant.Filled);
             builder.AddComponentParameter(2, "Color", Color.Primary);
-            builder.AddComponentParameter(3, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(CloseWithResult)));
+            builder.AddComponentParameter(3, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, CloseWithResult));
             builder.AddComponentParameter(4, "ChildContent", Text(L["Close"]));
             builder.CloseComponent();
             // The result view offers only a Close that reports Ok, so the caller can refresh after
@@ -352,14 +352,14 @@ public class ImportDialog : ComponentBase
         }
 
         builder.OpenComponent<MudButton>(5);
-        builder.AddComponentParameter(6, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(Cancel)));
+        builder.AddComponentParameter(6, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
         builder.AddComponentParameter(7, "ChildContent", Text(L["Close"]));
         builder.CloseComponent();
 
         builder.OpenComponent<MudButton>(8);
         builder.AddComponentParameter(9, "Variant", Variant.Filled);
         builder.AddComponentParameter(10, "Color", Color.Primary);
-        builder.AddComponentParameter(11, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(ImportFromCsv)));
+        builder.AddComponentParameter(11, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ImportFromCsv));
         // Importing is only possible with a selected file and no import already running.
         builder.AddComponentParameter(12, "Disabled", _importFile == null || _isImporting);
         builder.AddComponentParameter(13, "ChildContent", (RenderFragment)(b =>

@@ -169,14 +169,14 @@ public class ParticipantsDialog : ComponentBase
                         paper.OpenComponent<MudStack>(36);
                         paper.AddComponentParameter(37, "Row", true);
                         paper.AddComponentParameter(38, "Spacing", 3);
-                        paper.AddComponentParameter(39, "AlignItems", (AlignItems?)AlignItems.Center);
-                        paper.AddComponentParameter(40, "Justify", (Justify?)Justify.SpaceBetween);
+                        paper.AddComponentParameter(39, "AlignItems", AlignItems.Center);
+                        paper.AddComponentParameter(40, "Justify", Justify.SpaceBetween);
                         paper.AddAttribute(41, "ChildContent", (RenderFragment)(row =>
                         {
                             row.OpenComponent<MudStack>(42);
                             row.AddComponentParameter(43, "Row", true);
                             row.AddComponentParameter(44, "Spacing", 2);
-                            row.AddComponentParameter(45, "AlignItems", (AlignItems?)AlignItems.Center);
+                            row.AddComponentParameter(45, "AlignItems", AlignItems.Center);
                             row.AddAttribute(46, "ChildContent", (RenderFragment)(person =>
                             {
                                 // With an image URL the participant gets a 32px round photo.
@@ -250,9 +250,9 @@ public class ParticipantsDialog : ComponentBase
                             if (p.Admin == "admin")
                             {
                                 row.OpenComponent<MudChip<string>>(77);
-                                row.AddComponentParameter(78, "Size", (Size?)Size.Small);
-                                row.AddComponentParameter(79, "Color", (Color?)Color.Warning);
-                                row.AddComponentParameter(80, "Variant", (Variant?)Variant.Outlined);
+                                row.AddComponentParameter(78, "Size", Size.Small);
+                                row.AddComponentParameter(79, "Color", Color.Warning);
+                                row.AddComponentParameter(80, "Variant", Variant.Outlined);
                                 row.AddAttribute(81, "ChildContent", (RenderFragment)(chip =>
                                 {
                                     chip.AddContent(82, (string)L["RoleAdmin"]);
@@ -262,9 +262,9 @@ public class ParticipantsDialog : ComponentBase
                             else if (p.Admin == "superadmin")
                             {
                                 row.OpenComponent<MudChip<string>>(83);
-                                row.AddComponentParameter(84, "Size", (Size?)Size.Small);
-                                row.AddComponentParameter(85, "Color", (Color?)Color.Error);
-                                row.AddComponentParameter(86, "Variant", (Variant?)Variant.Outlined);
+                                row.AddComponentParameter(84, "Size", Size.Small);
+                                row.AddComponentParameter(85, "Color", Color.Error);
+                                row.AddComponentParameter(86, "Variant", Variant.Outlined);
                                 row.AddAttribute(87, "ChildContent", (RenderFragment)(chip =>
                                 {
                                     chip.AddContent(88, (string)L["RoleSuperAdmin"]);

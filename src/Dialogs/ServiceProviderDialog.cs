@@ -196,7 +196,7 @@ public class ServiceProviderDialog : ComponentBase
                 stack.OpenComponent<MudStack>(84);
                 stack.AddComponentParameter(85, "Row", true);
                 stack.AddComponentParameter(86, "Spacing", 1);
-                stack.AddComponentParameter(87, "Wrap", (Wrap?)Wrap.Wrap);
+                stack.AddComponentParameter(87, "Wrap", Wrap.Wrap);
                 stack.AddAttribute(88, "ChildContent", (RenderFragment)(days =>
                 {
                     // Casting 0 to 6 covers every DayOfWeek value, with Sunday (0) first. The
@@ -211,9 +211,9 @@ public class ServiceProviderDialog : ComponentBase
                         days.OpenComponent<MudChip<string>>(89);
                         days.AddComponentParameter(90, "OnClick",
                             EventCallback.Factory.Create<MouseEventArgs>(this, () => ToggleWorkDay(day)));
-                        days.AddComponentParameter(91, "Variant", (Variant?)(selected ? Variant.Filled : Variant.Outlined));
-                        days.AddComponentParameter(92, "Color", (Color?)(selected ? Color.Primary : Color.Default));
-                        days.AddComponentParameter(93, "Size", (Size?)Size.Small);
+                        days.AddComponentParameter(91, "Variant", selected ? Variant.Filled : Variant.Outlined);
+                        days.AddComponentParameter(92, "Color", selected ? Color.Primary : Color.Default);
+                        days.AddComponentParameter(93, "Size", Size.Small);
                         days.AddAttribute(94, "ChildContent", (RenderFragment)(chip =>
                             chip.AddContent(95, GetDayShortName(day))));
                         days.CloseComponent();
@@ -287,7 +287,7 @@ public class ServiceProviderDialog : ComponentBase
         {
             actions.OpenComponent<MudButton>(133);
             actions.AddComponentParameter(134, "OnClick",
-                EventCallback.Factory.Create<MouseEventArgs>(this, (Action)Cancel));
+                EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
             actions.AddAttribute(135, "ChildContent", (RenderFragment)(text =>
                 text.AddContent(136, (string)L["Cancel"])));
             actions.CloseComponent();
@@ -296,7 +296,7 @@ public class ServiceProviderDialog : ComponentBase
             actions.AddComponentParameter(139, "Variant", Variant.Filled);
             actions.AddComponentParameter(140, "Color", Color.Primary);
             actions.AddComponentParameter(141, "OnClick",
-                EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)SaveAsync));
+                EventCallback.Factory.Create<MouseEventArgs>(this, SaveAsync));
             actions.AddComponentParameter(142, "Disabled", _saving);
             actions.AddAttribute(143, "ChildContent", (RenderFragment)(text =>
                 text.AddContent(144, (string)(_saving ? L["Saving"] : L["Save"]))));

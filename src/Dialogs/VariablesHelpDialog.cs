@@ -35,7 +35,7 @@ public class VariablesHelpDialog : ComponentBase
         // The indexer returns a LocalizedString, and the cast takes its Value. If a key is missing
         // from the resources, the key name itself is shown instead of failing. A typo in any key
         // here only shows up as raw key text in the dialog.
-        __builder3.AddContent(5, (string)((IStringLocalizer)L)["AvailableVariables"]);
+        __builder3.AddContent(5, L["AvailableVariables"]);
     }
     ));
     __builder2.CloseComponent();
@@ -47,7 +47,7 @@ public class VariablesHelpDialog : ComponentBase
     __builder2.AddComponentParameter(9, "Color", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<MudBlazor.Color>(MudBlazor.Color.Secondary));
     __builder2.AddAttribute(10, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
     {
-        __builder3.AddContent(11, (string)((IStringLocalizer)L)["VariablesDesc"]);
+        __builder3.AddContent(11, L["VariablesDesc"]);
     }
     ));
     __builder2.CloseComponent();
@@ -90,7 +90,7 @@ public class VariablesHelpDialog : ComponentBase
                 {
                     // Description text goes through AddContent, so it is HTML-encoded. Markup
                     // inside a resource value appears as plain text.
-                    __builder6.AddContent(31, (string)((IStringLocalizer)L)["VarContactName"]);
+                    __builder6.AddContent(31, L["VarContactName"]);
                 }
                 ));
                 __builder5.CloseComponent();
@@ -125,7 +125,7 @@ public class VariablesHelpDialog : ComponentBase
                 __builder5.OpenComponent<MudBlazor.MudText>(46);
                 __builder5.AddAttribute(47, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) =>
                 {
-                    __builder6.AddContent(48, (string)((IStringLocalizer)L)["VarContactPhone"]);
+                    __builder6.AddContent(48, L["VarContactPhone"]);
                 }
                 ));
                 __builder5.CloseComponent();
@@ -158,7 +158,7 @@ public class VariablesHelpDialog : ComponentBase
                 __builder5.OpenComponent<MudBlazor.MudText>(63);
                 __builder5.AddAttribute(64, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) =>
                 {
-                    __builder6.AddContent(65, (string)((IStringLocalizer)L)["VarCurrentDate"]);
+                    __builder6.AddContent(65, L["VarCurrentDate"]);
                 }
                 ));
                 __builder5.CloseComponent();
@@ -191,7 +191,7 @@ public class VariablesHelpDialog : ComponentBase
                 __builder5.OpenComponent<MudBlazor.MudText>(80);
                 __builder5.AddAttribute(81, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) =>
                 {
-                    __builder6.AddContent(82, (string)((IStringLocalizer)L)["VarDayOfMonth"]);
+                    __builder6.AddContent(82, L["VarDayOfMonth"]);
                 }
                 ));
                 __builder5.CloseComponent();
@@ -224,7 +224,7 @@ public class VariablesHelpDialog : ComponentBase
                 __builder5.OpenComponent<MudBlazor.MudText>(97);
                 __builder5.AddAttribute(98, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) =>
                 {
-                    __builder6.AddContent(99, (string)((IStringLocalizer)L)["VarDayOfWeek"]);
+                    __builder6.AddContent(99, L["VarDayOfWeek"]);
                 }
                 ));
                 __builder5.CloseComponent();
@@ -257,7 +257,7 @@ public class VariablesHelpDialog : ComponentBase
                 __builder5.OpenComponent<MudBlazor.MudText>(114);
                 __builder5.AddAttribute(115, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) =>
                 {
-                    __builder6.AddContent(116, (string)((IStringLocalizer)L)["VarCurrentTime"]);
+                    __builder6.AddContent(116, L["VarCurrentTime"]);
                 }
                 ));
                 __builder5.CloseComponent();
@@ -290,7 +290,7 @@ public class VariablesHelpDialog : ComponentBase
                 __builder5.OpenComponent<MudBlazor.MudText>(131);
                 __builder5.AddAttribute(132, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) =>
                 {
-                    __builder6.AddContent(133, (string)((IStringLocalizer)L)["VarCurrentMonth"]);
+                    __builder6.AddContent(133, L["VarCurrentMonth"]);
                 }
                 ));
                 __builder5.CloseComponent();
@@ -323,7 +323,7 @@ public class VariablesHelpDialog : ComponentBase
                 __builder5.OpenComponent<MudBlazor.MudText>(148);
                 __builder5.AddAttribute(149, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder6) =>
                 {
-                    __builder6.AddContent(150, (string)((IStringLocalizer)L)["VarCurrentYear"]);
+                    __builder6.AddContent(150, L["VarCurrentYear"]);
                 }
                 ));
                 __builder5.CloseComponent();
@@ -356,7 +356,7 @@ public class VariablesHelpDialog : ComponentBase
         __builder3.AddMarkupContent(163, "\n            ");
         // The closing note follows the icon inside the same text element, so the icon sits inline
         // at the start of the note.
-        __builder3.AddContent(164, (string)((IStringLocalizer)L)["VariablesNote"]);
+        __builder3.AddContent(164, L["VariablesNote"]);
     }
     ));
     __builder2.CloseComponent();
@@ -370,13 +370,13 @@ public class VariablesHelpDialog : ComponentBase
     // Passing this as the receiver makes the component re-render after the click is handled, as
     // with any Blazor event callback.
     __builder2.AddComponentParameter(167, "OnClick", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, Close)));
-    __builder2.AddComponentParameter(168, "Variant", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<MudBlazor.Variant>((MudBlazor.Variant)(MudBlazor.Variant.Filled)));
-    __builder2.AddComponentParameter(169, "Color", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<MudBlazor.Color>((MudBlazor.Color)(MudBlazor.Color.Primary)));
+    __builder2.AddComponentParameter(168, "Variant", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<MudBlazor.Variant>(MudBlazor.Variant.Filled));
+    __builder2.AddComponentParameter(169, "Color", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<MudBlazor.Color>(MudBlazor.Color.Primary));
     __builder2.AddAttribute(170, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
     {
         // The button label is localized like the rest, so a missing "GotIt" key shows the key name
         // on the button.
-        __builder3.AddContent(171, (string)((IStringLocalizer)L)["GotIt"]);
+        __builder3.AddContent(171, L["GotIt"]);
     }
     ));
     __builder2.CloseComponent();
