@@ -304,10 +304,10 @@ namespace SendMessageManagerFrontend.Pages
 
     private async Task LoadData()
     {
-        var dashShow = await AdminApi.GetDashboardAsync();
-        if (dashShow.IsSuccessStatusCode && dashShow.Content is not null)
+        var dashboardResponse = await AdminApi.GetDashboardAsync();
+        if (dashboardResponse.IsSuccessStatusCode && dashboardResponse.Content is not null)
         {
-            _dashboard = dashShow.Content;
+            _dashboard = dashboardResponse.Content;
             _proxyEnabled = _dashboard.ProxyEnabled;
             // Proxy assignments and the invite-only setting are refreshed only when the dashboard
             // request succeeds; failures leave the previous values in place.
@@ -323,10 +323,10 @@ namespace SendMessageManagerFrontend.Pages
             }
         }
 
-        var usersShow = await AdminApi.GetUsersAsync();
-        if (usersShow.IsSuccessStatusCode && usersShow.Content is not null)
+        var usersResponse = await AdminApi.GetUsersAsync();
+        if (usersResponse.IsSuccessStatusCode && usersResponse.Content is not null)
         {
-            _users = usersShow.Content;
+            _users = usersResponse.Content;
             ApplyFilters();
         }
 

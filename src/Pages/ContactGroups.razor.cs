@@ -440,11 +440,11 @@ public class ContactGroups : ComponentBase
             ["GroupName"] = group.Name
         };
 
-        var ref_dlg = await DialogService.ShowAsync<Dialogs.ContactGroupMembersDialog>(
+        var dialog = await DialogService.ShowAsync<Dialogs.ContactGroupMembersDialog>(
             string.Format(L["ManageGroupContactsTitle"], group.Name),
             parameters, new DialogOptions { MaxWidth = MaxWidth.Medium, FullWidth = true });
 
-        var result = await ref_dlg.Result;
+        var result = await dialog.Result;
         // Members are edited inside the dialog, so the list is refreshed only on a non-cancelled
         // close to update contact counts.
         if (result is not null && !result.Canceled)

@@ -728,8 +728,8 @@ public class Contacts : ComponentBase, IAsyncDisposable
             var dc = updated.DialCode;
             var updateDto = new UpdateContactDto(
                 updated.Name, updated.PhoneNumber, updated.Email, updated.Company, null, updated.Tags, updated.Notes, dc, updated.Birthday, updated.SexualOrientationId);
-            var result2 = await ContactService.UpdateContactAsync(_editContactId!.Value, updateDto);
-            if (result2 is not null)
+            var savedContact = await ContactService.UpdateContactAsync(_editContactId!.Value, updateDto);
+            if (savedContact is not null)
             {
                 Snackbar.Add(L["ContactUpdated"], Severity.Success);
                 await ReloadTable();

@@ -146,14 +146,14 @@ public partial class Home : IDisposable
             var email = await UserService.GetMainEmailAsync();
             CurrentUserEmail = await UserService.GetClienteEmailAsync();
 
-            // Load instances — condicionado ao provedor (Z-API exige queryParms)
-            var queryParms = "withAnalytics=true&withLicense=true";
+            // Load instances — condicionado ao provedor (Z-API exige queryParams)
+            var queryParams = "withAnalytics=true&withLicense=true";
             // Z-API connection status is requested only for non-Twilio users. Those are the only
             // users for whom the connected card and the disconnected warning are shown.
             if (!UserService.IsTwilio)
-                queryParms += "&withZApiStatus=true";
+                queryParams += "&withZApiStatus=true";
 
-            var instList = await InstancesApiService.GetAllInstancesByEmailAsync(email, queryParms);
+            var instList = await InstancesApiService.GetAllInstancesByEmailAsync(email, queryParams);
             if (instList is not null)
             {
                 TotalInstances    = instList.Total;
@@ -167,14 +167,14 @@ public partial class Home : IDisposable
             ShowDisconnectedCard = !UserService.IsTwilio;
 
             // Load renewals (owner only)
-            var renApi = await DailyRenewalsApiService.GetDailyRenewalUsersByOwnerEmailAsync(CurrentUserEmail ?? email);
+            var renewals = await DailyRenewalsApiService.GetDailyRenewalUsersByOwnerEmailAsync(CurrentUserEmail ?? email);
             // An empty or null result leaves DailyRenewals as an empty list and the totals at 0.
             // No renewal cards are rendered in that case.
-            if (renApi is not null && renApi.Count > 0)
+            if (renewals is not null && renewals.Count > 0)
             {
-                DailyRenewals = renApi;
-                TotalRenewals = renApi.Count;
-                TotalDailyRemaining = renApi.Sum(r => r.Remained);
+                DailyRenewals = renewals;
+                TotalRenewals = renewals.Count;
+                TotalDailyRemaining = renewals.Sum(r => r.Remained);
             }
 
             // Load sent report

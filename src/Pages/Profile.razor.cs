@@ -145,12 +145,12 @@ public partial class Profile : ComponentBase, IDisposable
 
             // The ISO code is preferred. The resolved dial code is only used when no ISO code is
             // stored, and NormalizeToIsoCode accepts either form.
-            string dialCode = !string.IsNullOrEmpty(_user.CountryIsoCode)
+            string countryCode = !string.IsNullOrEmpty(_user.CountryIsoCode)
                 ? _user.CountryIsoCode
                 : ResolveEffectiveDialCode(_user);
-            if (!string.IsNullOrEmpty(dialCode))
+            if (!string.IsNullOrEmpty(countryCode))
             {
-                _selectedCountryCode = CountryHelper.NormalizeToIsoCode(dialCode);
+                _selectedCountryCode = CountryHelper.NormalizeToIsoCode(countryCode);
             }
 
             _avatarUrl = _user.AvatarUrl;
