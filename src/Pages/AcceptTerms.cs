@@ -56,7 +56,7 @@ public class AcceptTerms : ComponentBase
                 {
                     paper.OpenComponent<MudStack>(9);
                     paper.AddComponentParameter(10, "Spacing", 2);
-                    paper.AddComponentParameter(11, "AlignItems", (AlignItems?)AlignItems.Center);
+                    paper.AddComponentParameter(11, "AlignItems", AlignItems.Center);
                     paper.AddAttribute(12, "ChildContent", (RenderFragment)(stack =>
                     {
                         stack.OpenComponent<MudProgressCircular>(13);
@@ -92,7 +92,7 @@ public class AcceptTerms : ComponentBase
             {
                 paper.OpenComponent<MudStack>(30);
                 paper.AddComponentParameter(31, "Spacing", 4);
-                paper.AddComponentParameter(32, "AlignItems", (AlignItems?)AlignItems.Center);
+                paper.AddComponentParameter(32, "AlignItems", AlignItems.Center);
                 paper.AddAttribute(33, "ChildContent", (RenderFragment)(header =>
                 {
                     header.OpenComponent<MudIcon>(34);
@@ -113,7 +113,7 @@ public class AcceptTerms : ComponentBase
 
                 paper.OpenComponent<MudStack>(45);
                 paper.AddComponentParameter(46, "Row", true);
-                paper.AddComponentParameter(47, "Justify", (Justify?)Justify.Center);
+                paper.AddComponentParameter(47, "Justify", Justify.Center);
                 paper.AddComponentParameter(48, "Class", "mt-4 mb-2");
                 paper.AddAttribute(49, "ChildContent", (RenderFragment)(languages =>
                 {
@@ -150,7 +150,7 @@ public class AcceptTerms : ComponentBase
                 {
                     paper.OpenComponent<MudStack>(71);
                     paper.AddComponentParameter(72, "Spacing", 2);
-                    paper.AddComponentParameter(73, "AlignItems", (AlignItems?)AlignItems.Center);
+                    paper.AddComponentParameter(73, "AlignItems", AlignItems.Center);
                     paper.AddAttribute(74, "ChildContent", (RenderFragment)(loading =>
                     {
                         loading.OpenComponent<MudProgressCircular>(75);

@@ -190,7 +190,7 @@ public class CareConfig : ComponentBase
         builder.OpenComponent<MudStack>(2);
         builder.AddComponentParameter(3, "Row", true);
         builder.AddComponentParameter(4, "Spacing", 1);
-        builder.AddComponentParameter(5, "Wrap", (Wrap?)Wrap.Wrap);
+        builder.AddComponentParameter(5, "Wrap", Wrap.Wrap);
         builder.AddComponentParameter(6, "ChildContent", (RenderFragment)(chips =>
         {
             // Each chip removes its own keyword when clicked. The foreach variable is new per
@@ -199,8 +199,8 @@ public class CareConfig : ComponentBase
             {
                 chips.OpenComponent<MudChip<string>>(0);
                 chips.AddComponentParameter(1, "Text", kw);
-                chips.AddComponentParameter(2, "Color", (Color?)color);
-                chips.AddComponentParameter(3, "Size", (Size?)Size.Small);
+                chips.AddComponentParameter(2, "Color", color);
+                chips.AddComponentParameter(3, "Size", Size.Small);
                 chips.AddComponentParameter(4, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => removeKeyword(kw)));
                 chips.AddComponentParameter(5, "Style", "cursor:pointer");
                 chips.CloseComponent();

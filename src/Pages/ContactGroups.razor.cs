@@ -117,10 +117,8 @@ public class ContactGroups : ComponentBase
         builder.OpenComponent<MudStack>(0);
         builder.AddComponentParameter(1, "Row", true);
         builder.AddComponentParameter(2, "Spacing", 2);
-        // Wrap and AlignItems parameters are nullable enums, so the values are cast explicitly or
-        // the parameter type would not match at runtime.
-        builder.AddComponentParameter(3, "Wrap", (Wrap?)Wrap.Wrap);
-        builder.AddComponentParameter(4, "AlignItems", (AlignItems?)AlignItems.Center);
+        builder.AddComponentParameter(3, "Wrap", Wrap.Wrap);
+        builder.AddComponentParameter(4, "AlignItems", AlignItems.Center);
         builder.AddAttribute(5, "ChildContent", (RenderFragment)(stack =>
         {
             stack.OpenComponent<MudButton>(0);
@@ -216,7 +214,7 @@ public class ContactGroups : ComponentBase
             cell.OpenComponent<MudStack>(0);
             cell.AddComponentParameter(1, "Row", true);
             cell.AddComponentParameter(2, "Spacing", 2);
-            cell.AddComponentParameter(3, "AlignItems", (AlignItems?)AlignItems.Center);
+            cell.AddComponentParameter(3, "AlignItems", AlignItems.Center);
             cell.AddAttribute(4, "ChildContent", (RenderFragment)(stack =>
             {
                 stack.OpenComponent<MudAvatar>(0);

@@ -42,7 +42,7 @@ public partial class Home : IDisposable
             card.OpenComponent<MudStack>(55);
             card.AddComponentParameter(56, "Row", true);
             card.AddComponentParameter(57, "Spacing", 2);
-            card.AddComponentParameter(58, "AlignItems", (AlignItems?)AlignItems.Center);
+            card.AddComponentParameter(58, "AlignItems", AlignItems.Center);
             card.AddAttribute(59, "ChildContent", (RenderFragment)(row =>
             {
                 row.OpenElement(60, "div");
@@ -65,7 +65,7 @@ public partial class Home : IDisposable
                     column.OpenComponent<MudStack>(70);
                     column.AddComponentParameter(71, "Row", true);
                     column.AddComponentParameter(72, "Spacing", 1);
-                    column.AddComponentParameter(73, "AlignItems", (AlignItems?)AlignItems.Baseline);
+                    column.AddComponentParameter(73, "AlignItems", AlignItems.Baseline);
                     column.AddAttribute(74, "ChildContent", (RenderFragment)(counts =>
                     {
                         counts.OpenComponent<MudTooltip>(75);
@@ -151,7 +151,7 @@ public partial class Home : IDisposable
             card.OpenComponent<MudStack>(125);
             card.AddComponentParameter(126, "Row", true);
             card.AddComponentParameter(127, "Spacing", 2);
-            card.AddComponentParameter(128, "AlignItems", (AlignItems?)AlignItems.Center);
+            card.AddComponentParameter(128, "AlignItems", AlignItems.Center);
             card.AddAttribute(129, "ChildContent", (RenderFragment)(row =>
             {
                 row.OpenElement(130, "div");
@@ -170,7 +170,7 @@ public partial class Home : IDisposable
                     column.OpenComponent<MudStack>(140);
                     column.AddComponentParameter(141, "Row", true);
                     column.AddComponentParameter(142, "Spacing", 1);
-                    column.AddComponentParameter(143, "AlignItems", (AlignItems?)AlignItems.Baseline);
+                    column.AddComponentParameter(143, "AlignItems", AlignItems.Baseline);
                     column.AddAttribute(144, "ChildContent", (RenderFragment)(counts =>
                     {
                         counts.OpenComponent<MudTooltip>(145);

@@ -28,9 +28,7 @@ public partial class Home
             paper.OpenComponent<MudStack>(195);
             paper.AddComponentParameter(196, "Row", true);
             paper.AddComponentParameter(197, "Spacing", 2);
-            // The value is passed as nullable AlignItems, so it matches the nullable type the
-            // parameter is declared with.
-            paper.AddComponentParameter(198, "AlignItems", (AlignItems?)AlignItems.Center);
+            paper.AddComponentParameter(198, "AlignItems", AlignItems.Center);
             paper.AddAttribute(199, "ChildContent", (RenderFragment)(card =>
             {
                 // A plain div wraps the icon so the tinted, rounded background sits behind it. The
@@ -58,7 +56,7 @@ public partial class Home
                     details.AddComponentParameter(212, "Spacing", 1);
                     // Baseline alignment lines up the large h5 numbers and the smaller separator
                     // on one text baseline.
-                    details.AddComponentParameter(213, "AlignItems", (AlignItems?)AlignItems.Baseline);
+                    details.AddComponentParameter(213, "AlignItems", AlignItems.Baseline);
                     details.AddAttribute(214, "ChildContent", (RenderFragment)(counts =>
                     {
                         counts.OpenComponent<MudTooltip>(215);
@@ -160,7 +158,7 @@ public partial class Home
             paper.OpenComponent<MudStack>(265);
             paper.AddComponentParameter(266, "Row", true);
             paper.AddComponentParameter(267, "Spacing", 2);
-            paper.AddComponentParameter(268, "AlignItems", (AlignItems?)AlignItems.Center);
+            paper.AddComponentParameter(268, "AlignItems", AlignItems.Center);
             paper.AddAttribute(269, "ChildContent", (RenderFragment)(card =>
             {
                 card.OpenElement(270, "div");
@@ -179,7 +177,7 @@ public partial class Home
                     details.OpenComponent<MudStack>(280);
                     details.AddComponentParameter(281, "Row", true);
                     details.AddComponentParameter(282, "Spacing", 1);
-                    details.AddComponentParameter(283, "AlignItems", (AlignItems?)AlignItems.Baseline);
+                    details.AddComponentParameter(283, "AlignItems", AlignItems.Baseline);
                     details.AddAttribute(284, "ChildContent", (RenderFragment)(counts =>
                     {
                         counts.OpenComponent<MudTooltip>(285);
@@ -273,7 +271,7 @@ public partial class Home
             paper.OpenComponent<MudStack>(335);
             paper.AddComponentParameter(336, "Row", true);
             paper.AddComponentParameter(337, "Spacing", 2);
-            paper.AddComponentParameter(338, "AlignItems", (AlignItems?)AlignItems.Center);
+            paper.AddComponentParameter(338, "AlignItems", AlignItems.Center);
             paper.AddAttribute(339, "ChildContent", (RenderFragment)(card =>
             {
                 card.OpenElement(340, "div");

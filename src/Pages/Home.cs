@@ -41,7 +41,7 @@ public partial class Home : ComponentBase, IDisposable
                         paper.OpenComponent<MudStack>(24);
                         paper.AddComponentParameter(25, "Row", true);
                         paper.AddComponentParameter(26, "Spacing", 2);
-                        paper.AddComponentParameter(27, "AlignItems", (AlignItems?)AlignItems.Center);
+                        paper.AddComponentParameter(27, "AlignItems", AlignItems.Center);
                         paper.AddAttribute(28, "ChildContent", (RenderFragment)(row =>
                         {
                             row.OpenComponent<MudSkeleton>(29);
@@ -95,7 +95,7 @@ public partial class Home : ComponentBase, IDisposable
                 paper.OpenComponent<MudStack>(55);
                 paper.AddComponentParameter(56, "Row", true);
                 paper.AddComponentParameter(57, "Spacing", 2);
-                paper.AddComponentParameter(58, "AlignItems", (AlignItems?)AlignItems.Center);
+                paper.AddComponentParameter(58, "AlignItems", AlignItems.Center);
                 paper.AddAttribute(59, "ChildContent", (RenderFragment)(row =>
                 {
                     row.OpenElement(60, "div");
@@ -113,7 +113,7 @@ public partial class Home : ComponentBase, IDisposable
                         column.OpenComponent<MudStack>(70);
                         column.AddComponentParameter(71, "Row", true);
                         column.AddComponentParameter(72, "Spacing", 1);
-                        column.AddComponentParameter(73, "AlignItems", (AlignItems?)AlignItems.Baseline);
+                        column.AddComponentParameter(73, "AlignItems", AlignItems.Baseline);
                         column.AddAttribute(74, "ChildContent", (RenderFragment)(values =>
                         {
                             // Each count sits in its own tooltip so sent and read can be told
@@ -201,7 +201,7 @@ public partial class Home : ComponentBase, IDisposable
                 paper.OpenComponent<MudStack>(125);
                 paper.AddComponentParameter(126, "Row", true);
                 paper.AddComponentParameter(127, "Spacing", 2);
-                paper.AddComponentParameter(128, "AlignItems", (AlignItems?)AlignItems.Center);
+                paper.AddComponentParameter(128, "AlignItems", AlignItems.Center);
                 paper.AddAttribute(129, "ChildContent", (RenderFragment)(row =>
                 {
                     row.OpenElement(130, "div");
@@ -219,7 +219,7 @@ public partial class Home : ComponentBase, IDisposable
                         column.OpenComponent<MudStack>(140);
                         column.AddComponentParameter(141, "Row", true);
                         column.AddComponentParameter(142, "Spacing", 1);
-                        column.AddComponentParameter(143, "AlignItems", (AlignItems?)AlignItems.Baseline);
+                        column.AddComponentParameter(143, "AlignItems", AlignItems.Baseline);
                         column.AddAttribute(144, "ChildContent", (RenderFragment)(values =>
                         {
                             values.OpenComponent<MudTooltip>(145);
@@ -300,7 +300,7 @@ public partial class Home : ComponentBase, IDisposable
                 paper.OpenComponent<MudStack>(195);
                 paper.AddComponentParameter(196, "Row", true);
                 paper.AddComponentParameter(197, "Spacing", 2);
-                paper.AddComponentParameter(198, "AlignItems", (AlignItems?)AlignItems.Center);
+                paper.AddComponentParameter(198, "AlignItems", AlignItems.Center);
                 paper.AddAttribute(199, "ChildContent", (RenderFragment)(row =>
                 {
                     row.OpenElement(200, "div");
@@ -318,7 +318,7 @@ public partial class Home : ComponentBase, IDisposable
                         column.OpenComponent<MudStack>(210);
                         column.AddComponentParameter(211, "Row", true);
                         column.AddComponentParameter(212, "Spacing", 1);
-                        column.AddComponentParameter(213, "AlignItems", (AlignItems?)AlignItems.Baseline);
+                        column.AddComponentParameter(213, "AlignItems", AlignItems.Baseline);
                         column.AddAttribute(214, "ChildContent", (RenderFragment)(values =>
                         {
                             values.OpenComponent<MudTooltip>(215);
@@ -401,7 +401,7 @@ public partial class Home : ComponentBase, IDisposable
                 paper.OpenComponent<MudStack>(265);
                 paper.AddComponentParameter(266, "Row", true);
                 paper.AddComponentParameter(267, "Spacing", 2);
-                paper.AddComponentParameter(268, "AlignItems", (AlignItems?)AlignItems.Center);
+                paper.AddComponentParameter(268, "AlignItems", AlignItems.Center);
                 paper.AddAttribute(269, "ChildContent", (RenderFragment)(row =>
                 {
                     row.OpenElement(270, "div");
@@ -419,7 +419,7 @@ public partial class Home : ComponentBase, IDisposable
                         column.OpenComponent<MudStack>(280);
                         column.AddComponentParameter(281, "Row", true);
                         column.AddComponentParameter(282, "Spacing", 1);
-                        column.AddComponentParameter(283, "AlignItems", (AlignItems?)AlignItems.Baseline);
+                        column.AddComponentParameter(283, "AlignItems", AlignItems.Baseline);
                         column.AddAttribute(284, "ChildContent", (RenderFragment)(values =>
                         {
                             values.OpenComponent<MudTooltip>(285);
@@ -498,7 +498,7 @@ public partial class Home : ComponentBase, IDisposable
                 paper.OpenComponent<MudStack>(335);
                 paper.AddComponentParameter(336, "Row", true);
                 paper.AddComponentParameter(337, "Spacing", 2);
-                paper.AddComponentParameter(338, "AlignItems", (AlignItems?)AlignItems.Center);
+                paper.AddComponentParameter(338, "AlignItems", AlignItems.Center);
                 paper.AddAttribute(339, "ChildContent", (RenderFragment)(row =>
                 {
                     row.OpenElement(340, "div");
@@ -550,7 +550,7 @@ public partial class Home : ComponentBase, IDisposable
                 paper.OpenComponent<MudStack>(371);
                 paper.AddComponentParameter(372, "Row", true);
                 paper.AddComponentParameter(373, "Spacing", 2);
-                paper.AddComponentParameter(374, "AlignItems", (AlignItems?)AlignItems.Center);
+                paper.AddComponentParameter(374, "AlignItems", AlignItems.Center);
                 paper.AddAttribute(375, "ChildContent", (RenderFragment)(row =>
                 {
                     row.OpenElement(376, "div");
@@ -601,7 +601,7 @@ public partial class Home : ComponentBase, IDisposable
                 paper.OpenComponent<MudStack>(407);
                 paper.AddComponentParameter(408, "Row", true);
                 paper.AddComponentParameter(409, "Spacing", 2);
-                paper.AddComponentParameter(410, "AlignItems", (AlignItems?)AlignItems.Center);
+                paper.AddComponentParameter(410, "AlignItems", AlignItems.Center);
                 paper.AddAttribute(411, "ChildContent", (RenderFragment)(row =>
                 {
                     row.OpenElement(412, "div");
@@ -651,7 +651,7 @@ public partial class Home : ComponentBase, IDisposable
                 paper.OpenComponent<MudStack>(443);
                 paper.AddComponentParameter(444, "Row", true);
                 paper.AddComponentParameter(445, "Spacing", 2);
-                paper.AddComponentParameter(446, "AlignItems", (AlignItems?)AlignItems.Center);
+                paper.AddComponentParameter(446, "AlignItems", AlignItems.Center);
                 paper.AddAttribute(447, "ChildContent", (RenderFragment)(row =>
                 {
                     row.OpenElement(448, "div");
@@ -706,7 +706,7 @@ public partial class Home : ComponentBase, IDisposable
                 paper.OpenComponent<MudStack>(479);
                 paper.AddComponentParameter(480, "Row", true);
                 paper.AddComponentParameter(481, "Spacing", 2);
-                paper.AddComponentParameter(482, "AlignItems", (AlignItems?)AlignItems.Center);
+                paper.AddComponentParameter(482, "AlignItems", AlignItems.Center);
                 paper.AddAttribute(483, "ChildContent", (RenderFragment)(row =>
                 {
                     row.OpenElement(484, "div");
@@ -726,7 +726,7 @@ public partial class Home : ComponentBase, IDisposable
                         column.OpenComponent<MudStack>(494);
                         column.AddComponentParameter(495, "Row", true);
                         column.AddComponentParameter(496, "Spacing", 1);
-                        column.AddComponentParameter(497, "AlignItems", (AlignItems?)AlignItems.Baseline);
+                        column.AddComponentParameter(497, "AlignItems", AlignItems.Baseline);
                         column.AddAttribute(498, "ChildContent", (RenderFragment)(values =>
                         {
                             values.OpenComponent<MudTooltip>(499);
@@ -819,7 +819,7 @@ public partial class Home : ComponentBase, IDisposable
                     paper.OpenComponent<MudStack>(544);
                     paper.AddComponentParameter(545, "Row", true);
                     paper.AddComponentParameter(546, "Spacing", 2);
-                    paper.AddComponentParameter(547, "AlignItems", (AlignItems?)AlignItems.Center);
+                    paper.AddComponentParameter(547, "AlignItems", AlignItems.Center);
                     paper.AddAttribute(548, "ChildContent", (RenderFragment)(row =>
                     {
                         row.OpenElement(549, "div");

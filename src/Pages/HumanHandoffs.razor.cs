@@ -68,8 +68,8 @@ public class HumanHandoffs : ComponentBase
     {
       paper.OpenComponent<MudStack>(14);
       paper.AddComponentParameter(15, "Row", true);
-      paper.AddComponentParameter(16, "AlignItems", (AlignItems?)AlignItems.Center);
-      paper.AddComponentParameter(17, "Wrap", (Wrap?)Wrap.Wrap);
+      paper.AddComponentParameter(16, "AlignItems", AlignItems.Center);
+      paper.AddComponentParameter(17, "Wrap", Wrap.Wrap);
       paper.AddAttribute(18, "ChildContent", (RenderFragment)(stack =>
       {
         stack.OpenComponent<MudButton>(19);
@@ -151,9 +151,9 @@ public class HumanHandoffs : ComponentBase
   {
     card.OpenComponent<MudStack>(51);
     card.AddComponentParameter(52, "Row", true);
-    card.AddComponentParameter(53, "AlignItems", (AlignItems?)AlignItems.Center);
-    card.AddComponentParameter(54, "Justify", (Justify?)Justify.SpaceBetween);
-    card.AddComponentParameter(55, "Wrap", (Wrap?)Wrap.Wrap);
+    card.AddComponentParameter(53, "AlignItems", AlignItems.Center);
+    card.AddComponentParameter(54, "Justify", Justify.SpaceBetween);
+    card.AddComponentParameter(55, "Wrap", Wrap.Wrap);
     card.AddAttribute(56, "ChildContent", (RenderFragment)(header =>
     {
       header.OpenComponent<MudText>(57);
@@ -169,7 +169,7 @@ public class HumanHandoffs : ComponentBase
       header.OpenComponent<MudChip<string>>(63);
       // Status is compared as a raw string. Any value other than "Resumed" gets the warning
       // colour.
-      header.AddComponentParameter(64, "Color", (Color?)(item.Status == "Resumed" ? Color.Success : Color.Warning));
+      header.AddComponentParameter(64, "Color", (item.Status == "Resumed" ? Color.Success : Color.Warning));
       header.AddAttribute(65, "ChildContent", (RenderFragment)(chip =>
       {
         // The label key is built from the status, so each status value needs a matching

@@ -50,9 +50,7 @@ public class Login : ComponentBase
     {
         builder.OpenComponent<MudStack>(0);
         builder.AddComponentParameter(1, "Spacing", 4);
-        // The casts to nullable enums match the parameter types MudStack declares. Passing the
-        // plain enum value would not match the parameter type when the parameters are set.
-        builder.AddComponentParameter(2, "AlignItems", (AlignItems?)AlignItems.Center);
+        builder.AddComponentParameter(2, "AlignItems", AlignItems.Center);
         builder.AddComponentParameter(3, "ChildContent", (RenderFragment)RenderTitle);
         builder.CloseComponent();
 
@@ -61,7 +59,7 @@ public class Login : ComponentBase
         // correctly.
         builder.OpenComponent<MudStack>(10);
         builder.AddComponentParameter(11, "Row", true);
-        builder.AddComponentParameter(12, "Justify", (Justify?)Justify.FlexEnd);
+        builder.AddComponentParameter(12, "Justify", Justify.FlexEnd);
         builder.AddComponentParameter(13, "Class", "mt-2 mb-2");
         builder.AddComponentParameter(14, "ChildContent", (RenderFragment)RenderLanguageSelector);
         builder.CloseComponent();

@@ -53,8 +53,8 @@ public class ServiceProviders : ComponentBase
         {
             paper.OpenComponent<MudStack>(16);
             paper.AddComponentParameter(17, nameof(MudStack.Row), true);
-            paper.AddComponentParameter(18, nameof(MudStack.AlignItems), (AlignItems?)AlignItems.Center);
-            paper.AddComponentParameter(19, nameof(MudStack.Justify), (Justify?)Justify.SpaceBetween);
+            paper.AddComponentParameter(18, nameof(MudStack.AlignItems), AlignItems.Center);
+            paper.AddComponentParameter(19, nameof(MudStack.Justify), Justify.SpaceBetween);
             paper.AddComponentParameter(20, nameof(MudStack.ChildContent), (RenderFragment)(stack =>
             {
                 stack.OpenComponent<MudText>(21);
@@ -103,7 +103,7 @@ public class ServiceProviders : ComponentBase
             builder.AddComponentParameter(42, nameof(MudPaper.ChildContent), (RenderFragment)(paper =>
             {
                 paper.OpenComponent<MudStack>(43);
-                paper.AddComponentParameter(44, nameof(MudStack.AlignItems), (AlignItems?)AlignItems.Center);
+                paper.AddComponentParameter(44, nameof(MudStack.AlignItems), AlignItems.Center);
                 paper.AddComponentParameter(45, nameof(MudStack.Spacing), 3);
                 paper.AddComponentParameter(46, nameof(MudStack.ChildContent), (RenderFragment)(stack =>
                 {
@@ -155,8 +155,8 @@ public class ServiceProviders : ComponentBase
                 {
                     paper.OpenComponent<MudStack>(71);
                     paper.AddComponentParameter(72, nameof(MudStack.Row), true);
-                    paper.AddComponentParameter(73, nameof(MudStack.AlignItems), (AlignItems?)AlignItems.Center);
-                    paper.AddComponentParameter(74, nameof(MudStack.Justify), (Justify?)Justify.SpaceBetween);
+                    paper.AddComponentParameter(73, nameof(MudStack.AlignItems), AlignItems.Center);
+                    paper.AddComponentParameter(74, nameof(MudStack.Justify), Justify.SpaceBetween);
                     paper.AddComponentParameter(75, nameof(MudStack.ChildContent), (RenderFragment)(row =>
                     {
                         row.OpenComponent<MudStack>(76);

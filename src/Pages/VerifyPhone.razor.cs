@@ -62,7 +62,7 @@ public class VerifyPhone : ComponentBase, IDisposable
             {
                 card.OpenComponent<MudStack>(8);
                 card.AddComponentParameter(9, "Spacing", 4);
-                card.AddComponentParameter(10, "AlignItems", (AlignItems?)AlignItems.Center);
+                card.AddComponentParameter(10, "AlignItems", AlignItems.Center);
                 card.AddAttribute(11, "ChildContent", (RenderFragment)(header =>
                 {
                     header.OpenComponent<MudIcon>(12);
@@ -104,7 +104,7 @@ public class VerifyPhone : ComponentBase, IDisposable
     {
         builder.OpenComponent<MudStack>(100);
         builder.AddComponentParameter(101, "Spacing", 4);
-        builder.AddComponentParameter(102, "AlignItems", (AlignItems?)AlignItems.Center);
+        builder.AddComponentParameter(102, "AlignItems", AlignItems.Center);
         builder.AddComponentParameter(103, "Class", "mt-6");
         builder.AddAttribute(104, "ChildContent", (RenderFragment)(content =>
         {
@@ -197,7 +197,7 @@ public class VerifyPhone : ComponentBase, IDisposable
             builder.OpenComponent<MudStack>(229);
             builder.AddComponentParameter(230, "Row", true);
             builder.AddComponentParameter(231, "Spacing", 2);
-            builder.AddComponentParameter(232, "AlignItems", (AlignItems?)AlignItems.End);
+            builder.AddComponentParameter(232, "AlignItems", AlignItems.End);
             builder.AddAttribute(233, "ChildContent", (RenderFragment)(row =>
             {
                 row.OpenComponent<MudSelect<string>>(234);
@@ -224,7 +224,7 @@ public class VerifyPhone : ComponentBase, IDisposable
                             item.OpenComponent<MudStack>(246);
                             item.AddComponentParameter(247, "Row", true);
                             item.AddComponentParameter(248, "Spacing", 1);
-                            item.AddComponentParameter(249, "AlignItems", (AlignItems?)AlignItems.Center);
+                            item.AddComponentParameter(249, "AlignItems", AlignItems.Center);
                             item.AddAttribute(250, "ChildContent", (RenderFragment)(line =>
                             {
                                 line.AddContent(251, CountryHelper.GetCountryFlagSvg(country.Flag, 18));
@@ -372,7 +372,7 @@ public class VerifyPhone : ComponentBase, IDisposable
 
         builder.OpenComponent<MudStack>(333);
         builder.AddComponentParameter(334, "Row", true);
-        builder.AddComponentParameter(335, "Justify", (Justify?)Justify.SpaceBetween);
+        builder.AddComponentParameter(335, "Justify", Justify.SpaceBetween);
         builder.AddComponentParameter(336, "Class", "mt-4");
         builder.AddAttribute(337, "ChildContent", (RenderFragment)(row =>
         {

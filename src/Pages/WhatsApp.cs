@@ -84,7 +84,7 @@ namespace SendMessageManagerFrontend.Pages
                                 __builder5.OpenComponent<global::MudBlazor.MudStack>(31);
                                 __builder5.AddComponentParameter(32, "Row", (object)(true));
                                 __builder5.AddComponentParameter(33, "Spacing", (object)(2));
-                                __builder5.AddComponentParameter(34, "AlignItems", (object)((global::MudBlazor.AlignItems?)(global::MudBlazor.AlignItems.Center)));
+                                __builder5.AddComponentParameter(34, "AlignItems", global::MudBlazor.AlignItems.Center);
                                 __builder5.AddAttribute(35, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                     // Branch order matters. Ready wins first, then the in-progress
                                     // status names, then a pending code. A status in the
@@ -527,7 +527,7 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.OpenComponent<global::MudBlazor.MudStack>(275);
                                     __builder5.AddComponentParameter(276, "Row", (object)(true));
                                     __builder5.AddComponentParameter(277, "Spacing", (object)(2));
-                                    __builder5.AddComponentParameter(278, "AlignItems", (object)((global::MudBlazor.AlignItems?)(global::MudBlazor.AlignItems.Center)));
+                                    __builder5.AddComponentParameter(278, "AlignItems", global::MudBlazor.AlignItems.Center);
                                     __builder5.AddAttribute(279, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.OpenComponent<global::MudBlazor.MudAvatar>(280);
                                         // Step avatars read _activeStep, which UpdateStep sets to
@@ -567,7 +567,7 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.OpenComponent<global::MudBlazor.MudStack>(297);
                                     __builder5.AddComponentParameter(298, "Row", (object)(true));
                                     __builder5.AddComponentParameter(299, "Spacing", (object)(2));
-                                    __builder5.AddComponentParameter(300, "AlignItems", (object)((global::MudBlazor.AlignItems?)(global::MudBlazor.AlignItems.Center)));
+                                    __builder5.AddComponentParameter(300, "AlignItems", global::MudBlazor.AlignItems.Center);
                                     __builder5.AddAttribute(301, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.OpenComponent<global::MudBlazor.MudAvatar>(302);
                                         // Avatar 2 is Success only when _activeStep is above 1; it
@@ -607,7 +607,7 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.OpenComponent<global::MudBlazor.MudStack>(319);
                                     __builder5.AddComponentParameter(320, "Row", (object)(true));
                                     __builder5.AddComponentParameter(321, "Spacing", (object)(2));
-                                    __builder5.AddComponentParameter(322, "AlignItems", (object)((global::MudBlazor.AlignItems?)(global::MudBlazor.AlignItems.Center)));
+                                    __builder5.AddComponentParameter(322, "AlignItems", global::MudBlazor.AlignItems.Center);
                                     __builder5.AddAttribute(323, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.OpenComponent<global::MudBlazor.MudAvatar>(324);
                                         // Avatar 3 is Primary only when _activeStep equals 2.
