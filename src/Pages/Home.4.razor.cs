@@ -77,9 +77,7 @@ public partial class Home : IDisposable
                             tip.OpenComponent<MudText>(80);
                             tip.AddComponentParameter(81, "Typo", Typo.h5);
                             tip.AddComponentParameter(82, "Style", "font-weight: 700");
-                            // Casting to object selects the object overload of AddContent, so the
-                            // number is written with its default ToString.
-                            tip.AddAttribute(83, "ChildContent", (RenderFragment)(text => text.AddContent(84, (object)_stats.TodaySent)));
+                            tip.AddAttribute(83, "ChildContent", (RenderFragment)(text => text.AddContent(84, _stats.TodaySent)));
                             tip.CloseComponent();
                         }));
                         counts.CloseComponent();
@@ -182,7 +180,7 @@ public partial class Home : IDisposable
                             tip.OpenComponent<MudText>(150);
                             tip.AddComponentParameter(151, "Typo", Typo.h5);
                             tip.AddComponentParameter(152, "Style", "font-weight: 700");
-                            tip.AddAttribute(153, "ChildContent", (RenderFragment)(text => text.AddContent(154, (object)_stats.SentLast7Days)));
+                            tip.AddAttribute(153, "ChildContent", (RenderFragment)(text => text.AddContent(154, _stats.SentLast7Days)));
                             tip.CloseComponent();
                         }));
                         counts.CloseComponent();
