@@ -56,7 +56,7 @@ public class Groups : ComponentBase
         builder.AddComponentParameter(1, "Typo", Typo.h3);
         builder.AddComponentParameter(2, "ChildContent", (RenderFragment)(b2 =>
         {
-            b2.AddContent(3, (string)L["WhatsAppGroups"]);
+            b2.AddContent(3, L["WhatsAppGroups"]);
         }));
         builder.CloseComponent();
 
@@ -65,7 +65,7 @@ public class Groups : ComponentBase
         builder.AddComponentParameter(7, "Color", Color.Secondary);
         builder.AddComponentParameter(8, "ChildContent", (RenderFragment)(b2 =>
         {
-            b2.AddContent(9, (string)L["ManageWhatsAppGroups"]);
+            b2.AddContent(9, L["ManageWhatsAppGroups"]);
         }));
         builder.CloseComponent();
 
@@ -101,12 +101,12 @@ public class Groups : ComponentBase
                         b4.AddComponentParameter(30, "Class", "mr-2");
                         b4.CloseComponent();
                         b4.OpenElement(32, "span");
-                        b4.AddContent(33, (string)L["Synchronizing"]);
+                        b4.AddContent(33, L["Synchronizing"]);
                         b4.CloseElement();
                         return;
                     }
                     b4.OpenElement(34, "span");
-                    b4.AddContent(35, (string)L["SyncGroups"]);
+                    b4.AddContent(35, L["SyncGroups"]);
                     b4.CloseElement();
                 }));
                 b3.CloseComponent();
@@ -119,7 +119,7 @@ public class Groups : ComponentBase
                 b3.AddComponentParameter(42, "Disabled", _selectedGroups.Count == 0);
                 b3.AddComponentParameter(43, "ChildContent", (RenderFragment)(b4 =>
                 {
-                    b4.AddContent(44, (string)L["DeleteSelected"]);
+                    b4.AddContent(44, L["DeleteSelected"]);
                     b4.AddContent(45, " (");
                     b4.AddContent(46, _selectedGroups.Count);
                     b4.AddContent(47, ")");
@@ -162,7 +162,7 @@ public class Groups : ComponentBase
             builder.AddComponentParameter(63, "Class", "mt-4");
             builder.AddComponentParameter(64, "ChildContent", (RenderFragment)(b2 =>
             {
-                b2.AddContent(65, (string)L["NoGroupsFound"]);
+                b2.AddContent(65, L["NoGroupsFound"]);
             }));
             builder.CloseComponent();
         }
@@ -193,7 +193,7 @@ public class Groups : ComponentBase
                     b3.AddComponentParameter(79, "SortBy", new Func<WhatsAppGroupDto, object>(x => x.Name));
                     b3.AddComponentParameter(80, "ChildContent", (RenderFragment)(b4 =>
                     {
-                        b4.AddContent(81, (string)L["Name"]);
+                        b4.AddContent(81, L["Name"]);
                     }));
                     b3.CloseComponent();
                 }));
@@ -206,7 +206,7 @@ public class Groups : ComponentBase
                     b3.AddComponentParameter(86, "SortBy", new Func<WhatsAppGroupDto, object>(x => x.ParticipantCount));
                     b3.AddComponentParameter(87, "ChildContent", (RenderFragment)(b4 =>
                     {
-                        b4.AddContent(88, (string)L["Participants"]);
+                        b4.AddContent(88, L["Participants"]);
                     }));
                     b3.CloseComponent();
                 }));
@@ -234,7 +234,7 @@ public class Groups : ComponentBase
                     b3.AddComponentParameter(100, "SortBy", new Func<WhatsAppGroupDto, object>(x => x.LastSyncedAt ?? DateTime.MinValue));
                     b3.AddComponentParameter(101, "ChildContent", (RenderFragment)(b4 =>
                     {
-                        b4.AddContent(102, (string)L["LastSync"]);
+                        b4.AddContent(102, L["LastSync"]);
                     }));
                     b3.CloseComponent();
                 }));
@@ -243,7 +243,7 @@ public class Groups : ComponentBase
                 b2.OpenComponent<MudTh>(104);
                 b2.AddComponentParameter(105, "ChildContent", (RenderFragment)(b3 =>
                 {
-                    b3.AddContent(106, (string)L["Actions"]);
+                    b3.AddContent(106, L["Actions"]);
                 }));
                 b2.CloseComponent();
             }));
@@ -326,7 +326,7 @@ public class Groups : ComponentBase
                         {
                             b5.AddContent(148, context.ParticipantCount);
                             b5.AddContent(149, " ");
-                            b5.AddContent(150, (string)L["Participant"]);
+                            b5.AddContent(150, L["Participant"]);
                         }));
                         b4.CloseComponent();
                     }));
@@ -402,7 +402,7 @@ public class Groups : ComponentBase
                 // The total counts all loaded groups, not only those left after the search filter.
                 b2.AddContent(188, _groups.Count);
                 b2.AddContent(189, " ");
-                b2.AddContent(190, (string)L["WhatsAppGroups"]);
+                b2.AddContent(190, L["WhatsAppGroups"]);
             }));
             builder.CloseComponent();
         }

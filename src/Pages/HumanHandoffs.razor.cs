@@ -80,7 +80,7 @@ public class HumanHandoffs : ComponentBase
         stack.AddComponentParameter(24, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, LoadAsync));
         stack.AddAttribute(25, "ChildContent", (RenderFragment)(button =>
         {
-          button.AddContent(26, (string)L["HumanHandoffRefresh"]);
+          button.AddContent(26, L["HumanHandoffRefresh"]);
         }));
         stack.CloseComponent();
 
@@ -93,7 +93,7 @@ public class HumanHandoffs : ComponentBase
         stack.AddComponentParameter(32, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => _includeResumed = value));
         stack.AddAttribute(33, "ChildContent", (RenderFragment)(label =>
         {
-          label.AddContent(34, (string)L["HumanHandoffIncludeResumed"]);
+          label.AddContent(34, L["HumanHandoffIncludeResumed"]);
         }));
         stack.CloseComponent();
       }));
@@ -130,7 +130,7 @@ public class HumanHandoffs : ComponentBase
       builder.AddComponentParameter(45, "Severity", Severity.Info);
       builder.AddAttribute(46, "ChildContent", (RenderFragment)(alert =>
       {
-        alert.AddContent(47, (string)L["HumanHandoffEmpty"]);
+        alert.AddContent(47, L["HumanHandoffEmpty"]);
       }));
       builder.CloseComponent();
     }
@@ -174,7 +174,7 @@ public class HumanHandoffs : ComponentBase
       {
         // The label key is built from the status, so each status value needs a matching
         // "HumanHandoffStatus" resource entry.
-        chip.AddContent(66, (string)L["HumanHandoffStatus" + item.Status]);
+        chip.AddContent(66, L["HumanHandoffStatus" + item.Status]);
       }));
       header.CloseComponent();
     }));
@@ -184,7 +184,7 @@ public class HumanHandoffs : ComponentBase
     card.AddComponentParameter(69, "Typo", Typo.caption);
     card.AddAttribute(70, "ChildContent", (RenderFragment)(updated =>
     {
-      updated.AddContent(71, (string)L["HumanHandoffUpdated"]);
+      updated.AddContent(71, L["HumanHandoffUpdated"]);
       updated.AddContent(72, ": ");
       // Times arrive in UTC and are converted to the browser's local zone, then formatted with the
       // current culture's short date and time pattern.
@@ -197,7 +197,7 @@ public class HumanHandoffs : ComponentBase
     card.AddComponentParameter(77, "Class", "mt-4");
     card.AddAttribute(78, "ChildContent", (RenderFragment)(context =>
     {
-      context.AddContent(79, (string)L["HumanHandoffContext"]);
+      context.AddContent(79, L["HumanHandoffContext"]);
     }));
     card.CloseComponent();
 
@@ -260,7 +260,7 @@ public class HumanHandoffs : ComponentBase
       card.AddComponentParameter(110, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ClaimAsync(item)));
       card.AddAttribute(111, "ChildContent", (RenderFragment)(claim =>
       {
-        claim.AddContent(112, (string)L["HumanHandoffClaim"]);
+        claim.AddContent(112, L["HumanHandoffClaim"]);
       }));
       card.CloseComponent();
     }
@@ -272,7 +272,7 @@ public class HumanHandoffs : ComponentBase
       card.AddComponentParameter(115, "Class", "mb-3");
       card.AddAttribute(116, "ChildContent", (RenderFragment)(hint =>
       {
-        hint.AddContent(117, (string)L["HumanHandoffRespondHint"]);
+        hint.AddContent(117, L["HumanHandoffRespondHint"]);
       }));
       card.CloseComponent();
 
@@ -297,7 +297,7 @@ public class HumanHandoffs : ComponentBase
       card.AddComponentParameter(133, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ResumeAsync(item)));
       card.AddAttribute(134, "ChildContent", (RenderFragment)(resume =>
       {
-        resume.AddContent(135, (string)L["HumanHandoffResume"]);
+        resume.AddContent(135, L["HumanHandoffResume"]);
       }));
       card.CloseComponent();
     }

@@ -33,7 +33,7 @@ public class ServiceProviders : ComponentBase
         // only need to be stable and increasing within it, not unique across the page.
         builder.AddComponentParameter(3, nameof(MudText.ChildContent), (RenderFragment)(title =>
         {
-            title.AddContent(4, (string)L["NavServiceProviders"]);
+            title.AddContent(4, L["NavServiceProviders"]);
         }));
         builder.CloseComponent();
 
@@ -65,7 +65,7 @@ public class ServiceProviders : ComponentBase
                     // previous value, which is 0 on first render.
                     count.AddContent(24, _providers.Count);
                     count.AddContent(25, " ");
-                    count.AddContent(26, (string)L["ServiceProvidersCount"]);
+                    count.AddContent(26, L["ServiceProvidersCount"]);
                 }));
                 stack.CloseComponent();
 
@@ -76,7 +76,7 @@ public class ServiceProviders : ComponentBase
                 stack.AddComponentParameter(32, nameof(MudButton.OnClick), EventCallback.Factory.Create<MouseEventArgs>(this, OpenCreateDialog));
                 stack.AddComponentParameter(33, nameof(MudButton.ChildContent), (RenderFragment)(label =>
                 {
-                    label.AddContent(34, (string)L["NewServiceProvider"]);
+                    label.AddContent(34, L["NewServiceProvider"]);
                 }));
                 stack.CloseComponent();
             }));
@@ -112,7 +112,7 @@ public class ServiceProviders : ComponentBase
                     stack.AddComponentParameter(49, nameof(MudText.Align), Align.Center);
                     stack.AddComponentParameter(50, nameof(MudText.ChildContent), (RenderFragment)(text =>
                     {
-                        text.AddContent(51, (string)L["NoServiceProviders"]);
+                        text.AddContent(51, L["NoServiceProviders"]);
                     }));
                     stack.CloseComponent();
 
@@ -122,7 +122,7 @@ public class ServiceProviders : ComponentBase
                     stack.AddComponentParameter(56, nameof(MudText.Align), Align.Center);
                     stack.AddComponentParameter(57, nameof(MudText.ChildContent), (RenderFragment)(text =>
                     {
-                        text.AddContent(58, (string)L["NoServiceProvidersHelp"]);
+                        text.AddContent(58, L["NoServiceProvidersHelp"]);
                     }));
                     stack.CloseComponent();
 
@@ -133,7 +133,7 @@ public class ServiceProviders : ComponentBase
                     stack.AddComponentParameter(64, nameof(MudButton.OnClick), EventCallback.Factory.Create<MouseEventArgs>(this, OpenCreateDialog));
                     stack.AddComponentParameter(65, nameof(MudButton.ChildContent), (RenderFragment)(label =>
                     {
-                        label.AddContent(66, (string)L["NewServiceProvider"]);
+                        label.AddContent(66, L["NewServiceProvider"]);
                     }));
                     stack.CloseComponent();
                 }));
@@ -208,7 +208,7 @@ public class ServiceProviders : ComponentBase
                             info.AddComponentParameter(98, nameof(MudText.Color), Color.Secondary);
                             info.AddComponentParameter(99, nameof(MudText.ChildContent), (RenderFragment)(text =>
                             {
-                                text.AddContent(100, (string)L["CreatedAt"]);
+                                text.AddContent(100, L["CreatedAt"]);
                                 text.AddContent(101, ": ");
                                 // The fixed format puts day first, in dd/MM/yyyy order, no matter
                                 // the UI culture. The current culture still supplies the digits

@@ -35,7 +35,7 @@ namespace SendMessageManagerFrontend.Pages
             __builder.OpenComponent<global::MudBlazor.MudText>(0);
             __builder.AddComponentParameter(1, "Typo", (object)(global::MudBlazor.Typo.h3));
             __builder.AddAttribute(2, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
-                __builder2.AddContent(3, (string) (L["WhatsAppConnectionTitle"]));
+                __builder2.AddContent(3, L["WhatsAppConnectionTitle"]);
             }
             ));
             __builder.CloseComponent();
@@ -44,7 +44,7 @@ namespace SendMessageManagerFrontend.Pages
             __builder.AddComponentParameter(6, "Class", (object)("mb-4"));
             __builder.AddComponentParameter(7, "Color", (object)(global::MudBlazor.Color.Secondary));
             __builder.AddAttribute(8, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
-                __builder2.AddContent(9, (string) (L["ManageConnections"]));
+                __builder2.AddContent(9, L["ManageConnections"]);
             }
             ));
             __builder.CloseComponent();
@@ -76,7 +76,7 @@ namespace SendMessageManagerFrontend.Pages
                                 __builder5.OpenComponent<global::MudBlazor.MudText>(26);
                                 __builder5.AddComponentParameter(27, "Typo", (object)(global::MudBlazor.Typo.h6));
                                 __builder5.AddAttribute(28, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
-                                    __builder6.AddContent(29, (string) (L["ConnectionStatus"]));
+                                    __builder6.AddContent(29, L["ConnectionStatus"]);
                                 }
                                 ));
                                 __builder5.CloseComponent();
@@ -105,7 +105,7 @@ namespace SendMessageManagerFrontend.Pages
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(44);
                                             __builder7.AddAttribute(45, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
                                                 __builder8.OpenElement(46, "b");
-                                                __builder8.AddContent(47, (string) (L["Connected"]));
+                                                __builder8.AddContent(47, L["Connected"]);
                                                 __builder8.CloseElement();
                                             }
                                             ));
@@ -114,7 +114,7 @@ namespace SendMessageManagerFrontend.Pages
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(49);
                                             __builder7.AddComponentParameter(50, "Typo", (object)(global::MudBlazor.Typo.body2));
                                             __builder7.AddAttribute(51, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
-                                                __builder8.AddContent(52, (string) (L["WhatsAppReady"]));
+                                                __builder8.AddContent(52, L["WhatsAppReady"]);
                                             }
                                             ));
                                             __builder7.CloseComponent();
@@ -136,7 +136,7 @@ namespace SendMessageManagerFrontend.Pages
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(61);
                                             __builder7.AddAttribute(62, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
                                                 __builder8.OpenElement(63, "b");
-                                                __builder8.AddContent(64, (string) (L["Connecting"]));
+                                                __builder8.AddContent(64, L["Connecting"]);
                                                 __builder8.CloseElement();
                                             }
                                             ));
@@ -145,7 +145,7 @@ namespace SendMessageManagerFrontend.Pages
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(66);
                                             __builder7.AddComponentParameter(67, "Typo", (object)(global::MudBlazor.Typo.body2));
                                             __builder7.AddAttribute(68, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
-                                                __builder8.AddContent(69, (string) (L["WaitingConnection"]));
+                                                __builder8.AddContent(69, L["WaitingConnection"]);
                                             }
                                             ));
                                             __builder7.CloseComponent();
@@ -167,7 +167,7 @@ namespace SendMessageManagerFrontend.Pages
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(78);
                                             __builder7.AddAttribute(79, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
                                                 __builder8.OpenElement(80, "b");
-                                                __builder8.AddContent(81, (string) (L["WaitingQRCode"]));
+                                                __builder8.AddContent(81, L["WaitingQRCode"]);
                                                 __builder8.CloseElement();
                                             }
                                             ));
@@ -176,7 +176,7 @@ namespace SendMessageManagerFrontend.Pages
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(83);
                                             __builder7.AddComponentParameter(84, "Typo", (object)(global::MudBlazor.Typo.body2));
                                             __builder7.AddAttribute(85, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
-                                                __builder8.AddContent(86, (string) (L["ScanCode"]));
+                                                __builder8.AddContent(86, L["ScanCode"]);
                                             }
                                             ));
                                             __builder7.CloseComponent();
@@ -198,7 +198,7 @@ namespace SendMessageManagerFrontend.Pages
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(95);
                                             __builder7.AddAttribute(96, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
                                                 __builder8.OpenElement(97, "b");
-                                                __builder8.AddContent(98, (string) (L["Disconnected"]));
+                                                __builder8.AddContent(98, L["Disconnected"]);
                                                 __builder8.CloseElement();
                                             }
                                             ));
@@ -207,7 +207,7 @@ namespace SendMessageManagerFrontend.Pages
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(100);
                                             __builder7.AddComponentParameter(101, "Typo", (object)(global::MudBlazor.Typo.body2));
                                             __builder7.AddAttribute(102, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
-                                                __builder8.AddContent(103, (string) (L["NoActiveSession"]));
+                                                __builder8.AddContent(103, L["NoActiveSession"]);
                                             }
                                             ));
                                             __builder7.CloseComponent();
@@ -250,7 +250,7 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.AddComponentParameter(119, "StartIcon", (object)("<path d=\"M0 0h24v24H0V0z\" fill=\"none\"/><path d=\"M17 7h-4v1.9h4c1.71 0 3.1 1.39 3.1 3.1 0 1.43-.98 2.63-2.31 2.98l1.46 1.46C20.88 15.61 22 13.95 22 12c0-2.76-2.24-5-5-5zm-1 4h-2.19l2 2H16zM2 4.27l3.11 3.11C3.29 8.12 2 9.91 2 12c0 2.76 2.24 5 5 5h4v-1.9H7c-1.71 0-3.1-1.39-3.1-3.1 0-1.59 1.21-2.9 2.76-3.07L8.73 11H8v2h2.73L13 15.27V17h1.73l4.01 4L20 19.74 3.27 3 2 4.27z\"/><path d=\"M0 24V0\" fill=\"none\"/>"));
                                         __builder6.AddComponentParameter(120, "OnClick", (object)(global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, DisconnectAsync)));
                                         __builder6.AddAttribute(121, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
-                                            __builder7.AddContent(122, (string) (L["Disconnect"]));
+                                            __builder7.AddContent(122, L["Disconnect"]);
                                         }
                                         ));
                                         __builder6.CloseComponent();
@@ -261,7 +261,7 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.AddComponentParameter(127, "StartIcon", (object)("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M17.65 6.35C16.2 4.9 14.21 4 12 4c-4.42 0-7.99 3.58-7.99 8s3.57 8 7.99 8c3.73 0 6.84-2.55 7.73-6h-2.08c-.82 2.33-3.04 4-5.65 4-3.31 0-6-2.69-6-6s2.69-6 6-6c1.66 0 3.14.69 4.22 1.78L13 11h7V4l-2.35 2.35z\"/>"));
                                         __builder6.AddComponentParameter(128, "OnClick", (object)(global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, RefreshStatusAsync)));
                                         __builder6.AddAttribute(129, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
-                                            __builder7.AddContent(130, (string) (L["Refresh"]));
+                                            __builder7.AddContent(130, L["Refresh"]);
                                         }
                                         ));
                                         __builder6.CloseComponent();
@@ -275,7 +275,7 @@ namespace SendMessageManagerFrontend.Pages
                                         // shows, and goes straight to ExecuteDisconnectAsync.
                                         __builder6.AddComponentParameter(134, "OnClick", (object)(global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, CancelPendingConnectionAsync)));
                                         __builder6.AddAttribute(135, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
-                                            __builder7.AddContent(136, (string) (L["Cancel"]));
+                                            __builder7.AddContent(136, L["Cancel"]);
                                         }
                                         ));
                                         __builder6.CloseComponent();
@@ -286,7 +286,7 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.AddComponentParameter(141, "StartIcon", (object)("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M17.65 6.35C16.2 4.9 14.21 4 12 4c-4.42 0-7.99 3.58-7.99 8s3.57 8 7.99 8c3.73 0 6.84-2.55 7.73-6h-2.08c-.82 2.33-3.04 4-5.65 4-3.31 0-6-2.69-6-6s2.69-6 6-6c1.66 0 3.14.69 4.22 1.78L13 11h7V4l-2.35 2.35z\"/>"));
                                         __builder6.AddComponentParameter(142, "OnClick", (object)(global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, ReconnectAsync)));
                                         __builder6.AddAttribute(143, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
-                                            __builder7.AddContent(144, (string) (L["NewQRCode"]));
+                                            __builder7.AddContent(144, L["NewQRCode"]);
                                         }
                                         ));
                                         __builder6.CloseComponent();
@@ -299,7 +299,7 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.AddComponentParameter(148, "StartIcon", (object)("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M3.9 12c0-1.71 1.39-3.1 3.1-3.1h4V7H7c-2.76 0-5 2.24-5 5s2.24 5 5 5h4v-1.9H7c-1.71 0-3.1-1.39-3.1-3.1zM8 13h8v-2H8v2zm9-6h-4v1.9h4c1.71 0 3.1 1.39 3.1 3.1s-1.39 3.1-3.1 3.1h-4V17h4c2.76 0 5-2.24 5-5s-2.24-5-5-5z\"/>"));
                                         __builder6.AddComponentParameter(149, "OnClick", (object)(global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, ConnectAsync)));
                                         __builder6.AddAttribute(150, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
-                                            __builder7.AddContent(151, (string) (L["ConnectWhatsApp"]));
+                                            __builder7.AddContent(151, L["ConnectWhatsApp"]);
                                         }
                                         ));
                                         __builder6.CloseComponent();
@@ -314,7 +314,7 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.AddComponentParameter(154, "Dense", (object)(true));
                                     __builder5.AddComponentParameter(155, "Icon", (object)("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M9 16.17L4.83 12l-1.42 1.41L9 19 21 7l-1.41-1.41z\"/>"));
                                     __builder5.AddAttribute(156, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
-                                        __builder6.AddContent(157, (string) (L["WhatsAppReadyMessage"]));
+                                        __builder6.AddContent(157, L["WhatsAppReadyMessage"]);
                                     }
                                     ));
                                     __builder5.CloseComponent();
@@ -327,7 +327,7 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.AddAttribute(161, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.OpenComponent<global::MudBlazor.MudText>(162);
                                         __builder6.AddAttribute(163, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
-                                            __builder7.AddContent(164, (string) (L["ScanInstructions"]));
+                                            __builder7.AddContent(164, L["ScanInstructions"]);
                                         }
                                         ));
                                         __builder6.CloseComponent();
@@ -336,22 +336,22 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.AddComponentParameter(167, "Dense", (object)(true));
                                         __builder6.AddAttribute(168, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             global::__Blazor.SendMessageManagerFrontend.Pages.WhatsApp.TypeInference.CreateMudListItem_0<string>(__builder7, 169, 170, (__builder8) => {
-                                                __builder8.AddContent(171, (string) (L["Step1"]));
+                                                __builder8.AddContent(171, L["Step1"]);
                                             }
                                             );
                                             __builder7.AddMarkupContent(172, "\n                                ");
                                             global::__Blazor.SendMessageManagerFrontend.Pages.WhatsApp.TypeInference.CreateMudListItem_1<string>(__builder7, 173, 174, (__builder8) => {
-                                                __builder8.AddContent(175, (string) (L["Step2"]));
+                                                __builder8.AddContent(175, L["Step2"]);
                                             }
                                             );
                                             __builder7.AddMarkupContent(176, "\n                                ");
                                             global::__Blazor.SendMessageManagerFrontend.Pages.WhatsApp.TypeInference.CreateMudListItem_2<string>(__builder7, 177, 178, (__builder8) => {
-                                                __builder8.AddContent(179, (string) (L["Step3"]));
+                                                __builder8.AddContent(179, L["Step3"]);
                                             }
                                             );
                                             __builder7.AddMarkupContent(180, "\n                                ");
                                             global::__Blazor.SendMessageManagerFrontend.Pages.WhatsApp.TypeInference.CreateMudListItem_3<string>(__builder7, 181, 182, (__builder8) => {
-                                                __builder8.AddContent(183, (string) (L["Step4"]));
+                                                __builder8.AddContent(183, L["Step4"]);
                                             }
                                             );
                                         }
@@ -388,7 +388,7 @@ namespace SendMessageManagerFrontend.Pages
                                 __builder4.AddComponentParameter(194, "Typo", (object)(global::MudBlazor.Typo.h6));
                                 __builder4.AddComponentParameter(195, "Class", (object)("mb-3"));
                                 __builder4.AddAttribute(196, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
-                                    __builder5.AddContent(197, (string) (L["QRCode"]));
+                                    __builder5.AddContent(197, L["QRCode"]);
                                 }
                                 ));
                                 __builder4.CloseComponent();
@@ -419,7 +419,7 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder5.AddComponentParameter(208, "Severity", (object)(global::MudBlazor.Severity.Warning));
                                         __builder5.AddComponentParameter(209, "Dense", (object)(true));
                                         __builder5.AddAttribute(210, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
-                                            __builder6.AddContent(211, (string) (L["WaitingForQRCodeImage"]));
+                                            __builder6.AddContent(211, L["WaitingForQRCodeImage"]);
                                         }
                                         ));
                                         __builder5.CloseComponent();
@@ -438,7 +438,7 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.AddComponentParameter(220, "Class", (object)("mr-1"));
                                     __builder5.CloseComponent();
                                     __builder5.AddMarkupContent(221, "\n                        ");
-                                    __builder5.AddContent(222, (string) (L["AutoRefreshingQR"]));
+                                    __builder5.AddContent(222, L["AutoRefreshingQR"]);
                                 }
                                 ));
                                 __builder4.CloseComponent();
@@ -456,7 +456,7 @@ namespace SendMessageManagerFrontend.Pages
                                 __builder4.AddComponentParameter(228, "Typo", (object)(global::MudBlazor.Typo.h6));
                                 __builder4.AddComponentParameter(229, "Class", (object)("mb-3"));
                                 __builder4.AddAttribute(230, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
-                                    __builder5.AddContent(231, (string) (L["AvailableActions"]));
+                                    __builder5.AddContent(231, L["AvailableActions"]);
                                 }
                                 ));
                                 __builder4.CloseComponent();
@@ -471,7 +471,7 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.AddComponentParameter(240, "StartIcon", (object)("<g><rect fill=\"none\" height=\"24\" width=\"24\"/></g><g><g><g><path d=\"M17.5,4.5c-1.95,0-4.05,0.4-5.5,1.5c-1.45-1.1-3.55-1.5-5.5-1.5S2.45,4.9,1,6v14.65c0,0.65,0.73,0.45,0.75,0.45 C3.1,20.45,5.05,20,6.5,20c1.95,0,4.05,0.4,5.5,1.5c1.35-0.85,3.8-1.5,5.5-1.5c1.65,0,3.35,0.3,4.75,1.05 C22.66,21.26,23,20.86,23,20.6V6C21.51,4.88,19.37,4.5,17.5,4.5z M21,18.5c-1.1-0.35-2.3-0.5-3.5-0.5c-1.7,0-4.15,0.65-5.5,1.5V8 c1.35-0.85,3.8-1.5,5.5-1.5c1.2,0,2.4,0.15,3.5,0.5V18.5z\"/></g></g></g>"));
                                     __builder5.AddComponentParameter(241, "Href", (object)("/contacts"));
                                     __builder5.AddAttribute(242, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
-                                        __builder6.AddContent(243, (string) (L["ImportWhatsAppContacts"]));
+                                        __builder6.AddContent(243, L["ImportWhatsAppContacts"]);
                                     }
                                     ));
                                     __builder5.CloseComponent();
@@ -483,7 +483,7 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.AddComponentParameter(249, "StartIcon", (object)("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M2.01 21L23 12 2.01 3 2 10l15 2-15 2z\"/>"));
                                     __builder5.AddComponentParameter(250, "Href", (object)("/schedules"));
                                     __builder5.AddAttribute(251, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
-                                        __builder6.AddContent(252, (string) (L["CreateSchedule"]));
+                                        __builder6.AddContent(252, L["CreateSchedule"]);
                                     }
                                     ));
                                     __builder5.CloseComponent();
@@ -495,7 +495,7 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.AddComponentParameter(258, "StartIcon", (object)("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M20 2H4c-1.1 0-1.99.9-1.99 2L2 22l4-4h14c1.1 0 2-.9 2-2V4c0-1.1-.9-2-2-2zm-2 12H6v-2h12v2zm0-3H6V9h12v2zm0-3H6V6h12v2z\"/>"));
                                     __builder5.AddComponentParameter(259, "Href", (object)("/messages"));
                                     __builder5.AddAttribute(260, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
-                                        __builder6.AddContent(261, (string) (L["ViewHistory"]));
+                                        __builder6.AddContent(261, L["ViewHistory"]);
                                     }
                                     ));
                                     __builder5.CloseComponent();
@@ -516,7 +516,7 @@ namespace SendMessageManagerFrontend.Pages
                                 __builder4.AddComponentParameter(267, "Typo", (object)(global::MudBlazor.Typo.h6));
                                 __builder4.AddComponentParameter(268, "Class", (object)("mb-3"));
                                 __builder4.AddAttribute(269, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
-                                    __builder5.AddContent(270, (string) (L["HowToConnect"]));
+                                    __builder5.AddContent(270, L["HowToConnect"]);
                                 }
                                 ));
                                 __builder4.CloseComponent();
@@ -546,7 +546,7 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.OpenComponent<global::MudBlazor.MudText>(287);
                                         __builder6.AddAttribute(288, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.OpenElement(289, "b");
-                                            __builder7.AddContent(290, (string) (L["HowToStep1Title"]));
+                                            __builder7.AddContent(290, L["HowToStep1Title"]);
                                             __builder7.CloseElement();
                                         }
                                         ));
@@ -555,7 +555,7 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.OpenComponent<global::MudBlazor.MudText>(292);
                                         __builder6.AddComponentParameter(293, "Typo", (object)(global::MudBlazor.Typo.body2));
                                         __builder6.AddAttribute(294, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
-                                            __builder7.AddContent(295, (string) (L["HowToStep1Desc"]));
+                                            __builder7.AddContent(295, L["HowToStep1Desc"]);
                                         }
                                         ));
                                         __builder6.CloseComponent();
@@ -586,7 +586,7 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.OpenComponent<global::MudBlazor.MudText>(309);
                                         __builder6.AddAttribute(310, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.OpenElement(311, "b");
-                                            __builder7.AddContent(312, (string) (L["HowToStep2Title"]));
+                                            __builder7.AddContent(312, L["HowToStep2Title"]);
                                             __builder7.CloseElement();
                                         }
                                         ));
@@ -595,7 +595,7 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.OpenComponent<global::MudBlazor.MudText>(314);
                                         __builder6.AddComponentParameter(315, "Typo", (object)(global::MudBlazor.Typo.body2));
                                         __builder6.AddAttribute(316, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
-                                            __builder7.AddContent(317, (string) (L["HowToStep2Desc"]));
+                                            __builder7.AddContent(317, L["HowToStep2Desc"]);
                                         }
                                         ));
                                         __builder6.CloseComponent();
@@ -626,7 +626,7 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.OpenComponent<global::MudBlazor.MudText>(331);
                                         __builder6.AddAttribute(332, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.OpenElement(333, "b");
-                                            __builder7.AddContent(334, (string) (L["HowToStep3Title"]));
+                                            __builder7.AddContent(334, L["HowToStep3Title"]);
                                             __builder7.CloseElement();
                                         }
                                         ));
@@ -635,7 +635,7 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.OpenComponent<global::MudBlazor.MudText>(336);
                                         __builder6.AddComponentParameter(337, "Typo", (object)(global::MudBlazor.Typo.body2));
                                         __builder6.AddAttribute(338, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
-                                            __builder7.AddContent(339, (string) (L["HowToStep3Desc"]));
+                                            __builder7.AddContent(339, L["HowToStep3Desc"]);
                                         }
                                         ));
                                         __builder6.CloseComponent();
@@ -655,7 +655,7 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.OpenComponent<global::MudBlazor.MudText>(346);
                                     __builder5.AddAttribute(347, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.OpenElement(348, "b");
-                                        __builder6.AddContent(349, (string) (L["Important"]));
+                                        __builder6.AddContent(349, L["Important"]);
                                         __builder6.CloseElement();
                                     }
                                     ));
@@ -664,7 +664,7 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.OpenComponent<global::MudBlazor.MudText>(351);
                                     __builder5.AddComponentParameter(352, "Typo", (object)(global::MudBlazor.Typo.body2));
                                     __builder5.AddAttribute(353, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
-                                        __builder6.AddContent(354, (string) (L["ImportantWarning"]));
+                                        __builder6.AddContent(354, L["ImportantWarning"]);
                                     }
                                     ));
                                     __builder5.CloseComponent();
@@ -687,7 +687,7 @@ namespace SendMessageManagerFrontend.Pages
                 __builder.OpenComponent<global::MudBlazor.MudText>(357);
                 __builder.AddComponentParameter(358, "Typo", (object)(global::MudBlazor.Typo.h5));
                 __builder.AddAttribute(359, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
-                    __builder2.AddContent(360, (string) (L["Information"]));
+                    __builder2.AddContent(360, L["Information"]);
                 }
                 ));
                 __builder.CloseComponent();
@@ -705,7 +705,7 @@ namespace SendMessageManagerFrontend.Pages
                             __builder4.OpenComponent<global::MudBlazor.MudText>(372);
                             __builder4.AddAttribute(373, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                 __builder5.OpenElement(374, "b");
-                                __builder5.AddContent(375, (string) (L["PersistentSession"]));
+                                __builder5.AddContent(375, L["PersistentSession"]);
                                 __builder5.CloseElement();
                             }
                             ));
@@ -714,7 +714,7 @@ namespace SendMessageManagerFrontend.Pages
                             __builder4.OpenComponent<global::MudBlazor.MudText>(377);
                             __builder4.AddComponentParameter(378, "Typo", (object)(global::MudBlazor.Typo.body2));
                             __builder4.AddAttribute(379, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
-                                __builder5.AddContent(380, (string) (L["PersistentSessionDesc"]));
+                                __builder5.AddContent(380, L["PersistentSessionDesc"]);
                             }
                             ));
                             __builder4.CloseComponent();
@@ -736,7 +736,7 @@ namespace SendMessageManagerFrontend.Pages
                             __builder4.OpenComponent<global::MudBlazor.MudText>(390);
                             __builder4.AddAttribute(391, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                 __builder5.OpenElement(392, "b");
-                                __builder5.AddContent(393, (string) (L["MessageLimit"]));
+                                __builder5.AddContent(393, L["MessageLimit"]);
                                 __builder5.CloseElement();
                             }
                             ));
@@ -745,7 +745,7 @@ namespace SendMessageManagerFrontend.Pages
                             __builder4.OpenComponent<global::MudBlazor.MudText>(395);
                             __builder4.AddComponentParameter(396, "Typo", (object)(global::MudBlazor.Typo.body2));
                             __builder4.AddAttribute(397, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
-                                __builder5.AddContent(398, (string) (L["MessageLimitDesc"]));
+                                __builder5.AddContent(398, L["MessageLimitDesc"]);
                             }
                             ));
                             __builder4.CloseComponent();
@@ -767,7 +767,7 @@ namespace SendMessageManagerFrontend.Pages
                             __builder4.OpenComponent<global::MudBlazor.MudText>(408);
                             __builder4.AddAttribute(409, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                 __builder5.OpenElement(410, "b");
-                                __builder5.AddContent(411, (string) (L["Security"]));
+                                __builder5.AddContent(411, L["Security"]);
                                 __builder5.CloseElement();
                             }
                             ));
@@ -776,7 +776,7 @@ namespace SendMessageManagerFrontend.Pages
                             __builder4.OpenComponent<global::MudBlazor.MudText>(413);
                             __builder4.AddComponentParameter(414, "Typo", (object)(global::MudBlazor.Typo.body2));
                             __builder4.AddAttribute(415, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
-                                __builder5.AddContent(416, (string) (L["SecurityDesc"]));
+                                __builder5.AddContent(416, L["SecurityDesc"]);
                             }
                             ));
                             __builder4.CloseComponent();
