@@ -33,7 +33,7 @@ namespace SendMessageManagerFrontend.Pages
         protected override void BuildRenderTree(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
         {
             __builder.OpenComponent<global::MudBlazor.MudText>(0);
-            __builder.AddComponentParameter(1, "Typo", (object)(global::MudBlazor.Typo.h3));
+            __builder.AddComponentParameter(1, "Typo", global::MudBlazor.Typo.h3);
             __builder.AddAttribute(2, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                 __builder2.AddContent(3, L["WhatsAppConnectionTitle"]);
             }
@@ -41,8 +41,8 @@ namespace SendMessageManagerFrontend.Pages
             __builder.CloseComponent();
             __builder.AddMarkupContent(4, "\n");
             __builder.OpenComponent<global::MudBlazor.MudText>(5);
-            __builder.AddComponentParameter(6, "Class", (object)("mb-4"));
-            __builder.AddComponentParameter(7, "Color", (object)(global::MudBlazor.Color.Secondary));
+            __builder.AddComponentParameter(6, "Class", "mb-4");
+            __builder.AddComponentParameter(7, "Color", global::MudBlazor.Color.Secondary);
             __builder.AddAttribute(8, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                 __builder2.AddContent(9, L["ManageConnections"]);
             }
@@ -54,8 +54,8 @@ namespace SendMessageManagerFrontend.Pages
             if (_isLoading)
             {
                 __builder.OpenComponent<global::MudBlazor.MudProgressLinear>(10);
-                __builder.AddComponentParameter(11, "Color", (object)(global::MudBlazor.Color.Primary));
-                __builder.AddComponentParameter(12, "Indeterminate", (object)(true));
+                __builder.AddComponentParameter(11, "Color", global::MudBlazor.Color.Primary);
+                __builder.AddComponentParameter(12, "Indeterminate", true);
                 __builder.CloseComponent();
             }
             else
@@ -63,18 +63,18 @@ namespace SendMessageManagerFrontend.Pages
                 __builder.OpenComponent<global::MudBlazor.MudGrid>(13);
                 __builder.AddAttribute(14, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     __builder2.OpenComponent<global::MudBlazor.MudItem>(15);
-                    __builder2.AddComponentParameter(16, "xs", (object)(12));
-                    __builder2.AddComponentParameter(17, "md", (object)(6));
+                    __builder2.AddComponentParameter(16, "xs", 12);
+                    __builder2.AddComponentParameter(17, "md", 6);
                     __builder2.AddAttribute(18, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                         __builder3.OpenComponent<global::MudBlazor.MudPaper>(19);
-                        __builder3.AddComponentParameter(20, "Class", (object)("pa-4"));
-                        __builder3.AddComponentParameter(21, "Elevation", (object)(2));
+                        __builder3.AddComponentParameter(20, "Class", "pa-4");
+                        __builder3.AddComponentParameter(21, "Elevation", 2);
                         __builder3.AddAttribute(22, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
                             __builder4.OpenComponent<global::MudBlazor.MudStack>(23);
-                            __builder4.AddComponentParameter(24, "Spacing", (object)(3));
+                            __builder4.AddComponentParameter(24, "Spacing", 3);
                             __builder4.AddAttribute(25, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                 __builder5.OpenComponent<global::MudBlazor.MudText>(26);
-                                __builder5.AddComponentParameter(27, "Typo", (object)(global::MudBlazor.Typo.h6));
+                                __builder5.AddComponentParameter(27, "Typo", global::MudBlazor.Typo.h6);
                                 __builder5.AddAttribute(28, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                     __builder6.AddContent(29, L["ConnectionStatus"]);
                                 }
@@ -82,8 +82,8 @@ namespace SendMessageManagerFrontend.Pages
                                 __builder5.CloseComponent();
                                 __builder5.AddMarkupContent(30, "\n                    \n                    ");
                                 __builder5.OpenComponent<global::MudBlazor.MudStack>(31);
-                                __builder5.AddComponentParameter(32, "Row", (object)(true));
-                                __builder5.AddComponentParameter(33, "Spacing", (object)(2));
+                                __builder5.AddComponentParameter(32, "Row", true);
+                                __builder5.AddComponentParameter(33, "Spacing", 2);
                                 __builder5.AddComponentParameter(34, "AlignItems", global::MudBlazor.AlignItems.Center);
                                 __builder5.AddAttribute(35, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                     // Branch order matters. Ready wins first, then the in-progress
@@ -94,13 +94,13 @@ namespace SendMessageManagerFrontend.Pages
                                     if (_status?.Ready == true)
                                     {
                                         __builder6.OpenComponent<global::MudBlazor.MudIcon>(36);
-                                        __builder6.AddComponentParameter(37, "Icon", (object)("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M12 2C6.48 2 2 6.48 2 12s4.48 10 10 10 10-4.48 10-10S17.52 2 12 2zm-2 15-5-5 1.41-1.41L10 14.17l7.59-7.59L19 8l-9 9z\"/>"));
-                                        __builder6.AddComponentParameter(38, "Color", (object)(global::MudBlazor.Color.Success));
-                                        __builder6.AddComponentParameter(39, "Size", (object)(global::MudBlazor.Size.Large));
+                                        __builder6.AddComponentParameter(37, "Icon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M12 2C6.48 2 2 6.48 2 12s4.48 10 10 10 10-4.48 10-10S17.52 2 12 2zm-2 15-5-5 1.41-1.41L10 14.17l7.59-7.59L19 8l-9 9z\"/>");
+                                        __builder6.AddComponentParameter(38, "Color", global::MudBlazor.Color.Success);
+                                        __builder6.AddComponentParameter(39, "Size", global::MudBlazor.Size.Large);
                                         __builder6.CloseComponent();
                                         __builder6.AddMarkupContent(40, "\n                            ");
                                         __builder6.OpenComponent<global::MudBlazor.MudStack>(41);
-                                        __builder6.AddComponentParameter(42, "Spacing", (object)(0));
+                                        __builder6.AddComponentParameter(42, "Spacing", 0);
                                         __builder6.AddAttribute(43, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(44);
                                             __builder7.AddAttribute(45, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
@@ -112,7 +112,7 @@ namespace SendMessageManagerFrontend.Pages
                                             __builder7.CloseComponent();
                                             __builder7.AddMarkupContent(48, "\n                                ");
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(49);
-                                            __builder7.AddComponentParameter(50, "Typo", (object)(global::MudBlazor.Typo.body2));
+                                            __builder7.AddComponentParameter(50, "Typo", global::MudBlazor.Typo.body2);
                                             __builder7.AddAttribute(51, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
                                                 __builder8.AddContent(52, L["WhatsAppReady"]);
                                             }
@@ -125,13 +125,13 @@ namespace SendMessageManagerFrontend.Pages
                                     else if (_status?.Status is "connecting" or "initializing" or "created" or "pairing" or "recovering")
                                     {
                                         __builder6.OpenComponent<global::MudBlazor.MudProgressCircular>(53);
-                                        __builder6.AddComponentParameter(54, "Size", (object)(global::MudBlazor.Size.Small));
-                                        __builder6.AddComponentParameter(55, "Indeterminate", (object)(true));
-                                        __builder6.AddComponentParameter(56, "Color", (object)(global::MudBlazor.Color.Warning));
+                                        __builder6.AddComponentParameter(54, "Size", global::MudBlazor.Size.Small);
+                                        __builder6.AddComponentParameter(55, "Indeterminate", true);
+                                        __builder6.AddComponentParameter(56, "Color", global::MudBlazor.Color.Warning);
                                         __builder6.CloseComponent();
                                         __builder6.AddMarkupContent(57, "\n                            ");
                                         __builder6.OpenComponent<global::MudBlazor.MudStack>(58);
-                                        __builder6.AddComponentParameter(59, "Spacing", (object)(0));
+                                        __builder6.AddComponentParameter(59, "Spacing", 0);
                                         __builder6.AddAttribute(60, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(61);
                                             __builder7.AddAttribute(62, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
@@ -143,7 +143,7 @@ namespace SendMessageManagerFrontend.Pages
                                             __builder7.CloseComponent();
                                             __builder7.AddMarkupContent(65, "\n                                ");
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(66);
-                                            __builder7.AddComponentParameter(67, "Typo", (object)(global::MudBlazor.Typo.body2));
+                                            __builder7.AddComponentParameter(67, "Typo", global::MudBlazor.Typo.body2);
                                             __builder7.AddAttribute(68, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
                                                 __builder8.AddContent(69, L["WaitingConnection"]);
                                             }
@@ -156,13 +156,13 @@ namespace SendMessageManagerFrontend.Pages
                                     else if (_status?.QrCode != null || _status?.QrCodeImage != null)
                                     {
                                         __builder6.OpenComponent<global::MudBlazor.MudIcon>(70);
-                                        __builder6.AddComponentParameter(71, "Icon", (object)("<g><rect fill=\"none\" height=\"24\" width=\"24\"/></g><g><g><path d=\"M3,11h8V3H3V11z M5,5h4v4H5V5z\"/><path d=\"M3,21h8v-8H3V21z M5,15h4v4H5V15z\"/><path d=\"M13,3v8h8V3H13z M19,9h-4V5h4V9z\"/><rect height=\"2\" width=\"2\" x=\"19\" y=\"19\"/><rect height=\"2\" width=\"2\" x=\"13\" y=\"13\"/><rect height=\"2\" width=\"2\" x=\"15\" y=\"15\"/><rect height=\"2\" width=\"2\" x=\"13\" y=\"17\"/><rect height=\"2\" width=\"2\" x=\"15\" y=\"19\"/><rect height=\"2\" width=\"2\" x=\"17\" y=\"17\"/><rect height=\"2\" width=\"2\" x=\"17\" y=\"13\"/><rect height=\"2\" width=\"2\" x=\"19\" y=\"15\"/></g></g>"));
-                                        __builder6.AddComponentParameter(72, "Color", (object)(global::MudBlazor.Color.Info));
-                                        __builder6.AddComponentParameter(73, "Size", (object)(global::MudBlazor.Size.Large));
+                                        __builder6.AddComponentParameter(71, "Icon", "<g><rect fill=\"none\" height=\"24\" width=\"24\"/></g><g><g><path d=\"M3,11h8V3H3V11z M5,5h4v4H5V5z\"/><path d=\"M3,21h8v-8H3V21z M5,15h4v4H5V15z\"/><path d=\"M13,3v8h8V3H13z M19,9h-4V5h4V9z\"/><rect height=\"2\" width=\"2\" x=\"19\" y=\"19\"/><rect height=\"2\" width=\"2\" x=\"13\" y=\"13\"/><rect height=\"2\" width=\"2\" x=\"15\" y=\"15\"/><rect height=\"2\" width=\"2\" x=\"13\" y=\"17\"/><rect height=\"2\" width=\"2\" x=\"15\" y=\"19\"/><rect height=\"2\" width=\"2\" x=\"17\" y=\"17\"/><rect height=\"2\" width=\"2\" x=\"17\" y=\"13\"/><rect height=\"2\" width=\"2\" x=\"19\" y=\"15\"/></g></g>");
+                                        __builder6.AddComponentParameter(72, "Color", global::MudBlazor.Color.Info);
+                                        __builder6.AddComponentParameter(73, "Size", global::MudBlazor.Size.Large);
                                         __builder6.CloseComponent();
                                         __builder6.AddMarkupContent(74, "\n                            ");
                                         __builder6.OpenComponent<global::MudBlazor.MudStack>(75);
-                                        __builder6.AddComponentParameter(76, "Spacing", (object)(0));
+                                        __builder6.AddComponentParameter(76, "Spacing", 0);
                                         __builder6.AddAttribute(77, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(78);
                                             __builder7.AddAttribute(79, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
@@ -174,7 +174,7 @@ namespace SendMessageManagerFrontend.Pages
                                             __builder7.CloseComponent();
                                             __builder7.AddMarkupContent(82, "\n                                ");
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(83);
-                                            __builder7.AddComponentParameter(84, "Typo", (object)(global::MudBlazor.Typo.body2));
+                                            __builder7.AddComponentParameter(84, "Typo", global::MudBlazor.Typo.body2);
                                             __builder7.AddAttribute(85, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
                                                 __builder8.AddContent(86, L["ScanCode"]);
                                             }
@@ -187,13 +187,13 @@ namespace SendMessageManagerFrontend.Pages
                                     else
                                     {
                                         __builder6.OpenComponent<global::MudBlazor.MudIcon>(87);
-                                        __builder6.AddComponentParameter(88, "Icon", (object)("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M12 2C6.47 2 2 6.47 2 12s4.47 10 10 10 10-4.47 10-10S17.53 2 12 2zm5 13.59L15.59 17 12 13.41 8.41 17 7 15.59 10.59 12 7 8.41 8.41 7 12 10.59 15.59 7 17 8.41 13.41 12 17 15.59z\"/>"));
-                                        __builder6.AddComponentParameter(89, "Color", (object)(global::MudBlazor.Color.Error));
-                                        __builder6.AddComponentParameter(90, "Size", (object)(global::MudBlazor.Size.Large));
+                                        __builder6.AddComponentParameter(88, "Icon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M12 2C6.47 2 2 6.47 2 12s4.47 10 10 10 10-4.47 10-10S17.53 2 12 2zm5 13.59L15.59 17 12 13.41 8.41 17 7 15.59 10.59 12 7 8.41 8.41 7 12 10.59 15.59 7 17 8.41 13.41 12 17 15.59z\"/>");
+                                        __builder6.AddComponentParameter(89, "Color", global::MudBlazor.Color.Error);
+                                        __builder6.AddComponentParameter(90, "Size", global::MudBlazor.Size.Large);
                                         __builder6.CloseComponent();
                                         __builder6.AddMarkupContent(91, "\n                            ");
                                         __builder6.OpenComponent<global::MudBlazor.MudStack>(92);
-                                        __builder6.AddComponentParameter(93, "Spacing", (object)(0));
+                                        __builder6.AddComponentParameter(93, "Spacing", 0);
                                         __builder6.AddAttribute(94, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(95);
                                             __builder7.AddAttribute(96, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
@@ -205,7 +205,7 @@ namespace SendMessageManagerFrontend.Pages
                                             __builder7.CloseComponent();
                                             __builder7.AddMarkupContent(99, "\n                                ");
                                             __builder7.OpenComponent<global::MudBlazor.MudText>(100);
-                                            __builder7.AddComponentParameter(101, "Typo", (object)(global::MudBlazor.Typo.body2));
+                                            __builder7.AddComponentParameter(101, "Typo", global::MudBlazor.Typo.body2);
                                             __builder7.AddAttribute(102, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
                                                 __builder8.AddContent(103, L["NoActiveSession"]);
                                             }
@@ -226,9 +226,9 @@ namespace SendMessageManagerFrontend.Pages
                                 if (!string.IsNullOrWhiteSpace(_status?.Error))
                                 {
                                     __builder5.OpenComponent<global::MudBlazor.MudAlert>(106);
-                                    __builder5.AddComponentParameter(107, "Severity", (object)(global::MudBlazor.Severity.Error));
-                                    __builder5.AddComponentParameter(108, "Dense", (object)(true));
-                                    __builder5.AddComponentParameter(109, "Class", (object)("mb-2"));
+                                    __builder5.AddComponentParameter(107, "Severity", global::MudBlazor.Severity.Error);
+                                    __builder5.AddComponentParameter(108, "Dense", true);
+                                    __builder5.AddComponentParameter(109, "Class", "mb-2");
                                     __builder5.AddAttribute(110, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.AddContent(111, _status.Error);
                                     }
@@ -236,8 +236,8 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.CloseComponent();
                                 }
                                 __builder5.OpenComponent<global::MudBlazor.MudStack>(112);
-                                __builder5.AddComponentParameter(113, "Row", (object)(true));
-                                __builder5.AddComponentParameter(114, "Spacing", (object)(2));
+                                __builder5.AddComponentParameter(113, "Row", true);
+                                __builder5.AddComponentParameter(114, "Spacing", 2);
                                 __builder5.AddAttribute(115, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                     // The button set follows the same precedence as the status
                                     // label above: ready, then pending code, then neither. That
@@ -245,10 +245,10 @@ namespace SendMessageManagerFrontend.Pages
                                     if (_status?.Ready == true)
                                     {
                                         __builder6.OpenComponent<global::MudBlazor.MudButton>(116);
-                                        __builder6.AddComponentParameter(117, "Variant", (object)(global::MudBlazor.Variant.Filled));
-                                        __builder6.AddComponentParameter(118, "Color", (object)(global::MudBlazor.Color.Error));
-                                        __builder6.AddComponentParameter(119, "StartIcon", (object)("<path d=\"M0 0h24v24H0V0z\" fill=\"none\"/><path d=\"M17 7h-4v1.9h4c1.71 0 3.1 1.39 3.1 3.1 0 1.43-.98 2.63-2.31 2.98l1.46 1.46C20.88 15.61 22 13.95 22 12c0-2.76-2.24-5-5-5zm-1 4h-2.19l2 2H16zM2 4.27l3.11 3.11C3.29 8.12 2 9.91 2 12c0 2.76 2.24 5 5 5h4v-1.9H7c-1.71 0-3.1-1.39-3.1-3.1 0-1.59 1.21-2.9 2.76-3.07L8.73 11H8v2h2.73L13 15.27V17h1.73l4.01 4L20 19.74 3.27 3 2 4.27z\"/><path d=\"M0 24V0\" fill=\"none\"/>"));
-                                        __builder6.AddComponentParameter(120, "OnClick", (object)(global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, DisconnectAsync)));
+                                        __builder6.AddComponentParameter(117, "Variant", global::MudBlazor.Variant.Filled);
+                                        __builder6.AddComponentParameter(118, "Color", global::MudBlazor.Color.Error);
+                                        __builder6.AddComponentParameter(119, "StartIcon", "<path d=\"M0 0h24v24H0V0z\" fill=\"none\"/><path d=\"M17 7h-4v1.9h4c1.71 0 3.1 1.39 3.1 3.1 0 1.43-.98 2.63-2.31 2.98l1.46 1.46C20.88 15.61 22 13.95 22 12c0-2.76-2.24-5-5-5zm-1 4h-2.19l2 2H16zM2 4.27l3.11 3.11C3.29 8.12 2 9.91 2 12c0 2.76 2.24 5 5 5h4v-1.9H7c-1.71 0-3.1-1.39-3.1-3.1 0-1.59 1.21-2.9 2.76-3.07L8.73 11H8v2h2.73L13 15.27V17h1.73l4.01 4L20 19.74 3.27 3 2 4.27z\"/><path d=\"M0 24V0\" fill=\"none\"/>");
+                                        __builder6.AddComponentParameter(120, "OnClick", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, DisconnectAsync));
                                         __builder6.AddAttribute(121, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.AddContent(122, L["Disconnect"]);
                                         }
@@ -256,10 +256,10 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.CloseComponent();
                                         __builder6.AddMarkupContent(123, "\n                            ");
                                         __builder6.OpenComponent<global::MudBlazor.MudButton>(124);
-                                        __builder6.AddComponentParameter(125, "Variant", (object)(global::MudBlazor.Variant.Outlined));
-                                        __builder6.AddComponentParameter(126, "Color", (object)(global::MudBlazor.Color.Secondary));
-                                        __builder6.AddComponentParameter(127, "StartIcon", (object)("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M17.65 6.35C16.2 4.9 14.21 4 12 4c-4.42 0-7.99 3.58-7.99 8s3.57 8 7.99 8c3.73 0 6.84-2.55 7.73-6h-2.08c-.82 2.33-3.04 4-5.65 4-3.31 0-6-2.69-6-6s2.69-6 6-6c1.66 0 3.14.69 4.22 1.78L13 11h7V4l-2.35 2.35z\"/>"));
-                                        __builder6.AddComponentParameter(128, "OnClick", (object)(global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, RefreshStatusAsync)));
+                                        __builder6.AddComponentParameter(125, "Variant", global::MudBlazor.Variant.Outlined);
+                                        __builder6.AddComponentParameter(126, "Color", global::MudBlazor.Color.Secondary);
+                                        __builder6.AddComponentParameter(127, "StartIcon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M17.65 6.35C16.2 4.9 14.21 4 12 4c-4.42 0-7.99 3.58-7.99 8s3.57 8 7.99 8c3.73 0 6.84-2.55 7.73-6h-2.08c-.82 2.33-3.04 4-5.65 4-3.31 0-6-2.69-6-6s2.69-6 6-6c1.66 0 3.14.69 4.22 1.78L13 11h7V4l-2.35 2.35z\"/>");
+                                        __builder6.AddComponentParameter(128, "OnClick", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, RefreshStatusAsync));
                                         __builder6.AddAttribute(129, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.AddContent(130, L["Refresh"]);
                                         }
@@ -269,11 +269,11 @@ namespace SendMessageManagerFrontend.Pages
                                     else if (_status?.QrCode != null || _status?.QrCodeImage != null)
                                     {
                                         __builder6.OpenComponent<global::MudBlazor.MudButton>(131);
-                                        __builder6.AddComponentParameter(132, "Variant", (object)(global::MudBlazor.Variant.Outlined));
-                                        __builder6.AddComponentParameter(133, "Color", (object)(global::MudBlazor.Color.Error));
+                                        __builder6.AddComponentParameter(132, "Variant", global::MudBlazor.Variant.Outlined);
+                                        __builder6.AddComponentParameter(133, "Color", global::MudBlazor.Color.Error);
                                         // Cancel skips the confirmation dialog that Disconnect
                                         // shows, and goes straight to ExecuteDisconnectAsync.
-                                        __builder6.AddComponentParameter(134, "OnClick", (object)(global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, CancelPendingConnectionAsync)));
+                                        __builder6.AddComponentParameter(134, "OnClick", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, CancelPendingConnectionAsync));
                                         __builder6.AddAttribute(135, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.AddContent(136, L["Cancel"]);
                                         }
@@ -281,10 +281,10 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.CloseComponent();
                                         __builder6.AddMarkupContent(137, "\n                            ");
                                         __builder6.OpenComponent<global::MudBlazor.MudButton>(138);
-                                        __builder6.AddComponentParameter(139, "Variant", (object)(global::MudBlazor.Variant.Filled));
-                                        __builder6.AddComponentParameter(140, "Color", (object)(global::MudBlazor.Color.Warning));
-                                        __builder6.AddComponentParameter(141, "StartIcon", (object)("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M17.65 6.35C16.2 4.9 14.21 4 12 4c-4.42 0-7.99 3.58-7.99 8s3.57 8 7.99 8c3.73 0 6.84-2.55 7.73-6h-2.08c-.82 2.33-3.04 4-5.65 4-3.31 0-6-2.69-6-6s2.69-6 6-6c1.66 0 3.14.69 4.22 1.78L13 11h7V4l-2.35 2.35z\"/>"));
-                                        __builder6.AddComponentParameter(142, "OnClick", (object)(global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, ReconnectAsync)));
+                                        __builder6.AddComponentParameter(139, "Variant", global::MudBlazor.Variant.Filled);
+                                        __builder6.AddComponentParameter(140, "Color", global::MudBlazor.Color.Warning);
+                                        __builder6.AddComponentParameter(141, "StartIcon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M17.65 6.35C16.2 4.9 14.21 4 12 4c-4.42 0-7.99 3.58-7.99 8s3.57 8 7.99 8c3.73 0 6.84-2.55 7.73-6h-2.08c-.82 2.33-3.04 4-5.65 4-3.31 0-6-2.69-6-6s2.69-6 6-6c1.66 0 3.14.69 4.22 1.78L13 11h7V4l-2.35 2.35z\"/>");
+                                        __builder6.AddComponentParameter(142, "OnClick", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, ReconnectAsync));
                                         __builder6.AddAttribute(143, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.AddContent(144, L["NewQRCode"]);
                                         }
@@ -294,10 +294,10 @@ namespace SendMessageManagerFrontend.Pages
                                     else
                                     {
                                         __builder6.OpenComponent<global::MudBlazor.MudButton>(145);
-                                        __builder6.AddComponentParameter(146, "Variant", (object)(global::MudBlazor.Variant.Filled));
-                                        __builder6.AddComponentParameter(147, "Color", (object)(global::MudBlazor.Color.Primary));
-                                        __builder6.AddComponentParameter(148, "StartIcon", (object)("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M3.9 12c0-1.71 1.39-3.1 3.1-3.1h4V7H7c-2.76 0-5 2.24-5 5s2.24 5 5 5h4v-1.9H7c-1.71 0-3.1-1.39-3.1-3.1zM8 13h8v-2H8v2zm9-6h-4v1.9h4c1.71 0 3.1 1.39 3.1 3.1s-1.39 3.1-3.1 3.1h-4V17h4c2.76 0 5-2.24 5-5s-2.24-5-5-5z\"/>"));
-                                        __builder6.AddComponentParameter(149, "OnClick", (object)(global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, ConnectAsync)));
+                                        __builder6.AddComponentParameter(146, "Variant", global::MudBlazor.Variant.Filled);
+                                        __builder6.AddComponentParameter(147, "Color", global::MudBlazor.Color.Primary);
+                                        __builder6.AddComponentParameter(148, "StartIcon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M3.9 12c0-1.71 1.39-3.1 3.1-3.1h4V7H7c-2.76 0-5 2.24-5 5s2.24 5 5 5h4v-1.9H7c-1.71 0-3.1-1.39-3.1-3.1zM8 13h8v-2H8v2zm9-6h-4v1.9h4c1.71 0 3.1 1.39 3.1 3.1s-1.39 3.1-3.1 3.1h-4V17h4c2.76 0 5-2.24 5-5s-2.24-5-5-5z\"/>");
+                                        __builder6.AddComponentParameter(149, "OnClick", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, ConnectAsync));
                                         __builder6.AddAttribute(150, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.AddContent(151, L["ConnectWhatsApp"]);
                                         }
@@ -310,9 +310,9 @@ namespace SendMessageManagerFrontend.Pages
                                 if (_status?.Ready == true)
                                 {
                                     __builder5.OpenComponent<global::MudBlazor.MudAlert>(152);
-                                    __builder5.AddComponentParameter(153, "Severity", (object)(global::MudBlazor.Severity.Success));
-                                    __builder5.AddComponentParameter(154, "Dense", (object)(true));
-                                    __builder5.AddComponentParameter(155, "Icon", (object)("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M9 16.17L4.83 12l-1.42 1.41L9 19 21 7l-1.41-1.41z\"/>"));
+                                    __builder5.AddComponentParameter(153, "Severity", global::MudBlazor.Severity.Success);
+                                    __builder5.AddComponentParameter(154, "Dense", true);
+                                    __builder5.AddComponentParameter(155, "Icon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M9 16.17L4.83 12l-1.42 1.41L9 19 21 7l-1.41-1.41z\"/>");
                                     __builder5.AddAttribute(156, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.AddContent(157, L["WhatsAppReadyMessage"]);
                                     }
@@ -322,8 +322,8 @@ namespace SendMessageManagerFrontend.Pages
                                 else if (_status?.QrCode != null || _status?.QrCodeImage != null)
                                 {
                                     __builder5.OpenComponent<global::MudBlazor.MudAlert>(158);
-                                    __builder5.AddComponentParameter(159, "Severity", (object)(global::MudBlazor.Severity.Info));
-                                    __builder5.AddComponentParameter(160, "Dense", (object)(true));
+                                    __builder5.AddComponentParameter(159, "Severity", global::MudBlazor.Severity.Info);
+                                    __builder5.AddComponentParameter(160, "Dense", true);
                                     __builder5.AddAttribute(161, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.OpenComponent<global::MudBlazor.MudText>(162);
                                         __builder6.AddAttribute(163, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
@@ -333,7 +333,7 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.CloseComponent();
                                         __builder6.AddMarkupContent(165, "\n                            ");
                                         __builder6.OpenComponent<global::MudBlazor.MudList<string>>(166);
-                                        __builder6.AddComponentParameter(167, "Dense", (object)(true));
+                                        __builder6.AddComponentParameter(167, "Dense", true);
                                         __builder6.AddAttribute(168, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             global::__Blazor.SendMessageManagerFrontend.Pages.WhatsApp.TypeInference.CreateMudListItem_0<string>(__builder7, 169, 170, (__builder8) => {
                                                 __builder8.AddContent(171, L["Step1"]);
@@ -372,8 +372,8 @@ namespace SendMessageManagerFrontend.Pages
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(184, "\n        \n        ");
                     __builder2.OpenComponent<global::MudBlazor.MudItem>(185);
-                    __builder2.AddComponentParameter(186, "xs", (object)(12));
-                    __builder2.AddComponentParameter(187, "md", (object)(6));
+                    __builder2.AddComponentParameter(186, "xs", 12);
+                    __builder2.AddComponentParameter(187, "md", 6);
                     __builder2.AddAttribute(188, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                         // The QR panel appears only while not ready. Reading _status.Ready without
                         // "?." is fine here, because a non-null code on either property implies
@@ -381,12 +381,12 @@ namespace SendMessageManagerFrontend.Pages
                         if ((_status?.QrCode != null || _status?.QrCodeImage != null) && _status.Ready != true)
                         {
                             __builder3.OpenComponent<global::MudBlazor.MudPaper>(189);
-                            __builder3.AddComponentParameter(190, "Class", (object)("pa-4 text-center"));
-                            __builder3.AddComponentParameter(191, "Elevation", (object)(4));
+                            __builder3.AddComponentParameter(190, "Class", "pa-4 text-center");
+                            __builder3.AddComponentParameter(191, "Elevation", 4);
                             __builder3.AddAttribute(192, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
                                 __builder4.OpenComponent<global::MudBlazor.MudText>(193);
-                                __builder4.AddComponentParameter(194, "Typo", (object)(global::MudBlazor.Typo.h6));
-                                __builder4.AddComponentParameter(195, "Class", (object)("mb-3"));
+                                __builder4.AddComponentParameter(194, "Typo", global::MudBlazor.Typo.h6);
+                                __builder4.AddComponentParameter(195, "Class", "mb-3");
                                 __builder4.AddAttribute(196, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                     __builder5.AddContent(197, L["QRCode"]);
                                 }
@@ -394,8 +394,8 @@ namespace SendMessageManagerFrontend.Pages
                                 __builder4.CloseComponent();
                                 __builder4.AddMarkupContent(198, "\n                    ");
                                 __builder4.OpenComponent<global::MudBlazor.MudPaper>(199);
-                                __builder4.AddComponentParameter(200, "Class", (object)("pa-4 d-inline-block"));
-                                __builder4.AddComponentParameter(201, "Elevation", (object)(0));
+                                __builder4.AddComponentParameter(200, "Class", "pa-4 d-inline-block");
+                                __builder4.AddComponentParameter(201, "Elevation", 0);
                                 __builder4.AddAttribute(202, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                     // The image is preferred over the raw code. When only the raw
                                     // code is present, a waiting notice is shown instead of a
@@ -416,8 +416,8 @@ namespace SendMessageManagerFrontend.Pages
                                     else if (!string.IsNullOrEmpty(_status?.QrCode))
                                     {
                                         __builder5.OpenComponent<global::MudBlazor.MudAlert>(207);
-                                        __builder5.AddComponentParameter(208, "Severity", (object)(global::MudBlazor.Severity.Warning));
-                                        __builder5.AddComponentParameter(209, "Dense", (object)(true));
+                                        __builder5.AddComponentParameter(208, "Severity", global::MudBlazor.Severity.Warning);
+                                        __builder5.AddComponentParameter(209, "Dense", true);
                                         __builder5.AddAttribute(210, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                             __builder6.AddContent(211, L["WaitingForQRCodeImage"]);
                                         }
@@ -429,13 +429,13 @@ namespace SendMessageManagerFrontend.Pages
                                 __builder4.CloseComponent();
                                 __builder4.AddMarkupContent(212, "\n                    ");
                                 __builder4.OpenComponent<global::MudBlazor.MudText>(213);
-                                __builder4.AddComponentParameter(214, "Typo", (object)(global::MudBlazor.Typo.body2));
-                                __builder4.AddComponentParameter(215, "Class", (object)("mt-2 d-block"));
+                                __builder4.AddComponentParameter(214, "Typo", global::MudBlazor.Typo.body2);
+                                __builder4.AddComponentParameter(215, "Class", "mt-2 d-block");
                                 __builder4.AddAttribute(216, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                     __builder5.OpenComponent<global::MudBlazor.MudProgressCircular>(217);
-                                    __builder5.AddComponentParameter(218, "Size", (object)(global::MudBlazor.Size.Small));
-                                    __builder5.AddComponentParameter(219, "Indeterminate", (object)(true));
-                                    __builder5.AddComponentParameter(220, "Class", (object)("mr-1"));
+                                    __builder5.AddComponentParameter(218, "Size", global::MudBlazor.Size.Small);
+                                    __builder5.AddComponentParameter(219, "Indeterminate", true);
+                                    __builder5.AddComponentParameter(220, "Class", "mr-1");
                                     __builder5.CloseComponent();
                                     __builder5.AddMarkupContent(221, "\n                        ");
                                     __builder5.AddContent(222, L["AutoRefreshingQR"]);
@@ -449,12 +449,12 @@ namespace SendMessageManagerFrontend.Pages
                         else if (_status?.Ready == true)
                         {
                             __builder3.OpenComponent<global::MudBlazor.MudPaper>(223);
-                            __builder3.AddComponentParameter(224, "Class", (object)("pa-4"));
-                            __builder3.AddComponentParameter(225, "Elevation", (object)(2));
+                            __builder3.AddComponentParameter(224, "Class", "pa-4");
+                            __builder3.AddComponentParameter(225, "Elevation", 2);
                             __builder3.AddAttribute(226, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
                                 __builder4.OpenComponent<global::MudBlazor.MudText>(227);
-                                __builder4.AddComponentParameter(228, "Typo", (object)(global::MudBlazor.Typo.h6));
-                                __builder4.AddComponentParameter(229, "Class", (object)("mb-3"));
+                                __builder4.AddComponentParameter(228, "Typo", global::MudBlazor.Typo.h6);
+                                __builder4.AddComponentParameter(229, "Class", "mb-3");
                                 __builder4.AddAttribute(230, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                     __builder5.AddContent(231, L["AvailableActions"]);
                                 }
@@ -462,14 +462,14 @@ namespace SendMessageManagerFrontend.Pages
                                 __builder4.CloseComponent();
                                 __builder4.AddMarkupContent(232, "\n                    \n                    ");
                                 __builder4.OpenComponent<global::MudBlazor.MudStack>(233);
-                                __builder4.AddComponentParameter(234, "Spacing", (object)(2));
+                                __builder4.AddComponentParameter(234, "Spacing", 2);
                                 __builder4.AddAttribute(235, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                     __builder5.OpenComponent<global::MudBlazor.MudButton>(236);
-                                    __builder5.AddComponentParameter(237, "FullWidth", (object)(true));
-                                    __builder5.AddComponentParameter(238, "Variant", (object)(global::MudBlazor.Variant.Outlined));
-                                    __builder5.AddComponentParameter(239, "Color", (object)(global::MudBlazor.Color.Primary));
-                                    __builder5.AddComponentParameter(240, "StartIcon", (object)("<g><rect fill=\"none\" height=\"24\" width=\"24\"/></g><g><g><g><path d=\"M17.5,4.5c-1.95,0-4.05,0.4-5.5,1.5c-1.45-1.1-3.55-1.5-5.5-1.5S2.45,4.9,1,6v14.65c0,0.65,0.73,0.45,0.75,0.45 C3.1,20.45,5.05,20,6.5,20c1.95,0,4.05,0.4,5.5,1.5c1.35-0.85,3.8-1.5,5.5-1.5c1.65,0,3.35,0.3,4.75,1.05 C22.66,21.26,23,20.86,23,20.6V6C21.51,4.88,19.37,4.5,17.5,4.5z M21,18.5c-1.1-0.35-2.3-0.5-3.5-0.5c-1.7,0-4.15,0.65-5.5,1.5V8 c1.35-0.85,3.8-1.5,5.5-1.5c1.2,0,2.4,0.15,3.5,0.5V18.5z\"/></g></g></g>"));
-                                    __builder5.AddComponentParameter(241, "Href", (object)("/contacts"));
+                                    __builder5.AddComponentParameter(237, "FullWidth", true);
+                                    __builder5.AddComponentParameter(238, "Variant", global::MudBlazor.Variant.Outlined);
+                                    __builder5.AddComponentParameter(239, "Color", global::MudBlazor.Color.Primary);
+                                    __builder5.AddComponentParameter(240, "StartIcon", "<g><rect fill=\"none\" height=\"24\" width=\"24\"/></g><g><g><g><path d=\"M17.5,4.5c-1.95,0-4.05,0.4-5.5,1.5c-1.45-1.1-3.55-1.5-5.5-1.5S2.45,4.9,1,6v14.65c0,0.65,0.73,0.45,0.75,0.45 C3.1,20.45,5.05,20,6.5,20c1.95,0,4.05,0.4,5.5,1.5c1.35-0.85,3.8-1.5,5.5-1.5c1.65,0,3.35,0.3,4.75,1.05 C22.66,21.26,23,20.86,23,20.6V6C21.51,4.88,19.37,4.5,17.5,4.5z M21,18.5c-1.1-0.35-2.3-0.5-3.5-0.5c-1.7,0-4.15,0.65-5.5,1.5V8 c1.35-0.85,3.8-1.5,5.5-1.5c1.2,0,2.4,0.15,3.5,0.5V18.5z\"/></g></g></g>");
+                                    __builder5.AddComponentParameter(241, "Href", "/contacts");
                                     __builder5.AddAttribute(242, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.AddContent(243, L["ImportWhatsAppContacts"]);
                                     }
@@ -477,11 +477,11 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.CloseComponent();
                                     __builder5.AddMarkupContent(244, "\n                        \n                        ");
                                     __builder5.OpenComponent<global::MudBlazor.MudButton>(245);
-                                    __builder5.AddComponentParameter(246, "FullWidth", (object)(true));
-                                    __builder5.AddComponentParameter(247, "Variant", (object)(global::MudBlazor.Variant.Outlined));
-                                    __builder5.AddComponentParameter(248, "Color", (object)(global::MudBlazor.Color.Secondary));
-                                    __builder5.AddComponentParameter(249, "StartIcon", (object)("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M2.01 21L23 12 2.01 3 2 10l15 2-15 2z\"/>"));
-                                    __builder5.AddComponentParameter(250, "Href", (object)("/schedules"));
+                                    __builder5.AddComponentParameter(246, "FullWidth", true);
+                                    __builder5.AddComponentParameter(247, "Variant", global::MudBlazor.Variant.Outlined);
+                                    __builder5.AddComponentParameter(248, "Color", global::MudBlazor.Color.Secondary);
+                                    __builder5.AddComponentParameter(249, "StartIcon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M2.01 21L23 12 2.01 3 2 10l15 2-15 2z\"/>");
+                                    __builder5.AddComponentParameter(250, "Href", "/schedules");
                                     __builder5.AddAttribute(251, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.AddContent(252, L["CreateSchedule"]);
                                     }
@@ -489,11 +489,11 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.CloseComponent();
                                     __builder5.AddMarkupContent(253, "\n                        \n                        ");
                                     __builder5.OpenComponent<global::MudBlazor.MudButton>(254);
-                                    __builder5.AddComponentParameter(255, "FullWidth", (object)(true));
-                                    __builder5.AddComponentParameter(256, "Variant", (object)(global::MudBlazor.Variant.Outlined));
-                                    __builder5.AddComponentParameter(257, "Color", (object)(global::MudBlazor.Color.Tertiary));
-                                    __builder5.AddComponentParameter(258, "StartIcon", (object)("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M20 2H4c-1.1 0-1.99.9-1.99 2L2 22l4-4h14c1.1 0 2-.9 2-2V4c0-1.1-.9-2-2-2zm-2 12H6v-2h12v2zm0-3H6V9h12v2zm0-3H6V6h12v2z\"/>"));
-                                    __builder5.AddComponentParameter(259, "Href", (object)("/messages"));
+                                    __builder5.AddComponentParameter(255, "FullWidth", true);
+                                    __builder5.AddComponentParameter(256, "Variant", global::MudBlazor.Variant.Outlined);
+                                    __builder5.AddComponentParameter(257, "Color", global::MudBlazor.Color.Tertiary);
+                                    __builder5.AddComponentParameter(258, "StartIcon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M20 2H4c-1.1 0-1.99.9-1.99 2L2 22l4-4h14c1.1 0 2-.9 2-2V4c0-1.1-.9-2-2-2zm-2 12H6v-2h12v2zm0-3H6V9h12v2zm0-3H6V6h12v2z\"/>");
+                                    __builder5.AddComponentParameter(259, "Href", "/messages");
                                     __builder5.AddAttribute(260, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.AddContent(261, L["ViewHistory"]);
                                     }
@@ -509,12 +509,12 @@ namespace SendMessageManagerFrontend.Pages
                         else
                         {
                             __builder3.OpenComponent<global::MudBlazor.MudPaper>(262);
-                            __builder3.AddComponentParameter(263, "Class", (object)("pa-4"));
-                            __builder3.AddComponentParameter(264, "Elevation", (object)(2));
+                            __builder3.AddComponentParameter(263, "Class", "pa-4");
+                            __builder3.AddComponentParameter(264, "Elevation", 2);
                             __builder3.AddAttribute(265, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
                                 __builder4.OpenComponent<global::MudBlazor.MudText>(266);
-                                __builder4.AddComponentParameter(267, "Typo", (object)(global::MudBlazor.Typo.h6));
-                                __builder4.AddComponentParameter(268, "Class", (object)("mb-3"));
+                                __builder4.AddComponentParameter(267, "Typo", global::MudBlazor.Typo.h6);
+                                __builder4.AddComponentParameter(268, "Class", "mb-3");
                                 __builder4.AddAttribute(269, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                     __builder5.AddContent(270, L["HowToConnect"]);
                                 }
@@ -522,11 +522,11 @@ namespace SendMessageManagerFrontend.Pages
                                 __builder4.CloseComponent();
                                 __builder4.AddMarkupContent(271, "\n                    \n                    ");
                                 __builder4.OpenComponent<global::MudBlazor.MudStack>(272);
-                                __builder4.AddComponentParameter(273, "Spacing", (object)(3));
+                                __builder4.AddComponentParameter(273, "Spacing", 3);
                                 __builder4.AddAttribute(274, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                     __builder5.OpenComponent<global::MudBlazor.MudStack>(275);
-                                    __builder5.AddComponentParameter(276, "Row", (object)(true));
-                                    __builder5.AddComponentParameter(277, "Spacing", (object)(2));
+                                    __builder5.AddComponentParameter(276, "Row", true);
+                                    __builder5.AddComponentParameter(277, "Spacing", 2);
                                     __builder5.AddComponentParameter(278, "AlignItems", global::MudBlazor.AlignItems.Center);
                                     __builder5.AddAttribute(279, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.OpenComponent<global::MudBlazor.MudAvatar>(280);
@@ -534,8 +534,8 @@ namespace SendMessageManagerFrontend.Pages
                                         // 0, 1 or 3. With 0, avatar 1 is Primary and the rest
                                         // Default. With 1, avatar 1 is Success, 2 is Primary and 3
                                         // is Default. With 3, all three are Success.
-                                        __builder6.AddComponentParameter(281, "Color", (object)(_activeStep > 0 ? Color.Success : Color.Primary));
-                                        __builder6.AddComponentParameter(282, "Size", (object)(global::MudBlazor.Size.Medium));
+                                        __builder6.AddComponentParameter(281, "Color", _activeStep > 0 ? Color.Success : Color.Primary);
+                                        __builder6.AddComponentParameter(282, "Size", global::MudBlazor.Size.Medium);
                                         __builder6.AddAttribute(283, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.AddContent(284, "1");
                                         }
@@ -553,7 +553,7 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.CloseComponent();
                                         __builder6.AddMarkupContent(291, "\n                                ");
                                         __builder6.OpenComponent<global::MudBlazor.MudText>(292);
-                                        __builder6.AddComponentParameter(293, "Typo", (object)(global::MudBlazor.Typo.body2));
+                                        __builder6.AddComponentParameter(293, "Typo", global::MudBlazor.Typo.body2);
                                         __builder6.AddAttribute(294, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.AddContent(295, L["HowToStep1Desc"]);
                                         }
@@ -565,17 +565,17 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.CloseComponent();
                                     __builder5.AddMarkupContent(296, "\n                        ");
                                     __builder5.OpenComponent<global::MudBlazor.MudStack>(297);
-                                    __builder5.AddComponentParameter(298, "Row", (object)(true));
-                                    __builder5.AddComponentParameter(299, "Spacing", (object)(2));
+                                    __builder5.AddComponentParameter(298, "Row", true);
+                                    __builder5.AddComponentParameter(299, "Spacing", 2);
                                     __builder5.AddComponentParameter(300, "AlignItems", global::MudBlazor.AlignItems.Center);
                                     __builder5.AddAttribute(301, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.OpenComponent<global::MudBlazor.MudAvatar>(302);
                                         // Avatar 2 is Success only when _activeStep is above 1; it
                                         // is highlighted as the current step when _activeStep is
                                         // exactly 1.
-                                        __builder6.AddComponentParameter(303, "Color", (object)(_activeStep > 1 ? Color.Success :
-                                              _activeStep == 1 ? Color.Primary : Color.Default));
-                                        __builder6.AddComponentParameter(304, "Size", (object)(global::MudBlazor.Size.Medium));
+                                        __builder6.AddComponentParameter(303, "Color", _activeStep > 1 ? Color.Success :
+                                              _activeStep == 1 ? Color.Primary : Color.Default);
+                                        __builder6.AddComponentParameter(304, "Size", global::MudBlazor.Size.Medium);
                                         __builder6.AddAttribute(305, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.AddContent(306, "2");
                                         }
@@ -593,7 +593,7 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.CloseComponent();
                                         __builder6.AddMarkupContent(313, "\n                                ");
                                         __builder6.OpenComponent<global::MudBlazor.MudText>(314);
-                                        __builder6.AddComponentParameter(315, "Typo", (object)(global::MudBlazor.Typo.body2));
+                                        __builder6.AddComponentParameter(315, "Typo", global::MudBlazor.Typo.body2);
                                         __builder6.AddAttribute(316, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.AddContent(317, L["HowToStep2Desc"]);
                                         }
@@ -605,17 +605,17 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.CloseComponent();
                                     __builder5.AddMarkupContent(318, "\n                        ");
                                     __builder5.OpenComponent<global::MudBlazor.MudStack>(319);
-                                    __builder5.AddComponentParameter(320, "Row", (object)(true));
-                                    __builder5.AddComponentParameter(321, "Spacing", (object)(2));
+                                    __builder5.AddComponentParameter(320, "Row", true);
+                                    __builder5.AddComponentParameter(321, "Spacing", 2);
                                     __builder5.AddComponentParameter(322, "AlignItems", global::MudBlazor.AlignItems.Center);
                                     __builder5.AddAttribute(323, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.OpenComponent<global::MudBlazor.MudAvatar>(324);
                                         // Avatar 3 is Primary only when _activeStep equals 2.
                                         // UpdateStep never sets 2, so this avatar goes straight
                                         // from Default to Success.
-                                        __builder6.AddComponentParameter(325, "Color", (object)(_activeStep > 2 ? Color.Success :
-                                              _activeStep == 2 ? Color.Primary : Color.Default));
-                                        __builder6.AddComponentParameter(326, "Size", (object)(global::MudBlazor.Size.Medium));
+                                        __builder6.AddComponentParameter(325, "Color", _activeStep > 2 ? Color.Success :
+                                              _activeStep == 2 ? Color.Primary : Color.Default);
+                                        __builder6.AddComponentParameter(326, "Size", global::MudBlazor.Size.Medium);
                                         __builder6.AddAttribute(327, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.AddContent(328, "3");
                                         }
@@ -633,7 +633,7 @@ namespace SendMessageManagerFrontend.Pages
                                         __builder6.CloseComponent();
                                         __builder6.AddMarkupContent(335, "\n                                ");
                                         __builder6.OpenComponent<global::MudBlazor.MudText>(336);
-                                        __builder6.AddComponentParameter(337, "Typo", (object)(global::MudBlazor.Typo.body2));
+                                        __builder6.AddComponentParameter(337, "Typo", global::MudBlazor.Typo.body2);
                                         __builder6.AddAttribute(338, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                             __builder7.AddContent(339, L["HowToStep3Desc"]);
                                         }
@@ -648,9 +648,9 @@ namespace SendMessageManagerFrontend.Pages
                                 __builder4.CloseComponent();
                                 __builder4.AddMarkupContent(340, "\n                    \n                    ");
                                 __builder4.OpenComponent<global::MudBlazor.MudAlert>(341);
-                                __builder4.AddComponentParameter(342, "Severity", (object)(global::MudBlazor.Severity.Warning));
-                                __builder4.AddComponentParameter(343, "Dense", (object)(true));
-                                __builder4.AddComponentParameter(344, "Class", (object)("mt-3"));
+                                __builder4.AddComponentParameter(342, "Severity", global::MudBlazor.Severity.Warning);
+                                __builder4.AddComponentParameter(343, "Dense", true);
+                                __builder4.AddComponentParameter(344, "Class", "mt-3");
                                 __builder4.AddAttribute(345, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                     __builder5.OpenComponent<global::MudBlazor.MudText>(346);
                                     __builder5.AddAttribute(347, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
@@ -662,7 +662,7 @@ namespace SendMessageManagerFrontend.Pages
                                     __builder5.CloseComponent();
                                     __builder5.AddMarkupContent(350, "\n                        ");
                                     __builder5.OpenComponent<global::MudBlazor.MudText>(351);
-                                    __builder5.AddComponentParameter(352, "Typo", (object)(global::MudBlazor.Typo.body2));
+                                    __builder5.AddComponentParameter(352, "Typo", global::MudBlazor.Typo.body2);
                                     __builder5.AddAttribute(353, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder6) => {
                                         __builder6.AddContent(354, L["ImportantWarning"]);
                                     }
@@ -682,25 +682,25 @@ namespace SendMessageManagerFrontend.Pages
                 ));
                 __builder.CloseComponent();
                 __builder.OpenComponent<global::MudBlazor.MudDivider>(355);
-                __builder.AddComponentParameter(356, "Class", (object)("my-6"));
+                __builder.AddComponentParameter(356, "Class", "my-6");
                 __builder.CloseComponent();
                 __builder.OpenComponent<global::MudBlazor.MudText>(357);
-                __builder.AddComponentParameter(358, "Typo", (object)(global::MudBlazor.Typo.h5));
+                __builder.AddComponentParameter(358, "Typo", global::MudBlazor.Typo.h5);
                 __builder.AddAttribute(359, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     __builder2.AddContent(360, L["Information"]);
                 }
                 ));
                 __builder.CloseComponent();
                 __builder.OpenComponent<global::MudBlazor.MudGrid>(361);
-                __builder.AddComponentParameter(362, "Class", (object)("mt-2"));
+                __builder.AddComponentParameter(362, "Class", "mt-2");
                 __builder.AddAttribute(363, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     __builder2.OpenComponent<global::MudBlazor.MudItem>(364);
-                    __builder2.AddComponentParameter(365, "xs", (object)(12));
-                    __builder2.AddComponentParameter(366, "md", (object)(4));
+                    __builder2.AddComponentParameter(365, "xs", 12);
+                    __builder2.AddComponentParameter(366, "md", 4);
                     __builder2.AddAttribute(367, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                         __builder3.OpenComponent<global::MudBlazor.MudAlert>(368);
-                        __builder3.AddComponentParameter(369, "Severity", (object)(global::MudBlazor.Severity.Info));
-                        __builder3.AddComponentParameter(370, "Dense", (object)(true));
+                        __builder3.AddComponentParameter(369, "Severity", global::MudBlazor.Severity.Info);
+                        __builder3.AddComponentParameter(370, "Dense", true);
                         __builder3.AddAttribute(371, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
                             __builder4.OpenComponent<global::MudBlazor.MudText>(372);
                             __builder4.AddAttribute(373, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
@@ -712,7 +712,7 @@ namespace SendMessageManagerFrontend.Pages
                             __builder4.CloseComponent();
                             __builder4.AddMarkupContent(376, "\n                ");
                             __builder4.OpenComponent<global::MudBlazor.MudText>(377);
-                            __builder4.AddComponentParameter(378, "Typo", (object)(global::MudBlazor.Typo.body2));
+                            __builder4.AddComponentParameter(378, "Typo", global::MudBlazor.Typo.body2);
                             __builder4.AddAttribute(379, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                 __builder5.AddContent(380, L["PersistentSessionDesc"]);
                             }
@@ -726,12 +726,12 @@ namespace SendMessageManagerFrontend.Pages
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(381, "\n        \n        ");
                     __builder2.OpenComponent<global::MudBlazor.MudItem>(382);
-                    __builder2.AddComponentParameter(383, "xs", (object)(12));
-                    __builder2.AddComponentParameter(384, "md", (object)(4));
+                    __builder2.AddComponentParameter(383, "xs", 12);
+                    __builder2.AddComponentParameter(384, "md", 4);
                     __builder2.AddAttribute(385, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                         __builder3.OpenComponent<global::MudBlazor.MudAlert>(386);
-                        __builder3.AddComponentParameter(387, "Severity", (object)(global::MudBlazor.Severity.Info));
-                        __builder3.AddComponentParameter(388, "Dense", (object)(true));
+                        __builder3.AddComponentParameter(387, "Severity", global::MudBlazor.Severity.Info);
+                        __builder3.AddComponentParameter(388, "Dense", true);
                         __builder3.AddAttribute(389, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
                             __builder4.OpenComponent<global::MudBlazor.MudText>(390);
                             __builder4.AddAttribute(391, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
@@ -743,7 +743,7 @@ namespace SendMessageManagerFrontend.Pages
                             __builder4.CloseComponent();
                             __builder4.AddMarkupContent(394, "\n                ");
                             __builder4.OpenComponent<global::MudBlazor.MudText>(395);
-                            __builder4.AddComponentParameter(396, "Typo", (object)(global::MudBlazor.Typo.body2));
+                            __builder4.AddComponentParameter(396, "Typo", global::MudBlazor.Typo.body2);
                             __builder4.AddAttribute(397, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                 __builder5.AddContent(398, L["MessageLimitDesc"]);
                             }
@@ -757,12 +757,12 @@ namespace SendMessageManagerFrontend.Pages
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(399, "\n        \n        ");
                     __builder2.OpenComponent<global::MudBlazor.MudItem>(400);
-                    __builder2.AddComponentParameter(401, "xs", (object)(12));
-                    __builder2.AddComponentParameter(402, "md", (object)(4));
+                    __builder2.AddComponentParameter(401, "xs", 12);
+                    __builder2.AddComponentParameter(402, "md", 4);
                     __builder2.AddAttribute(403, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                         __builder3.OpenComponent<global::MudBlazor.MudAlert>(404);
-                        __builder3.AddComponentParameter(405, "Severity", (object)(global::MudBlazor.Severity.Info));
-                        __builder3.AddComponentParameter(406, "Dense", (object)(true));
+                        __builder3.AddComponentParameter(405, "Severity", global::MudBlazor.Severity.Info);
+                        __builder3.AddComponentParameter(406, "Dense", true);
                         __builder3.AddAttribute(407, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
                             __builder4.OpenComponent<global::MudBlazor.MudText>(408);
                             __builder4.AddAttribute(409, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
@@ -774,7 +774,7 @@ namespace SendMessageManagerFrontend.Pages
                             __builder4.CloseComponent();
                             __builder4.AddMarkupContent(412, "\n                ");
                             __builder4.OpenComponent<global::MudBlazor.MudText>(413);
-                            __builder4.AddComponentParameter(414, "Typo", (object)(global::MudBlazor.Typo.body2));
+                            __builder4.AddComponentParameter(414, "Typo", global::MudBlazor.Typo.body2);
                             __builder4.AddAttribute(415, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                 __builder5.AddContent(416, L["SecurityDesc"]);
                             }
@@ -793,7 +793,7 @@ namespace SendMessageManagerFrontend.Pages
             // Rendered outside the loading check, so the help button stays visible while the page
             // is loading.
             __builder.OpenComponent<SendMessageManagerFrontend.Components.PageHelpButton>(417);
-            __builder.AddComponentParameter(418, "PageKey", (object)("WhatsApp"));
+            __builder.AddComponentParameter(418, "PageKey", "WhatsApp");
             __builder.CloseComponent();
         }
         #pragma warning restore 1998
