@@ -751,8 +751,7 @@ namespace SendMessageManagerFrontend.Pages
         }
         else
         {
-            var errorContent = response.Error.GetResponseContent();
-            var message = errorContent ?? L["OperationFailed"].ToString();
+            var message = response.Error.GetResponseContent() ?? L["OperationFailed"].ToString();
             Snackbar.Add(message, Severity.Error);
         }
     }
@@ -767,8 +766,7 @@ namespace SendMessageManagerFrontend.Pages
         }
         else
         {
-            var errorContent = response.Error.GetResponseContent();
-            var message = errorContent ?? L["OperationFailed"].ToString();
+            var message = response.Error.GetResponseContent() ?? L["OperationFailed"].ToString();
             Snackbar.Add(message, Severity.Error);
         }
     }

@@ -725,9 +725,8 @@ public class Contacts : ComponentBase, IAsyncDisposable
         var result = await dialogRef.Result;
         if (result is not null && !result.Canceled && result.Data is CreateContactDto updated)
         {
-            var dc = updated.DialCode;
             var updateDto = new UpdateContactDto(
-                updated.Name, updated.PhoneNumber, updated.Email, updated.Company, null, updated.Tags, updated.Notes, dc, updated.Birthday, updated.SexualOrientationId);
+                updated.Name, updated.PhoneNumber, updated.Email, updated.Company, null, updated.Tags, updated.Notes, updated.DialCode, updated.Birthday, updated.SexualOrientationId);
             var savedContact = await ContactService.UpdateContactAsync(_editContactId!.Value, updateDto);
             if (savedContact is not null)
             {

@@ -81,20 +81,12 @@ public partial class Profile : ComponentBase, IDisposable
     /// </summary>
     private double _cropDisplayWidth
     {
-        get
-        {
-            var (displayW, _) = ComputeCropDisplaySize();
-            return displayW;
-        }
+        get => ComputeCropDisplaySize().Width;
     }
 
     private double _cropDisplayHeight
     {
-        get
-        {
-            var (_, displayH) = ComputeCropDisplaySize();
-            return displayH;
-        }
+        get => ComputeCropDisplaySize().Height;
     }
 
     /// <summary>
