@@ -426,7 +426,7 @@ public class CareConfig : ComponentBase
     /// </summary>
     private async Task InsertEmoji(string emoji)
     {
-        var id = "care-reminder-template";
+        var id = ReminderTemplateElementId;
         // The caret tracking is set up before it is read, so getEmojiCursor has state for this
         // element even if the field has not been focused yet.
         await Js.InvokeVoidAsync("ensureEmojiCursorInit", id);
