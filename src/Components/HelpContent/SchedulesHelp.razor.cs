@@ -59,13 +59,13 @@ public class SchedulesHelp : ComponentBase
         // holds the section body. The page is long, so keeping this shape makes it easier to find
         // where a section starts and ends.
         __builder.OpenComponent<MudBlazor.MudStack>(22);
-        __builder.AddAttribute(23, "Spacing", (int)3);
+        __builder.AddAttribute(23, "Spacing", 3);
         __builder.AddAttribute(24, "Class", "mt-3");
         __builder.AddAttribute(25, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
         {
             __builder2.OpenComponent<MudBlazor.MudPaper>(26);
             __builder2.AddAttribute(27, "Class", "pa-3");
-            __builder2.AddAttribute(28, "Elevation", (int)1);
+            __builder2.AddAttribute(28, "Elevation", 1);
             __builder2.AddAttribute(29, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
             {
                 __builder3.OpenComponent<MudBlazor.MudText>(30);
@@ -112,18 +112,18 @@ public class SchedulesHelp : ComponentBase
         // The creation steps are numbered 1 to 5 through the avatar content. If a step is added or
         // removed, every later step number has to be updated by hand in both languages.
         __builder.OpenComponent<MudBlazor.MudStack>(50);
-        __builder.AddAttribute(51, "Spacing", (int)3);
+        __builder.AddAttribute(51, "Spacing", 3);
         __builder.AddAttribute(52, "Class", "mt-3");
         __builder.AddAttribute(53, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
         {
             __builder2.OpenComponent<MudBlazor.MudPaper>(54);
             __builder2.AddAttribute(55, "Class", "pa-3");
-            __builder2.AddAttribute(56, "Elevation", (int)1);
+            __builder2.AddAttribute(56, "Elevation", 1);
             __builder2.AddAttribute(57, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
             {
                 __builder3.OpenComponent<MudBlazor.MudStack>(58);
                 __builder3.AddAttribute(59, "Row", true);
-                __builder3.AddAttribute(60, "Spacing", (int)2);
+                __builder3.AddAttribute(60, "Spacing", 2);
                 __builder3.AddAttribute(61, "AlignItems", MudBlazor.AlignItems.Center);
                 __builder3.AddAttribute(62, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) =>
                 {
@@ -153,12 +153,12 @@ public class SchedulesHelp : ComponentBase
             __builder2.AddMarkupContent(80, "\n\n    ");
             __builder2.OpenComponent<MudBlazor.MudPaper>(81);
             __builder2.AddAttribute(82, "Class", "pa-3");
-            __builder2.AddAttribute(83, "Elevation", (int)1);
+            __builder2.AddAttribute(83, "Elevation", 1);
             __builder2.AddAttribute(84, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
             {
                 __builder3.OpenComponent<MudBlazor.MudStack>(85);
                 __builder3.AddAttribute(86, "Row", true);
-                __builder3.AddAttribute(87, "Spacing", (int)2);
+                __builder3.AddAttribute(87, "Spacing", 2);
                 __builder3.AddAttribute(88, "AlignItems", MudBlazor.AlignItems.Center);
                 __builder3.AddAttribute(89, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) =>
                 {
@@ -199,12 +199,12 @@ public class SchedulesHelp : ComponentBase
             __builder2.AddMarkupContent(108, "\n\n    ");
             __builder2.OpenComponent<MudBlazor.MudPaper>(109);
             __builder2.AddAttribute(110, "Class", "pa-3");
-            __builder2.AddAttribute(111, "Elevation", (int)1);
+            __builder2.AddAttribute(111, "Elevation", 1);
             __builder2.AddAttribute(112, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
             {
                 __builder3.OpenComponent<MudBlazor.MudStack>(113);
                 __builder3.AddAttribute(114, "Row", true);
-                __builder3.AddAttribute(115, "Spacing", (int)2);
+                __builder3.AddAttribute(115, "Spacing", 2);
                 __builder3.AddAttribute(116, "AlignItems", MudBlazor.AlignItems.Center);
                 __builder3.AddAttribute(117, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) =>
                 {
@@ -281,12 +281,12 @@ public class SchedulesHelp : ComponentBase
             __builder2.AddMarkupContent(160, "\n\n    ");
             __builder2.OpenComponent<MudBlazor.MudPaper>(161);
             __builder2.AddAttribute(162, "Class", "pa-3");
-            __builder2.AddAttribute(163, "Elevation", (int)1);
+            __builder2.AddAttribute(163, "Elevation", 1);
             __builder2.AddAttribute(164, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
             {
                 __builder3.OpenComponent<MudBlazor.MudStack>(165);
                 __builder3.AddAttribute(166, "Row", true);
-                __builder3.AddAttribute(167, "Spacing", (int)2);
+                __builder3.AddAttribute(167, "Spacing", 2);
                 __builder3.AddAttribute(168, "AlignItems", MudBlazor.AlignItems.Center);
                 __builder3.AddAttribute(169, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) =>
                 {
@@ -328,12 +328,12 @@ public class SchedulesHelp : ComponentBase
             __builder2.AddMarkupContent(192, "\n\n    ");
             __builder2.OpenComponent<MudBlazor.MudPaper>(193);
             __builder2.AddAttribute(194, "Class", "pa-3");
-            __builder2.AddAttribute(195, "Elevation", (int)1);
+            __builder2.AddAttribute(195, "Elevation", 1);
             __builder2.AddAttribute(196, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
             {
                 __builder3.OpenComponent<MudBlazor.MudStack>(197);
                 __builder3.AddAttribute(198, "Row", true);
-                __builder3.AddAttribute(199, "Spacing", (int)2);
+                __builder3.AddAttribute(199, "Spacing", 2);
                 __builder3.AddAttribute(200, "AlignItems", MudBlazor.AlignItems.Center);
                 __builder3.AddAttribute(201, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) =>
                 {
@@ -389,7 +389,7 @@ public class SchedulesHelp : ComponentBase
         // delete. Each icon color matches its action, with Success for the switch and Error for
         // delete, to signal how risky each action is.
         __builder.OpenComponent<MudBlazor.MudStack>(230);
-        __builder.AddAttribute(231, "Spacing", (int)2);
+        __builder.AddAttribute(231, "Spacing", 2);
         __builder.AddAttribute(232, "Class", "mt-2");
         __builder.AddAttribute(233, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
         {
@@ -499,7 +499,7 @@ public class SchedulesHelp : ComponentBase
         __builder.CloseComponent();
         __builder.AddMarkupContent(291, "\n");
         __builder.OpenComponent<MudBlazor.MudStack>(292);
-        __builder.AddAttribute(293, "Spacing", (int)3);
+        __builder.AddAttribute(293, "Spacing", 3);
         __builder.AddAttribute(294, "Class", "mt-3");
         __builder.AddAttribute(295, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
         {
@@ -525,12 +525,12 @@ public class SchedulesHelp : ComponentBase
             __builder2.AddMarkupContent(302, "\n\n    ");
             __builder2.OpenComponent<MudBlazor.MudPaper>(303);
             __builder2.AddAttribute(304, "Class", "pa-3");
-            __builder2.AddAttribute(305, "Elevation", (int)1);
+            __builder2.AddAttribute(305, "Elevation", 1);
             __builder2.AddAttribute(306, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
             {
                 __builder3.OpenComponent<MudBlazor.MudStack>(307);
                 __builder3.AddAttribute(308, "Row", true);
-                __builder3.AddAttribute(309, "Spacing", (int)2);
+                __builder3.AddAttribute(309, "Spacing", 2);
                 __builder3.AddAttribute(310, "AlignItems", MudBlazor.AlignItems.Center);
                 __builder3.AddAttribute(311, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) =>
                 {
@@ -570,12 +570,12 @@ public class SchedulesHelp : ComponentBase
             __builder2.AddMarkupContent(329, "\n\n    ");
             __builder2.OpenComponent<MudBlazor.MudPaper>(330);
             __builder2.AddAttribute(331, "Class", "pa-3");
-            __builder2.AddAttribute(332, "Elevation", (int)1);
+            __builder2.AddAttribute(332, "Elevation", 1);
             __builder2.AddAttribute(333, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
             {
                 __builder3.OpenComponent<MudBlazor.MudStack>(334);
                 __builder3.AddAttribute(335, "Row", true);
-                __builder3.AddAttribute(336, "Spacing", (int)2);
+                __builder3.AddAttribute(336, "Spacing", 2);
                 __builder3.AddAttribute(337, "AlignItems", MudBlazor.AlignItems.Center);
                 __builder3.AddAttribute(338, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) =>
                 {
@@ -639,12 +639,12 @@ public class SchedulesHelp : ComponentBase
             __builder2.AddMarkupContent(366, "\n\n    ");
             __builder2.OpenComponent<MudBlazor.MudPaper>(367);
             __builder2.AddAttribute(368, "Class", "pa-3");
-            __builder2.AddAttribute(369, "Elevation", (int)1);
+            __builder2.AddAttribute(369, "Elevation", 1);
             __builder2.AddAttribute(370, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
             {
                 __builder3.OpenComponent<MudBlazor.MudStack>(371);
                 __builder3.AddAttribute(372, "Row", true);
-                __builder3.AddAttribute(373, "Spacing", (int)2);
+                __builder3.AddAttribute(373, "Spacing", 2);
                 __builder3.AddAttribute(374, "AlignItems", MudBlazor.AlignItems.Center);
                 __builder3.AddAttribute(375, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) =>
                 {
@@ -682,12 +682,12 @@ public class SchedulesHelp : ComponentBase
             __builder2.AddMarkupContent(393, "\n\n    ");
             __builder2.OpenComponent<MudBlazor.MudPaper>(394);
             __builder2.AddAttribute(395, "Class", "pa-3");
-            __builder2.AddAttribute(396, "Elevation", (int)1);
+            __builder2.AddAttribute(396, "Elevation", 1);
             __builder2.AddAttribute(397, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
             {
                 __builder3.OpenComponent<MudBlazor.MudStack>(398);
                 __builder3.AddAttribute(399, "Row", true);
-                __builder3.AddAttribute(400, "Spacing", (int)2);
+                __builder3.AddAttribute(400, "Spacing", 2);
                 __builder3.AddAttribute(401, "AlignItems", MudBlazor.AlignItems.Center);
                 __builder3.AddAttribute(402, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) =>
                 {

@@ -24,7 +24,7 @@ namespace SendMessageManagerFrontend.Components.HelpContent
             // Enum values are boxed to object before being passed as parameters. The name string
             // must match the MudText parameter exactly, or the value does not reach that
             // parameter.
-            __builder.AddComponentParameter(1, "Typo", (object)MudBlazor.Typo.h5);
+            __builder.AddComponentParameter(1, "Typo", MudBlazor.Typo.h5);
             __builder.AddComponentParameter(2, "Class", "mb-2");
             __builder.AddComponentParameter(3, "Style", "font-weight:700");
             __builder.AddAttribute(4, "ChildContent", (RenderFragment)(__builder2 =>
@@ -35,7 +35,7 @@ namespace SendMessageManagerFrontend.Components.HelpContent
             __builder.CloseComponent();
             __builder.AddMarkupContent(6, "\n");
             __builder.OpenComponent<MudBlazor.MudText>(7);
-            __builder.AddComponentParameter(8, "Color", (object)MudBlazor.Color.Secondary);
+            __builder.AddComponentParameter(8, "Color", MudBlazor.Color.Secondary);
             __builder.AddComponentParameter(9, "Class", "mb-4");
             __builder.AddAttribute(10, "ChildContent", (RenderFragment)(__builder2 =>
             {
@@ -47,8 +47,8 @@ namespace SendMessageManagerFrontend.Components.HelpContent
             __builder.CloseComponent();
             __builder.AddMarkupContent(12, "\n\n");
             __builder.OpenComponent<MudBlazor.MudAlert>(13);
-            __builder.AddComponentParameter(14, "Severity", (object)MudBlazor.Severity.Warning);
-            __builder.AddComponentParameter(15, "Variant", (object)MudBlazor.Variant.Outlined);
+            __builder.AddComponentParameter(14, "Severity", MudBlazor.Severity.Warning);
+            __builder.AddComponentParameter(15, "Variant", MudBlazor.Variant.Outlined);
             __builder.AddComponentParameter(16, "Class", "mb-4");
             __builder.AddAttribute(17, "ChildContent", (RenderFragment)(__builder2 =>
             {
@@ -78,7 +78,7 @@ namespace SendMessageManagerFrontend.Components.HelpContent
             __builder.CloseComponent();
             __builder.AddMarkupContent(25, "\n");
             __builder.OpenComponent<MudBlazor.MudText>(26);
-            __builder.AddComponentParameter(27, "Typo", (object)MudBlazor.Typo.h6);
+            __builder.AddComponentParameter(27, "Typo", MudBlazor.Typo.h6);
             __builder.AddComponentParameter(28, "Style", "font-weight:600");
             __builder.AddAttribute(29, "ChildContent", (RenderFragment)(__builder2 =>
             {
@@ -108,9 +108,9 @@ namespace SendMessageManagerFrontend.Components.HelpContent
                     __builder3.AddAttribute(44, "ChildContent", (RenderFragment)(__builder4 =>
                     {
                         __builder4.OpenComponent<MudBlazor.MudAvatar>(45);
-                        __builder4.AddComponentParameter(46, "Color", (object)MudBlazor.Color.Primary);
-                        __builder4.AddComponentParameter(47, "Variant", (object)MudBlazor.Variant.Filled);
-                        __builder4.AddComponentParameter(48, "Size", (object)MudBlazor.Size.Small);
+                        __builder4.AddComponentParameter(46, "Color", MudBlazor.Color.Primary);
+                        __builder4.AddComponentParameter(47, "Variant", MudBlazor.Variant.Filled);
+                        __builder4.AddComponentParameter(48, "Size", MudBlazor.Size.Small);
                         __builder4.AddAttribute(49, "ChildContent", (RenderFragment)(__builder5 =>
                         {
                             // Step numbers are fixed literals. Adding or reordering steps means
@@ -139,7 +139,7 @@ namespace SendMessageManagerFrontend.Components.HelpContent
                     // pl-10 indents the description so it lines up under the heading text rather
                     // than under the step-number avatar.
                     __builder3.AddComponentParameter(58, "Class", "mt-1 pl-10");
-                    __builder3.AddComponentParameter(59, "Typo", (object)MudBlazor.Typo.body2);
+                    __builder3.AddComponentParameter(59, "Typo", MudBlazor.Typo.body2);
                     __builder3.AddAttribute(60, "ChildContent", (RenderFragment)(__builder4 =>
                     {
                         __builder4.AddContent(61, isPtBR ? "O sistema iniciará uma nova sessão do WhatsApp e aguardará o QR Code." : "The system will start a new WhatsApp session and wait for the QR Code.");
@@ -162,9 +162,9 @@ namespace SendMessageManagerFrontend.Components.HelpContent
                     __builder3.AddAttribute(71, "ChildContent", (RenderFragment)(__builder4 =>
                     {
                         __builder4.OpenComponent<MudBlazor.MudAvatar>(72);
-                        __builder4.AddComponentParameter(73, "Color", (object)MudBlazor.Color.Primary);
-                        __builder4.AddComponentParameter(74, "Variant", (object)MudBlazor.Variant.Filled);
-                        __builder4.AddComponentParameter(75, "Size", (object)MudBlazor.Size.Small);
+                        __builder4.AddComponentParameter(73, "Color", MudBlazor.Color.Primary);
+                        __builder4.AddComponentParameter(74, "Variant", MudBlazor.Variant.Filled);
+                        __builder4.AddComponentParameter(75, "Size", MudBlazor.Size.Small);
                         __builder4.AddAttribute(76, "ChildContent", (RenderFragment)(__builder5 =>
                         {
                             __builder5.AddContent(77, "2");
@@ -186,7 +186,7 @@ namespace SendMessageManagerFrontend.Components.HelpContent
                     __builder3.AddMarkupContent(83, "\n        ");
                     __builder3.OpenComponent<MudBlazor.MudText>(84);
                     __builder3.AddComponentParameter(85, "Class", "mt-1 pl-10");
-                    __builder3.AddComponentParameter(86, "Typo", (object)MudBlazor.Typo.body2);
+                    __builder3.AddComponentParameter(86, "Typo", MudBlazor.Typo.body2);
                     __builder3.AddAttribute(87, "ChildContent", (RenderFragment)(__builder4 =>
                     {
                         // The step text needs a paragraph and an ordered list, so it goes in as
@@ -224,9 +224,9 @@ namespace SendMessageManagerFrontend.Components.HelpContent
                     __builder3.AddAttribute(103, "ChildContent", (RenderFragment)(__builder4 =>
                     {
                         __builder4.OpenComponent<MudBlazor.MudAvatar>(104);
-                        __builder4.AddComponentParameter(105, "Color", (object)MudBlazor.Color.Primary);
-                        __builder4.AddComponentParameter(106, "Variant", (object)MudBlazor.Variant.Filled);
-                        __builder4.AddComponentParameter(107, "Size", (object)MudBlazor.Size.Small);
+                        __builder4.AddComponentParameter(105, "Color", MudBlazor.Color.Primary);
+                        __builder4.AddComponentParameter(106, "Variant", MudBlazor.Variant.Filled);
+                        __builder4.AddComponentParameter(107, "Size", MudBlazor.Size.Small);
                         __builder4.AddAttribute(108, "ChildContent", (RenderFragment)(__builder5 =>
                         {
                             __builder5.AddContent(109, "3");
@@ -248,7 +248,7 @@ namespace SendMessageManagerFrontend.Components.HelpContent
                     __builder3.AddMarkupContent(115, "\n        ");
                     __builder3.OpenComponent<MudBlazor.MudText>(116);
                     __builder3.AddComponentParameter(117, "Class", "mt-1 pl-10");
-                    __builder3.AddComponentParameter(118, "Typo", (object)MudBlazor.Typo.body2);
+                    __builder3.AddComponentParameter(118, "Typo", MudBlazor.Typo.body2);
                     __builder3.AddAttribute(119, "ChildContent", (RenderFragment)(__builder4 =>
                     {
                         // The 20-second expiry and the automatic regeneration are only described
@@ -270,7 +270,7 @@ namespace SendMessageManagerFrontend.Components.HelpContent
             __builder.CloseComponent();
             __builder.AddMarkupContent(124, "\n");
             __builder.OpenComponent<MudBlazor.MudText>(125);
-            __builder.AddComponentParameter(126, "Typo", (object)MudBlazor.Typo.h6);
+            __builder.AddComponentParameter(126, "Typo", MudBlazor.Typo.h6);
             __builder.AddComponentParameter(127, "Style", "font-weight:600");
             __builder.AddAttribute(128, "ChildContent", (RenderFragment)(__builder2 =>
             {
@@ -299,8 +299,8 @@ namespace SendMessageManagerFrontend.Components.HelpContent
                         // The icon is passed as inline SVG path markup. The Replace call rewrites
                         // the substring "4.420" as "4.42" in that string before MudIcon receives
                         // it.
-                        __builder4.AddComponentParameter(145, "Icon", (object)"<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M12 4V1L8 5l4 4V6c3.31 0 6 2.69 6 6 0 1.01-.25 1.97-.7 2.8l1.46 1.46C19.54 15.03 20 13.57 20 12c0-4.42-3.58-8-8-8zm0 14c-3.31 0-6-2.69-6-6 0-1.01.25-1.97.7-2.8L5.24 7.74C4.46 8.97 4 10.43 4 12c0 4.420 3.58 8 8 8v3l4-4-4-4v3z\"/>".Replace("4.420", "4.42"));
-                        __builder4.AddComponentParameter(146, "Color", (object)MudBlazor.Color.Primary);
+                        __builder4.AddComponentParameter(145, "Icon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M12 4V1L8 5l4 4V6c3.31 0 6 2.69 6 6 0 1.01-.25 1.97-.7 2.8l1.46 1.46C19.54 15.03 20 13.57 20 12c0-4.42-3.58-8-8-8zm0 14c-3.31 0-6-2.69-6-6 0-1.01.25-1.97.7-2.8L5.24 7.74C4.46 8.97 4 10.43 4 12c0 4.420 3.58 8 8 8v3l4-4-4-4v3z\"/>".Replace("4.420", "4.42"));
+                        __builder4.AddComponentParameter(146, "Color", MudBlazor.Color.Primary);
                         __builder4.CloseComponent();
                         __builder4.AddMarkupContent(147, "\n            ");
                         __builder4.OpenComponent<MudBlazor.MudText>(148);
@@ -319,7 +319,7 @@ namespace SendMessageManagerFrontend.Components.HelpContent
                     // These cards use pl-8, not the pl-10 of the numbered steps, because the icon
                     // in front of the heading is narrower than the avatar.
                     __builder3.AddComponentParameter(154, "Class", "mt-1 pl-8");
-                    __builder3.AddComponentParameter(155, "Typo", (object)MudBlazor.Typo.body2);
+                    __builder3.AddComponentParameter(155, "Typo", MudBlazor.Typo.body2);
                     __builder3.AddAttribute(156, "ChildContent", (RenderFragment)(__builder4 =>
                     {
                         // The LID wording describes how contacts are imported. It should be kept
@@ -346,8 +346,8 @@ namespace SendMessageManagerFrontend.Components.HelpContent
                         __builder4.OpenComponent<MudBlazor.MudIcon>(168);
                         // The icon is inline SVG markup. It is shown in the error colour to set
                         // the destructive disconnect action apart from the import action above.
-                        __builder4.AddComponentParameter(169, "Icon", (object)"<rect fill=\"none\" height=\"24\" width=\"24\"/><path d=\"M3,3v18h18V3H3z M17,15.59L15.59,17L12,13.41L8.41,17L7,15.59L10.59,12L7,8.41L8.41,7L12,10.59L15.59,7L17,8.41L13.41,12 L17,15.59z\"/>");
-                        __builder4.AddComponentParameter(170, "Color", (object)MudBlazor.Color.Error);
+                        __builder4.AddComponentParameter(169, "Icon", "<rect fill=\"none\" height=\"24\" width=\"24\"/><path d=\"M3,3v18h18V3H3z M17,15.59L15.59,17L12,13.41L8.41,17L7,15.59L10.59,12L7,8.41L8.41,7L12,10.59L15.59,7L17,8.41L13.41,12 L17,15.59z\"/>");
+                        __builder4.AddComponentParameter(170, "Color", MudBlazor.Color.Error);
                         __builder4.CloseComponent();
                         __builder4.AddMarkupContent(171, "\n            ");
                         __builder4.OpenComponent<MudBlazor.MudText>(172);
@@ -364,7 +364,7 @@ namespace SendMessageManagerFrontend.Components.HelpContent
                     __builder3.AddMarkupContent(176, "\n        ");
                     __builder3.OpenComponent<MudBlazor.MudText>(177);
                     __builder3.AddComponentParameter(178, "Class", "mt-1 pl-8");
-                    __builder3.AddComponentParameter(179, "Typo", (object)MudBlazor.Typo.body2);
+                    __builder3.AddComponentParameter(179, "Typo", MudBlazor.Typo.body2);
                     __builder3.AddAttribute(180, "ChildContent", (RenderFragment)(__builder4 =>
                     {
                         __builder4.AddContent(181, isPtBR ? "Remove a sessão do WhatsApp do servidor. Você precisará escanear um novo QR Code para reconectar." : "Removes the WhatsApp session from the server. You will need to scan a new QR Code to reconnect.");
@@ -383,8 +383,8 @@ namespace SendMessageManagerFrontend.Components.HelpContent
             __builder.CloseComponent();
             __builder.AddMarkupContent(185, "\n");
             __builder.OpenComponent<MudBlazor.MudAlert>(186);
-            __builder.AddComponentParameter(187, "Severity", (object)MudBlazor.Severity.Info);
-            __builder.AddComponentParameter(188, "Variant", (object)MudBlazor.Variant.Filled);
+            __builder.AddComponentParameter(187, "Severity", MudBlazor.Severity.Info);
+            __builder.AddComponentParameter(188, "Variant", MudBlazor.Variant.Filled);
             // mb-0 removes the bottom margin because this alert is the last element in the panel.
             __builder.AddComponentParameter(189, "Class", "mb-0");
             __builder.AddAttribute(190, "ChildContent", (RenderFragment)(__builder2 =>

@@ -18,7 +18,7 @@ public class ProfilePictureCard : ComponentBase
 	protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
 	{
 		__builder.OpenComponent<MudBlazor.MudPaper>(0);
-		__builder.AddComponentParameter(1, "Class", (object?)(
+		__builder.AddComponentParameter(1, "Class", (
 #nullable restore
 #line 10 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
          "pa-6"
@@ -27,7 +27,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 		));
-		__builder.AddComponentParameter(2, "Elevation", (object?)(
+		__builder.AddComponentParameter(2, "Elevation", (
 #nullable restore
 #line 10 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                              4
@@ -38,7 +38,7 @@ public class ProfilePictureCard : ComponentBase
 		));
 		__builder.AddComponentParameter(3, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
 			__builder2.OpenComponent<MudBlazor.MudStack>(4);
-			__builder2.AddComponentParameter(5, "Row", (object?)(
+			__builder2.AddComponentParameter(5, "Row", (
 #nullable restore
 #line 11 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                true
@@ -47,7 +47,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 			));
-			__builder2.AddComponentParameter(6, "Spacing", (object?)(
+			__builder2.AddComponentParameter(6, "Spacing", (
 #nullable restore
 #line 11 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                2
@@ -56,7 +56,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 			));
-			__builder2.AddComponentParameter(7, "AlignItems", (object?)(
+			__builder2.AddComponentParameter(7, "AlignItems", (
 #nullable restore
 #line 11 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                                   AlignItems.Center
@@ -65,7 +65,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 			));
-			__builder2.AddComponentParameter(8, "Class", (object?)(
+			__builder2.AddComponentParameter(8, "Class", (
 #nullable restore
 #line 11 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                                                     "mb-4"
@@ -76,7 +76,7 @@ public class ProfilePictureCard : ComponentBase
 			));
 			__builder2.AddComponentParameter(9, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
 				__builder3.OpenComponent<MudBlazor.MudIcon>(10);
-				__builder3.AddComponentParameter(11, "Icon", (object?)(
+				__builder3.AddComponentParameter(11, "Icon", (
 #nullable restore
 #line 12 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                  Icons.Material.Filled.AccountCircle
@@ -85,7 +85,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 				));
-				__builder3.AddComponentParameter(12, "Color", (object?)(
+				__builder3.AddComponentParameter(12, "Color", (
 #nullable restore
 #line 12 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                                      Color.Primary
@@ -97,7 +97,7 @@ public class ProfilePictureCard : ComponentBase
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(13, "\n        ");
 				__builder3.OpenComponent<MudBlazor.MudText>(14);
-				__builder3.AddComponentParameter(15, "Typo", (object?)(
+				__builder3.AddComponentParameter(15, "Typo", (
 #nullable restore
 #line 13 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                     Typo.h6
@@ -106,7 +106,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 				));
-				__builder3.AddComponentParameter(16, "Style", (object?)(
+				__builder3.AddComponentParameter(16, "Style", (
 #nullable restore
 #line 13 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                       "font-weight: 700;"
@@ -133,7 +133,7 @@ public class ProfilePictureCard : ComponentBase
 			__builder2.CloseComponent();
 			__builder2.AddMarkupContent(19, "\n\n    ");
 			__builder2.OpenComponent<MudBlazor.MudStack>(20);
-			__builder2.AddComponentParameter(21, "Spacing", (object?)(
+			__builder2.AddComponentParameter(21, "Spacing", (
 #nullable restore
 #line 16 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                3
@@ -142,7 +142,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 			));
-			__builder2.AddComponentParameter(22, "AlignItems", (object?)(
+			__builder2.AddComponentParameter(22, "AlignItems", (
 #nullable restore
 #line 16 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                   AlignItems.Center
@@ -194,7 +194,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 				__builder3.OpenComponent<MudBlazor.MudAvatar>(30);
-				__builder3.AddComponentParameter(31, "Color", (object?)(
+				__builder3.AddComponentParameter(31, "Color", (
 #nullable restore
 #line 21 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                      Color.Primary
@@ -203,7 +203,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 				));
-				__builder3.AddComponentParameter(32, "Variant", (object?)(
+				__builder3.AddComponentParameter(32, "Variant", (
 #nullable restore
 #line 21 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                                   Variant.Filled
@@ -212,7 +212,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 				));
-				__builder3.AddComponentParameter(33, "Size", (object?)(
+				__builder3.AddComponentParameter(33, "Size", (
 #nullable restore
 #line 21 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                                                               Size.Large
@@ -221,7 +221,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 				));
-				__builder3.AddComponentParameter(34, "Style", (object?)(
+				__builder3.AddComponentParameter(34, "Style", (
 #nullable restore
 #line 21 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                                                                                           "width:120px;height:120px;font-size:3rem;"
@@ -255,7 +255,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 				__builder3.OpenComponent<MudBlazor.MudButton>(37);
-				__builder3.AddComponentParameter(38, "Variant", (object?)(
+				__builder3.AddComponentParameter(38, "Variant", (
 #nullable restore
 #line 28 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
          Variant.Filled
@@ -264,7 +264,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 				));
-				__builder3.AddComponentParameter(39, "Color", (object?)(
+				__builder3.AddComponentParameter(39, "Color", (
 #nullable restore
 #line 29 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
          Color.Primary
@@ -276,7 +276,7 @@ public class ProfilePictureCard : ComponentBase
 				// This button only invokes TriggerUploadCallback. It does not open the hidden file
 				// input itself, so the parent must open "avatar-file-input" for a file dialog to
 				// appear.
-				__builder3.AddComponentParameter(40, "OnClick", (object?)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, 
+				__builder3.AddComponentParameter(40, "OnClick", (Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, 
 #nullable restore
 #line 30 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
           TriggerUpload
@@ -287,7 +287,7 @@ public class ProfilePictureCard : ComponentBase
 				)));
 				// The button is disabled during loading, so the user cannot start a second upload
 				// while one is still running.
-				__builder3.AddComponentParameter(41, "Disabled", (object?)(
+				__builder3.AddComponentParameter(41, "Disabled", (
 #nullable restore
 #line 31 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
             IsAvatarLoading
@@ -309,7 +309,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 					__builder4.OpenComponent<MudBlazor.MudProgressCircular>(43);
-					__builder4.AddComponentParameter(44, "Size", (object?)(
+					__builder4.AddComponentParameter(44, "Size", (
 #nullable restore
 #line 36 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                       Size.Small
@@ -318,7 +318,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 					));
-					__builder4.AddComponentParameter(45, "Indeterminate", (object?)(
+					__builder4.AddComponentParameter(45, "Indeterminate", (
 #nullable restore
 #line 36 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                              true
@@ -327,7 +327,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 					));
-					__builder4.AddComponentParameter(46, "Class", (object?)(
+					__builder4.AddComponentParameter(46, "Class", (
 #nullable restore
 #line 36 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                                  "mr-2" 
@@ -345,7 +345,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 					__builder4.OpenComponent<MudBlazor.MudIcon>(47);
-					__builder4.AddComponentParameter(48, "Icon", (object?)(
+					__builder4.AddComponentParameter(48, "Icon", (
 #nullable restore
 #line 39 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                  Icons.Material.Filled.Upload
@@ -354,7 +354,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 					));
-					__builder4.AddComponentParameter(49, "Size", (object?)(
+					__builder4.AddComponentParameter(49, "Size", (
 #nullable restore
 #line 39 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                                      Size.Small
@@ -363,7 +363,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 					));
-					__builder4.AddComponentParameter(50, "Class", (object?)(
+					__builder4.AddComponentParameter(50, "Class", (
 #nullable restore
 #line 39 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                                                   "mr-1" 
@@ -388,7 +388,7 @@ public class ProfilePictureCard : ComponentBase
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(53, "\n        ");
 				__builder3.OpenComponent<MudBlazor.MudButton>(54);
-				__builder3.AddComponentParameter(55, "Variant", (object?)(
+				__builder3.AddComponentParameter(55, "Variant", (
 #nullable restore
 #line 43 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
          Variant.Outlined
@@ -397,7 +397,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 				));
-				__builder3.AddComponentParameter(56, "Color", (object?)(
+				__builder3.AddComponentParameter(56, "Color", (
 #nullable restore
 #line 43 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                     Color.Success
@@ -406,7 +406,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 				));
-				__builder3.AddComponentParameter(57, "OnClick", (object?)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, 
+				__builder3.AddComponentParameter(57, "OnClick", (Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, 
 #nullable restore
 #line 44 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
           UseWhatsAppPhoto
@@ -417,7 +417,7 @@ public class ProfilePictureCard : ComponentBase
 				)));
 				// This button needs both conditions: nothing can be loading, and the chat app must
 				// be connected. If either is false it stays disabled.
-				__builder3.AddComponentParameter(58, "Disabled", (object?)(
+				__builder3.AddComponentParameter(58, "Disabled", (
 #nullable restore
 #line 45 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
             IsAvatarLoading || !IsWhatsAppConnected
@@ -426,7 +426,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 				));
-				__builder3.AddComponentParameter(59, "StartIcon", (object?)
+				__builder3.AddComponentParameter(59, "StartIcon", 
 #nullable restore
 #line 46 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
             Icons.Custom.Brands.WhatsApp
@@ -452,7 +452,7 @@ public class ProfilePictureCard : ComponentBase
 				__builder3.OpenComponent<Microsoft.AspNetCore.Components.Forms.InputFile>(63);
 				// The parent locates the input by this id. Renaming it breaks the upload button
 				// even though this file still compiles.
-				__builder3.AddComponentParameter(64, "id", (object?)(
+				__builder3.AddComponentParameter(64, "id", (
 #nullable restore
 #line 49 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
        "avatar-file-input"
@@ -463,7 +463,7 @@ public class ProfilePictureCard : ComponentBase
 				));
 				// The file selection goes straight to the parent's callback, which sees the raw
 				// InputFileChangeEventArgs. No size or type check happens here.
-				__builder3.AddComponentParameter(65, "OnChange", (object?)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<InputFileChangeEventArgs>(this, 
+				__builder3.AddComponentParameter(65, "OnChange", (Microsoft.AspNetCore.Components.EventCallback.Factory.Create<InputFileChangeEventArgs>(this, 
 #nullable restore
 #line 50 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
              FileSelectedCallback
@@ -475,7 +475,7 @@ public class ProfilePictureCard : ComponentBase
 				// Accept only filters the browser's file dialog; a user can still pick other
 				// files. Any real check on type has to happen wherever FileSelectedCallback is
 				// handled.
-				__builder3.AddComponentParameter(66, "Accept", (object?)(
+				__builder3.AddComponentParameter(66, "Accept", (
 #nullable restore
 #line 51 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
     ".jpg,.jpeg,.png,.gif"
@@ -486,7 +486,7 @@ public class ProfilePictureCard : ComponentBase
 				));
 				// The input stays in the DOM but is hidden with display:none, so it can still be
 				// reached by its id.
-				__builder3.AddComponentParameter(67, "style", (object?)(
+				__builder3.AddComponentParameter(67, "style", (
 #nullable restore
 #line 52 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
           "display:none"
@@ -508,7 +508,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 				__builder3.OpenComponent<MudBlazor.MudStack>(68);
-				__builder3.AddComponentParameter(69, "Row", (object?)(
+				__builder3.AddComponentParameter(69, "Row", (
 #nullable restore
 #line 56 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                    true
@@ -517,7 +517,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 				));
-				__builder3.AddComponentParameter(70, "Spacing", (object?)(
+				__builder3.AddComponentParameter(70, "Spacing", (
 #nullable restore
 #line 56 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                      2
@@ -528,7 +528,7 @@ public class ProfilePictureCard : ComponentBase
 				));
 				__builder3.AddComponentParameter(71, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
 					__builder4.OpenComponent<MudBlazor.MudButton>(72);
-					__builder4.AddComponentParameter(73, "Variant", (object?)(
+					__builder4.AddComponentParameter(73, "Variant", (
 #nullable restore
 #line 58 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                          Variant.Text
@@ -537,7 +537,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 					));
-					__builder4.AddComponentParameter(74, "Color", (object?)(
+					__builder4.AddComponentParameter(74, "Color", (
 #nullable restore
 #line 58 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                                               Color.Primary
@@ -546,7 +546,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 					));
-					__builder4.AddComponentParameter(75, "Size", (object?)(
+					__builder4.AddComponentParameter(75, "Size", (
 #nullable restore
 #line 58 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                                                                           Size.Small
@@ -555,7 +555,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 					));
-					__builder4.AddComponentParameter(76, "OnClick", (object?)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, 
+					__builder4.AddComponentParameter(76, "OnClick", (Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, 
 #nullable restore
 #line 59 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                           DownloadAvatar
@@ -564,7 +564,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 					)));
-					__builder4.AddComponentParameter(77, "Disabled", (object?)(
+					__builder4.AddComponentParameter(77, "Disabled", (
 #nullable restore
 #line 60 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                         IsAvatarLoading
@@ -575,7 +575,7 @@ public class ProfilePictureCard : ComponentBase
 					));
 					__builder4.AddComponentParameter(78, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
 						__builder5.OpenComponent<MudBlazor.MudIcon>(79);
-						__builder5.AddComponentParameter(80, "Icon", (object?)(
+						__builder5.AddComponentParameter(80, "Icon", (
 #nullable restore
 #line 62 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                      Icons.Material.Filled.Download
@@ -584,7 +584,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 						));
-						__builder5.AddComponentParameter(81, "Size", (object?)(
+						__builder5.AddComponentParameter(81, "Size", (
 #nullable restore
 #line 62 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                                          Size.Small
@@ -593,7 +593,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 						));
-						__builder5.AddComponentParameter(82, "Class", (object?)(
+						__builder5.AddComponentParameter(82, "Class", (
 #nullable restore
 #line 62 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                                                       "mr-1" 
@@ -618,7 +618,7 @@ public class ProfilePictureCard : ComponentBase
 					__builder4.CloseComponent();
 					__builder4.AddMarkupContent(85, "\n                ");
 					__builder4.OpenComponent<MudBlazor.MudButton>(86);
-					__builder4.AddComponentParameter(87, "Variant", (object?)(
+					__builder4.AddComponentParameter(87, "Variant", (
 #nullable restore
 #line 66 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                          Variant.Text
@@ -627,7 +627,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 					));
-					__builder4.AddComponentParameter(88, "Color", (object?)(
+					__builder4.AddComponentParameter(88, "Color", (
 #nullable restore
 #line 66 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                                               Color.Error
@@ -636,7 +636,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 					));
-					__builder4.AddComponentParameter(89, "Size", (object?)(
+					__builder4.AddComponentParameter(89, "Size", (
 #nullable restore
 #line 66 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                                                                                         Size.Small
@@ -645,7 +645,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 					));
-					__builder4.AddComponentParameter(90, "OnClick", (object?)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, 
+					__builder4.AddComponentParameter(90, "OnClick", (Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, 
 #nullable restore
 #line 67 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                           RemoveAvatar
@@ -654,7 +654,7 @@ public class ProfilePictureCard : ComponentBase
 #line hidden
 #nullable disable
 					)));
-					__builder4.AddComponentParameter(91, "Disabled", (object?)(
+					__builder4.AddComponentParameter(91, "Disabled", (
 #nullable restore
 #line 68 "/app/src/SendMessageManagerFrontend/Components/Profile/ProfilePictureCard.razor"
                         IsAvatarLoading

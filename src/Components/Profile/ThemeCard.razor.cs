@@ -17,7 +17,7 @@ public class ThemeCard : ComponentBase
 	protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
 	{
 		__builder.OpenComponent<MudBlazor.MudPaper>(0);
-		__builder.AddComponentParameter(1, "Class", (object?)(
+		__builder.AddComponentParameter(1, "Class", (
 #nullable restore
 #line 10 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
          "pa-6"
@@ -26,7 +26,7 @@ public class ThemeCard : ComponentBase
 #line hidden
 #nullable disable
 		));
-		__builder.AddComponentParameter(2, "Elevation", (object?)(
+		__builder.AddComponentParameter(2, "Elevation", (
 #nullable restore
 #line 10 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
                              4
@@ -37,7 +37,7 @@ public class ThemeCard : ComponentBase
 		));
 		__builder.AddComponentParameter(3, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
 			__builder2.OpenComponent<MudBlazor.MudStack>(4);
-			__builder2.AddComponentParameter(5, "Row", (object?)(
+			__builder2.AddComponentParameter(5, "Row", (
 #nullable restore
 #line 11 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
                true
@@ -46,7 +46,7 @@ public class ThemeCard : ComponentBase
 #line hidden
 #nullable disable
 			));
-			__builder2.AddComponentParameter(6, "Spacing", (object?)(
+			__builder2.AddComponentParameter(6, "Spacing", (
 #nullable restore
 #line 11 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
                                2
@@ -55,7 +55,7 @@ public class ThemeCard : ComponentBase
 #line hidden
 #nullable disable
 			));
-			__builder2.AddComponentParameter(7, "AlignItems", (object?)(
+			__builder2.AddComponentParameter(7, "AlignItems", (
 #nullable restore
 #line 11 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
                                                   AlignItems.Center
@@ -64,7 +64,7 @@ public class ThemeCard : ComponentBase
 #line hidden
 #nullable disable
 			));
-			__builder2.AddComponentParameter(8, "Class", (object?)(
+			__builder2.AddComponentParameter(8, "Class", (
 #nullable restore
 #line 11 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
                                                                     "mb-4"
@@ -75,7 +75,7 @@ public class ThemeCard : ComponentBase
 			));
 			__builder2.AddComponentParameter(9, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
 				__builder3.OpenComponent<MudBlazor.MudIcon>(10);
-				__builder3.AddComponentParameter(11, "Icon", (object?)(
+				__builder3.AddComponentParameter(11, "Icon", (
 #nullable restore
 #line 12 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
                  Icons.Material.Filled.DarkMode
@@ -84,7 +84,7 @@ public class ThemeCard : ComponentBase
 #line hidden
 #nullable disable
 				));
-				__builder3.AddComponentParameter(12, "Color", (object?)(
+				__builder3.AddComponentParameter(12, "Color", (
 #nullable restore
 #line 12 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
                                                    Color.Primary
@@ -96,7 +96,7 @@ public class ThemeCard : ComponentBase
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(13, "\n        ");
 				__builder3.OpenComponent<MudBlazor.MudText>(14);
-				__builder3.AddComponentParameter(15, "Typo", (object?)(
+				__builder3.AddComponentParameter(15, "Typo", (
 #nullable restore
 #line 13 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
                     Typo.h6
@@ -105,7 +105,7 @@ public class ThemeCard : ComponentBase
 #line hidden
 #nullable disable
 				));
-				__builder3.AddComponentParameter(16, "Style", (object?)(
+				__builder3.AddComponentParameter(16, "Style", (
 #nullable restore
 #line 13 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
                                       "font-weight: 700;"
@@ -132,7 +132,7 @@ public class ThemeCard : ComponentBase
 			__builder2.CloseComponent();
 			__builder2.AddMarkupContent(19, "\n    ");
 			__builder2.OpenComponent<MudBlazor.MudStack>(20);
-			__builder2.AddComponentParameter(21, "Row", (object?)(
+			__builder2.AddComponentParameter(21, "Row", (
 #nullable restore
 #line 16 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
                true
@@ -141,7 +141,7 @@ public class ThemeCard : ComponentBase
 #line hidden
 #nullable disable
 			));
-			__builder2.AddComponentParameter(22, "Spacing", (object?)(
+			__builder2.AddComponentParameter(22, "Spacing", (
 #nullable restore
 #line 16 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
                                2
@@ -150,7 +150,7 @@ public class ThemeCard : ComponentBase
 #line hidden
 #nullable disable
 			));
-			__builder2.AddComponentParameter(23, "AlignItems", (object?)(
+			__builder2.AddComponentParameter(23, "AlignItems", (
 #nullable restore
 #line 16 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
                                                   AlignItems.Center
@@ -161,7 +161,7 @@ public class ThemeCard : ComponentBase
 			));
 			__builder2.AddComponentParameter(24, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
 				__builder3.OpenComponent<MudBlazor.MudText>(25);
-				__builder3.AddComponentParameter(26, "Typo", (object?)(
+				__builder3.AddComponentParameter(26, "Typo", (
 #nullable restore
 #line 17 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
                     Typo.body1
@@ -198,7 +198,7 @@ public class ThemeCard : ComponentBase
 #line default
 #line hidden
 #nullable disable
-				, 32, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<bool>(this, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<bool>(this, 
+				, 32, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<bool>(this, 
 #nullable restore
 #line 19 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
                                OnThemeChanged
@@ -206,7 +206,7 @@ public class ThemeCard : ComponentBase
 #line default
 #line hidden
 #nullable disable
-				)), 33, 
+				), 33, 
 #nullable restore
 #line 21 "/app/src/SendMessageManagerFrontend/Components/Profile/ThemeCard.razor"
                                          Color.Primary
@@ -258,7 +258,7 @@ namespace __Blazor.SendMessageManagerFrontend.Components.Profile.ThemeCard
         __builder.OpenComponent<global::MudBlazor.MudSwitch<__T0>>(seq);
         __builder.AddComponentParameter(__seq0, "Value", __arg0);
         __builder.AddComponentParameter(__seq1, "ValueChanged", __arg1);
-        __builder.AddComponentParameter(__seq2, (string)(@"Color"), __arg2);
+        __builder.AddComponentParameter(__seq2, "Color", __arg2);
         __builder.CloseComponent();
         }
     }
