@@ -41,7 +41,6 @@ public class InviteManager : ComponentBase
     /// each enumerate it, and both reflect the same current search and status.
     /// </summary>
     private IEnumerable<InviteDto> _filteredInvites => _invites
-        .AsEnumerable()
         .Where(i =>
         {
             if (string.IsNullOrWhiteSpace(_searchTerm)) return true;

@@ -121,7 +121,7 @@ public class PhoneFormCard : ComponentBase
             // change while a send is in flight.
             inputs.AddComponentParameter(39, "Disabled", IsLoading);
             // A fixed 140px width keeps the flag-plus-dial-code select from resizing as the
-            // selection changes. The number field on line 114 takes the remaining space with
+            // selection changes. The number field next to it takes the remaining space with
             // flex:1.
             inputs.AddComponentParameter(40, "Style", "min-width: 140px; max-width: 140px;");
             inputs.AddComponentParameter(41, "Value", SelectedCountryCode);

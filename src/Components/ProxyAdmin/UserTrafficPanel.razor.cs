@@ -51,12 +51,8 @@ public class UserTrafficPanel : ComponentBase
                     picker.AddComponentParameter(1, "PickerVariant", PickerVariant.Dialog);
                     picker.AddComponentParameter(2, "Label", (string)L["Date"]);
                     picker.AddComponentParameter(3, "Date", SelectedDate);
-                    // Wrapping the parent's callback with this component as receiver re-renders
-                    // the panel after the parent handles the new date.
-                    picker.AddComponentParameter(4, "DateChanged", EventCallback.Factory.Create<DateTime?>(this, OnDateChanged));
-                    // The picker takes a nullable value, so the cast is needed for the parameter
-                    // type to match.
-                    picker.AddComponentParameter(5, "MaxDate", (DateTime?)MaxDate);
+                    picker.AddComponentParameter(4, "DateChanged", OnDateChanged);
+                    picker.AddComponentParameter(5, "MaxDate", MaxDate);
                     picker.CloseComponent();
                 }));
                 item.CloseComponent();
