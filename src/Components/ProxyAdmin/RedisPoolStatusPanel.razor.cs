@@ -142,7 +142,7 @@ public class RedisPoolStatusPanel : ComponentBase
             RenderRedisProxies(builder, 6, status);
 
         if (status.FailedProxies.Any())
-            RenderFailedProxies(builder, 7, status);
+            RenderFailedProxies(builder, 7);
 
         if (!status.Proxies.Any() && !status.FailedProxies.Any())
         {
@@ -299,7 +299,7 @@ public class RedisPoolStatusPanel : ComponentBase
         });
     };
 
-    private void RenderFailedProxies(RenderTreeBuilder builder, int sequence, RedisProxyPoolStatusDto status)
+    private void RenderFailedProxies(RenderTreeBuilder builder, int sequence)
     {
         RenderSection(builder, sequence, "Proxies em Failover", "border-left: 4px solid var(--mud-palette-error);",
             "font-weight: 600; color: var(--mud-palette-error);", section =>
