@@ -149,11 +149,13 @@ public class ScheduleTests(StandIn standIn) : IClassFixture<StandIn>
         var user = await ctx.SignInAsync(standIn, "schedules-edit@x");
         var ana = AddContact(user, "Ana");
         var schedule = AddSchedule(user, "Morning", type: ScheduleType.Weekly, lastExecutedAt: DateTime.UtcNow, contacts: ana);
-        schedule.Item = schedule.Item with { DaysOfWeek = [DayOfWeek.Monday] };
+        // It ran today, so today is one of its days; the resend plans from the start of the user's day.
+        var today = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(DateTime.UtcNow, user.TimeZone).DayOfWeek;
+        schedule.Item = schedule.Item with { DaysOfWeek = [today] };
         var app = ctx.RenderApp("schedules");
         Click(app, () => Card(app, "Morning").QuerySelectorAll("button")[1]);
         WaitForDialog(app, "Morning");
-        Assert.Equal(L(ctx)["Monday"].Value, app.FindComponent<MudSelect<DayOfWeek>>().Find("input").GetAttribute("value"));
+        Assert.Equal(L(ctx)[today.ToString()].Value, app.FindComponent<MudSelect<DayOfWeek>>().Find("input").GetAttribute("value"));
 
         Input(app, () => NameField(app), "Evening");
         Input(app, () => app.Find("#msg-content-field"), "Good evening");
